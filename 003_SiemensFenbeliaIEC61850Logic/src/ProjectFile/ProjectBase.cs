@@ -1,0 +1,3 @@
+namespace Siemens.Fenbelia.IEC61850Logic.ProjectFile
+{
+}
