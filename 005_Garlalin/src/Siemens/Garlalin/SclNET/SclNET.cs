@@ -129,7 +129,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclContainer : Scl
+	public partial class SclContainer : Scl
 	{
 		/// <summary>
 		/// Passed as an insert position to ask for appending after the last child rather than at a
@@ -158,7 +158,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class Scl_xml : SclContainer
+	public partial class Scl_xml : SclContainer
 	{
 		/// <summary>
 		/// Same pattern as SclContainer.pScl: the pointer is reinterpreted as the element's native
@@ -181,7 +181,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pScl_xml)
 		{}
 	}
-	public class SclRef : SclContainer
+	public partial class SclRef : SclContainer
 	{
 		unsafe internal new CSclRef* pScl
 		{
@@ -198,7 +198,7 @@ namespace Siemens.Garlalin.SclNET
 	/// Reference wrappers derive from SclRef rather than SclContainer directly, mirroring the
 	/// native CSclRef hierarchy that their constructors upcast through.
 	/// </summary>
-	public class SclAPRef :SclRef
+	public partial class SclAPRef :SclRef
 	{
 		unsafe internal new CSclAPRef* pScl
 		{
@@ -211,7 +211,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclRef*)pSclAPRef)
 		{}
 	}
-	public class SclAccessControl : SclContainer
+	public partial class SclAccessControl : SclContainer
 	{
 		unsafe internal new CSclAccessControl* pScl
 		{
@@ -224,7 +224,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclAccessControl)
 		{}
 	}
-	public class SclAccessPoint : SclContainer
+	public partial class SclAccessPoint : SclContainer
 	{
 		unsafe internal new CSclAccessPoint* pScl
 		{
@@ -237,7 +237,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclAccessPoint)
 		{}
 	}
-	public class SclAddress : SclContainer
+	public partial class SclAddress : SclContainer
 	{
 		unsafe internal new CSclAddress* pScl
 		{
@@ -250,7 +250,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclAddress)
 		{}
 	}
-	public class SclAssociation : SclContainer
+	public partial class SclAssociation : SclContainer
 	{
 		unsafe internal new CSclAssociation* pScl
 		{
@@ -263,7 +263,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclAssociation)
 		{}
 	}
-	public class SclAuthentication : SclContainer
+	public partial class SclAuthentication : SclContainer
 	{
 		unsafe internal new CSclAuthentication* pScl
 		{
@@ -280,7 +280,7 @@ namespace Siemens.Garlalin.SclNET
 	/// Shared base for SclDA and SclBDA; both upcast through CSclDABase, so code taking SclDABase
 	/// accepts either.
 	/// </summary>
-	public class SclDABase : SclContainer
+	public partial class SclDABase : SclContainer
 	{
 		unsafe internal new CSclDABase* pScl
 		{
@@ -293,7 +293,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclDABase)
 		{}
 	}
-	public class SclBDA : SclDABase
+	public partial class SclBDA : SclDABase
 	{
 		unsafe internal new CSclBDA* pScl
 		{
@@ -306,7 +306,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclDABase*)pSclBDA)
 		{}
 	}
-	public class SclBay : SclContainer
+	public partial class SclBay : SclContainer
 	{
 		unsafe internal new CSclBay* pScl
 		{
@@ -319,7 +319,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclBay)
 		{}
 	}
-	public class SclBitRate : SclContainer
+	public partial class SclBitRate : SclContainer
 	{
 		unsafe internal new CSclBitRate* pScl
 		{
@@ -332,7 +332,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclBitRate)
 		{}
 	}
-	public class SclClientLN : SclContainer
+	public partial class SclClientLN : SclContainer
 	{
 		unsafe internal new CSclClientLN* pScl
 		{
@@ -345,7 +345,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclClientLN)
 		{}
 	}
-	public class SclCommunication : SclContainer
+	public partial class SclCommunication : SclContainer
 	{
 		unsafe internal new CSclCommunication* pScl
 		{
@@ -358,7 +358,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclCommunication)
 		{}
 	}
-	public class SclConNodeRef : SclRef
+	public partial class SclConNodeRef : SclRef
 	{
 		unsafe internal new CSclConNodeRef* pScl
 		{
@@ -371,7 +371,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclRef*)pSclConNodeRef)
 		{}
 	}
-	public class SclConductingEquipment : SclContainer
+	public partial class SclConductingEquipment : SclContainer
 	{
 		unsafe internal new CSclConductingEquipment* pScl
 		{
@@ -384,7 +384,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclConductingEquipment)
 		{}
 	}
-	public class SclConfDataSet : SclContainer
+	public partial class SclConfDataSet : SclContainer
 	{
 		unsafe internal new CSclConfDataSet* pScl
 		{
@@ -397,7 +397,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclConfDataSet)
 		{}
 	}
-	public class SclConfLNs : SclContainer
+	public partial class SclConfLNs : SclContainer
 	{
 		unsafe internal new CSclConfLNs* pScl
 		{
@@ -410,7 +410,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclConfLNs)
 		{}
 	}
-	public class SclConfLogControl : SclContainer
+	public partial class SclConfLogControl : SclContainer
 	{
 		unsafe internal new CSclConfLogControl* pScl
 		{
@@ -423,7 +423,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclConfLogControl)
 		{}
 	}
-	public class SclConfReportControl : SclContainer
+	public partial class SclConfReportControl : SclContainer
 	{
 		unsafe internal new CSclConfReportControl* pScl
 		{
@@ -436,7 +436,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclConfReportControl)
 		{}
 	}
-	public class SclConfSG : SclContainer
+	public partial class SclConfSG : SclContainer
 	{
 		unsafe internal new CSclConfSG* pScl
 		{
@@ -449,7 +449,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclConfSG)
 		{}
 	}
-	public class SclConnectedAP : SclContainer
+	public partial class SclConnectedAP : SclContainer
 	{
 		unsafe internal new CSclConnectedAP* pScl
 		{
@@ -462,7 +462,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclConnectedAP)
 		{}
 	}
-	public class SclConnectivityNode : SclContainer
+	public partial class SclConnectivityNode : SclContainer
 	{
 		unsafe internal new CSclConnectivityNode* pScl
 		{
@@ -475,7 +475,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclConnectivityNode)
 		{}
 	}
-	public class SclDA : SclDABase
+	public partial class SclDA : SclDABase
 	{
 		unsafe internal new CSclDA* pScl
 		{
@@ -488,7 +488,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclDABase*)pSclDA)
 		{}
 	}
-	public class SclDAI : SclContainer
+	public partial class SclDAI : SclContainer
 	{
 		unsafe internal new CSclDAI* pScl
 		{
@@ -501,7 +501,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclDAI)
 		{}
 	}
-	public class SclDAType :SclContainer
+	public partial class SclDAType :SclContainer
 	{
 		unsafe internal new CSclDAType* pScl
 		{
@@ -514,7 +514,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclDAType)
 		{}
 	}
-	public class SclDATypeRef : SclRef
+	public partial class SclDATypeRef : SclRef
 	{
 		unsafe internal new CSclDATypeRef* pScl
 		{
@@ -531,7 +531,7 @@ namespace Siemens.Garlalin.SclNET
 	/// SclDO derives from SclDOBase, which is declared after it; C# allows this because declaration
 	/// order within a namespace does not matter.
 	/// </summary>
-	public class SclDO :SclDOBase
+	public partial class SclDO :SclDOBase
 	{
 		unsafe internal new CSclDO* pScl
 		{
@@ -544,7 +544,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclDOBase*)pSclDO)
 		{}
 	}
-	public class SclDOBase :SclContainer
+	public partial class SclDOBase :SclContainer
 	{
 		unsafe internal new CSclDOBase* pScl
 		{
@@ -561,7 +561,7 @@ namespace Siemens.Garlalin.SclNET
 	/// SclDOI derives from SclDIBase and upcasts through CSclDIBase, not through CSclDOBase like
 	/// SclDO.
 	/// </summary>
-	public class SclDOI :SclDIBase
+	public partial class SclDOI :SclDIBase
 	{
 		unsafe internal new CSclDOI* pScl
 		{
@@ -574,7 +574,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclDIBase*)pSclDOI)
 		{}
 	}
-	public class SclDIBase :SclContainer
+	public partial class SclDIBase :SclContainer
 	{
 		unsafe internal new CSclDIBase* pScl
 		{
@@ -587,7 +587,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclDIBase)
 		{}
 	}
-	public class SclDOType :SclContainer
+	public partial class SclDOType :SclContainer
 	{
 		unsafe internal new CSclDOType* pScl
 		{
@@ -600,7 +600,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclDOType)
 		{}
 	}
-	public class SclDOTypeRef :SclRef
+	public partial class SclDOTypeRef :SclRef
 	{
 		unsafe internal new CSclDOTypeRef* pScl
 		{
@@ -613,7 +613,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclRef*)pSclDOTypeRef)
 		{}
 	}
-	public class SclDataObjectDirectory : SclContainer
+	public partial class SclDataObjectDirectory : SclContainer
 	{
 		unsafe internal new CSclDataObjectDirectory* pScl
 		{
@@ -626,7 +626,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclDataObjectDirectory)
 		{}
 	}
-	public class SclDataSet : SclContainer
+	public partial class SclDataSet : SclContainer
 	{
 		unsafe internal new CSclDataSet* pScl
 		{
@@ -639,7 +639,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclDataSet)
 		{}
 	}
-	public class SclDataSetDirectory : SclContainer
+	public partial class SclDataSetDirectory : SclContainer
 	{
 		unsafe internal new CSclDataSetDirectory* pScl
 		{
@@ -652,7 +652,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclDataSetDirectory)
 		{}
 	}
-	public class SclDataSetRef : SclRef
+	public partial class SclDataSetRef : SclRef
 	{
 		unsafe internal new CSclDataSetRef* pScl
 		{
@@ -665,7 +665,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclRef*)pSclDataSetRef)
 		{}
 	}
-	public class SclDataTypeTemplates : SclContainer
+	public partial class SclDataTypeTemplates : SclContainer
 	{
 		unsafe internal new CSclDataTypeTemplates* pScl
 		{
@@ -678,7 +678,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclDataTypeTemplates)
 		{}
 	}
-	public class SclDynAssociation : SclContainer
+	public partial class SclDynAssociation : SclContainer
 	{
 		unsafe internal new CSclDynAssociation* pScl
 		{
@@ -691,7 +691,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclDynAssociation)
 		{}
 	}
-	public class SclDynDataSet : SclContainer
+	public partial class SclDynDataSet : SclContainer
 	{
 		unsafe internal new CSclDynDataSet* pScl
 		{
@@ -704,7 +704,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclDynDataSet)
 		{}
 	}
-	public class SclEnumType : SclContainer
+	public partial class SclEnumType : SclContainer
 	{
 		unsafe internal new CSclEnumType* pScl
 		{
@@ -717,7 +717,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclEnumType)
 		{}
 	}
-	public class SclEnumTypeRef : SclRef
+	public partial class SclEnumTypeRef : SclRef
 	{
 		unsafe internal new CSclEnumTypeRef* pScl
 		{
@@ -730,7 +730,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclRef*)pSclEnumTypeRef)
 		{}
 	}
-	public class SclEnumVal : SclContainer
+	public partial class SclEnumVal : SclContainer
 	{
 		unsafe internal new CSclEnumVal* pScl
 		{
@@ -743,7 +743,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclEnumVal)
 		{}
 	}
-	public class SclExtRef : SclContainer
+	public partial class SclExtRef : SclContainer
 	{
 		unsafe internal new CSclExtRef* pScl
 		{
@@ -756,7 +756,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclExtRef)
 		{}
 	}
-	public class SclFCDA : SclContainer
+	public partial class SclFCDA : SclContainer
 	{
 		unsafe internal new CSclFCDA* pScl
 		{
@@ -769,7 +769,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclFCDA)
 		{}
 	}
-	public class SclFCDA_LNRef : SclRef
+	public partial class SclFCDA_LNRef : SclRef
 	{
 		unsafe internal new CSclFCDA_LNRef* pScl
 		{
@@ -782,7 +782,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclRef*)pSclFCDA_LNRef)
 		{}
 	}
-	public class SclFileHandling : SclContainer
+	public partial class SclFileHandling : SclContainer
 	{
 		unsafe internal new CSclFileHandling* pScl
 		{
@@ -795,7 +795,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclFileHandling)
 		{}
 	}
-	public class SclFunction : SclContainer
+	public partial class SclFunction : SclContainer
 	{
 		unsafe internal new CSclFunction* pScl
 		{
@@ -808,7 +808,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclFunction)
 		{}
 	}
-	public class SclGOOSE : SclContainer
+	public partial class SclGOOSE : SclContainer
 	{
 		unsafe internal new CSclGOOSE* pScl
 		{
@@ -821,7 +821,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclGOOSE)
 		{}
 	}
-	public class SclGSE : SclContainer
+	public partial class SclGSE : SclContainer
 	{
 		unsafe internal new CSclGSE* pScl
 		{
@@ -834,7 +834,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclGSE)
 		{}
 	}
-	public class SclGSEControl : SclContainer
+	public partial class SclGSEControl : SclContainer
 	{
 		unsafe internal new CSclGSEControl* pScl
 		{
@@ -847,7 +847,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclGSEControl)
 		{}
 	}
-	public class SclGSEControlRef : SclRef
+	public partial class SclGSEControlRef : SclRef
 	{
 		unsafe internal new CSclGSEControlRef* pScl
 		{
@@ -860,7 +860,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclRef*)pSclGSEControlRef)
 		{}
 	}
-	public class SclGSEDir : SclContainer
+	public partial class SclGSEDir : SclContainer
 	{
 		unsafe internal new CSclGSEDir* pScl
 		{
@@ -873,7 +873,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclGSEDir)
 		{}
 	}
-	public class SclGSESettings : SclContainer
+	public partial class SclGSESettings : SclContainer
 	{
 		unsafe internal new CSclGSESettings* pScl
 		{
@@ -886,7 +886,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclGSESettings)
 		{}
 	}
-	public class SclGSSE : SclContainer
+	public partial class SclGSSE : SclContainer
 	{
 		unsafe internal new CSclGSSE* pScl
 		{
@@ -899,7 +899,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclGSSE)
 		{}
 	}
-	public class SclGeneralEquipment : SclContainer
+	public partial class SclGeneralEquipment : SclContainer
 	{
 		unsafe internal new CSclGeneralEquipment* pScl
 		{
@@ -912,7 +912,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclGeneralEquipment)
 		{}
 	}
-	public class SclGetCBValues : SclContainer
+	public partial class SclGetCBValues : SclContainer
 	{
 		unsafe internal new CSclGetCBValues* pScl
 		{
@@ -925,7 +925,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclGetCBValues)
 		{}
 	}
-	public class SclGetDataObjectDefinition : SclContainer
+	public partial class SclGetDataObjectDefinition : SclContainer
 	{
 		unsafe internal new CSclGetDataObjectDefinition* pScl
 		{
@@ -938,7 +938,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclGetDataObjectDefinition)
 		{}
 	}
-	public class SclGetDataSetValue : SclContainer
+	public partial class SclGetDataSetValue : SclContainer
 	{
 		unsafe internal new CSclGetDataSetValue* pScl
 		{
@@ -951,7 +951,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclGetDataSetValue)
 		{}
 	}
-	public class SclGetDirectory : SclContainer
+	public partial class SclGetDirectory : SclContainer
 	{
 		unsafe internal new CSclGetDirectory* pScl
 		{
@@ -964,7 +964,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclGetDirectory)
 		{}
 	}
-	public class SclHeader : SclContainer
+	public partial class SclHeader : SclContainer
 	{
 		unsafe internal new CSclHeader* pScl
 		{
@@ -977,7 +977,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclHeader)
 		{}
 	}
-	public class SclHistory : SclContainer
+	public partial class SclHistory : SclContainer
 	{
 		unsafe internal new CSclHistory* pScl
 		{
@@ -990,7 +990,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclHistory)
 		{}
 	}
-	public class SclHitem : SclContainer
+	public partial class SclHitem : SclContainer
 	{
 		unsafe internal new CSclHitem* pScl
 		{
@@ -1003,7 +1003,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclHitem)
 		{}
 	}
-	public class SclIED : SclContainer
+	public partial class SclIED : SclContainer
 	{
 		unsafe internal new CSclIED* pScl
 		{
@@ -1016,7 +1016,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclIED)
 		{}
 	}
-	public class SclIEDName : SclContainer
+	public partial class SclIEDName : SclContainer
 	{
 		unsafe internal new CSclIEDName* pScl
 		{
@@ -1029,7 +1029,7 @@ namespace Siemens.Garlalin.SclNET
 			base((CSclContainer*)pSclIEDName)
 		{}
 	}
-	public class SclIEDRef : SclRef
+	public partial class SclIEDRef : SclRef
 	{
 		unsafe internal new CSclIEDRef* pScl
 		{

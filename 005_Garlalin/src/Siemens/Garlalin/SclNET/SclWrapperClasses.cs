@@ -7,7 +7,7 @@ namespace Siemens.Garlalin.SclNET
 	/// only a typed view of that pointer. The managed type mirrors the native one, so SclInputs
 	/// wraps a CSclInputs.
 	/// </summary>
-	public class SclInputs : SclContainer
+	public partial class SclInputs : SclContainer
 	{
 		/// <summary>
 		/// Reads the base's stored pointer back as the derived native type. The cast is not
@@ -29,7 +29,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclLDevice : SclContainer
+	public partial class SclLDevice : SclContainer
 	{
 		internal unsafe CSclLDevice* pScl
 		{
@@ -49,7 +49,7 @@ namespace Siemens.Garlalin.SclNET
 	/// Shared base for SclLN and SclLN0, so code that takes an SclLNBase accepts either kind of
 	/// logical node.
 	/// </summary>
-	public class SclLNBase : SclContainer
+	public partial class SclLNBase : SclContainer
 	{
 		internal unsafe CSclLNBase* pScl
 		{
@@ -61,7 +61,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclLN : SclLNBase
+	public partial class SclLN : SclLNBase
 	{
 		/// <summary>
 		/// Each level of the chain declares its own pScl. Inside SclLN this one hides the SclLNBase
@@ -81,7 +81,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclLN0 : SclLNBase
+	public partial class SclLN0 : SclLNBase
 	{
 		internal unsafe CSclLN0* pScl
 		{
@@ -97,7 +97,7 @@ namespace Siemens.Garlalin.SclNET
 	/// Reference wrappers derive from SclRef, not SclContainer, matching the separate reference
 	/// range (112 to 123) of SclClassIdNet.
 	/// </summary>
-	public class SclLNRef : SclRef
+	public partial class SclLNRef : SclRef
 	{
 		internal unsafe CSclLNRef* pScl
 		{
@@ -113,7 +113,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclLNode : SclContainer
+	public partial class SclLNode : SclContainer
 	{
 		internal unsafe CSclLNode* pScl
 		{
@@ -125,7 +125,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclLNodeType : SclContainer
+	public partial class SclLNodeType : SclContainer
 	{
 		internal unsafe CSclLNodeType* pScl
 		{
@@ -137,7 +137,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclLNodeTypeRef : SclRef
+	public partial class SclLNodeTypeRef : SclRef
 	{
 		internal unsafe CSclLNodeTypeRef* pScl
 		{
@@ -149,7 +149,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclLog : SclContainer
+	public partial class SclLog : SclContainer
 	{
 		internal unsafe CSclLog* pScl
 		{
@@ -161,7 +161,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclLogControl : SclContainer
+	public partial class SclLogControl : SclContainer
 	{
 		internal unsafe CSclLogControl* pScl
 		{
@@ -173,7 +173,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclLogSettings : SclContainer
+	public partial class SclLogSettings : SclContainer
 	{
 		internal unsafe CSclLogSettings* pScl
 		{
@@ -185,7 +185,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclMaxTime : SclContainer
+	public partial class SclMaxTime : SclContainer
 	{
 		internal unsafe CSclMaxTime* pScl
 		{
@@ -197,7 +197,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclMinTime : SclContainer
+	public partial class SclMinTime : SclContainer
 	{
 		internal unsafe CSclMinTime* pScl
 		{
@@ -209,7 +209,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclOptFields : SclContainer
+	public partial class SclOptFields : SclContainer
 	{
 		internal unsafe CSclOptFields* pScl
 		{
@@ -221,7 +221,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclP : SclContainer
+	public partial class SclP : SclContainer
 	{
 		internal unsafe CSclP* pScl
 		{
@@ -233,7 +233,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclPhysConn : SclContainer
+	public partial class SclPhysConn : SclContainer
 	{
 		internal unsafe CSclPhysConn* pScl
 		{
@@ -245,7 +245,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclPowerTransformer : SclContainer
+	public partial class SclPowerTransformer : SclContainer
 	{
 		internal unsafe CSclPowerTransformer* pScl
 		{
@@ -257,7 +257,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclPrivate : SclContainer
+	public partial class SclPrivate : SclContainer
 	{
 		internal unsafe CSclPrivate* pScl
 		{
@@ -269,7 +269,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclReadWrite : SclContainer
+	public partial class SclReadWrite : SclContainer
 	{
 		internal unsafe CSclReadWrite* pScl
 		{
@@ -281,7 +281,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclReportControl : SclContainer
+	public partial class SclReportControl : SclContainer
 	{
 		internal unsafe CSclReportControl* pScl
 		{
@@ -293,7 +293,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclReportSettings : SclContainer
+	public partial class SclReportSettings : SclContainer
 	{
 		internal unsafe CSclReportSettings* pScl
 		{
@@ -305,7 +305,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclRptEnabled : SclContainer
+	public partial class SclRptEnabled : SclContainer
 	{
 		internal unsafe CSclRptEnabled* pScl
 		{
@@ -317,7 +317,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclSCL : SclContainer
+	public partial class SclSCL : SclContainer
 	{
 		internal unsafe CSclSCL* pScl
 		{
@@ -329,7 +329,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclSCLControl : SclContainer
+	public partial class SclSCLControl : SclContainer
 	{
 		internal unsafe CSclSCLControl* pScl
 		{
@@ -345,7 +345,7 @@ namespace Siemens.Garlalin.SclNET
 	/// SclSDI goes through SclDIBase, and SclSDO below through SclDOBase, rather than straight to
 	/// SclContainer.
 	/// </summary>
-	public class SclSDI : SclDIBase
+	public partial class SclSDI : SclDIBase
 	{
 		internal unsafe CSclSDI* pScl
 		{
@@ -357,7 +357,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclSDO : SclDOBase
+	public partial class SclSDO : SclDOBase
 	{
 		internal unsafe CSclSDO* pScl
 		{
@@ -369,7 +369,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclSGEdit : SclContainer
+	public partial class SclSGEdit : SclContainer
 	{
 		internal unsafe CSclSGEdit* pScl
 		{
@@ -381,7 +381,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclSMV : SclContainer
+	public partial class SclSMV : SclContainer
 	{
 		internal unsafe CSclSMV* pScl
 		{
@@ -393,7 +393,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclSMVSettings : SclContainer
+	public partial class SclSMVSettings : SclContainer
 	{
 		internal unsafe CSclSMVSettings* pScl
 		{
@@ -405,7 +405,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclSampledValueControl : SclContainer
+	public partial class SclSampledValueControl : SclContainer
 	{
 		internal unsafe CSclSampledValueControl* pScl
 		{
@@ -417,7 +417,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclSampledValueControlRef : SclRef
+	public partial class SclSampledValueControlRef : SclRef
 	{
 		internal unsafe CSclSampledValueControlRef* pScl
 		{
@@ -429,7 +429,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclServer : SclContainer
+	public partial class SclServer : SclContainer
 	{
 		internal unsafe CSclServer* pScl
 		{
@@ -441,7 +441,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclServices : SclContainer
+	public partial class SclServices : SclContainer
 	{
 		internal unsafe CSclServices* pScl
 		{
@@ -453,7 +453,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclSetDataSetValue : SclContainer
+	public partial class SclSetDataSetValue : SclContainer
 	{
 		internal unsafe CSclSetDataSetValue* pScl
 		{
@@ -465,7 +465,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclSettingControl : SclContainer
+	public partial class SclSettingControl : SclContainer
 	{
 		internal unsafe CSclSettingControl* pScl
 		{
@@ -477,7 +477,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclSettingGroups : SclContainer
+	public partial class SclSettingGroups : SclContainer
 	{
 		internal unsafe CSclSettingGroups* pScl
 		{
@@ -489,7 +489,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclSmpRate : SclContainer
+	public partial class SclSmpRate : SclContainer
 	{
 		internal unsafe CSclSmpRate* pScl
 		{
@@ -501,7 +501,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclSmvOpts : SclContainer
+	public partial class SclSmvOpts : SclContainer
 	{
 		internal unsafe CSclSmvOpts* pScl
 		{
@@ -513,7 +513,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclSubEquipment : SclContainer
+	public partial class SclSubEquipment : SclContainer
 	{
 		internal unsafe CSclSubEquipment* pScl
 		{
@@ -525,7 +525,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclSubFunction : SclContainer
+	public partial class SclSubFunction : SclContainer
 	{
 		internal unsafe CSclSubFunction* pScl
 		{
@@ -537,7 +537,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclSubNetwork : SclContainer
+	public partial class SclSubNetwork : SclContainer
 	{
 		internal unsafe CSclSubNetwork* pScl
 		{
@@ -549,7 +549,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclSubstation : SclContainer
+	public partial class SclSubstation : SclContainer
 	{
 		internal unsafe CSclSubstation* pScl
 		{
@@ -561,7 +561,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclTapChanger : SclContainer
+	public partial class SclTapChanger : SclContainer
 	{
 		internal unsafe CSclTapChanger* pScl
 		{
@@ -573,7 +573,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclTerminal : SclContainer
+	public partial class SclTerminal : SclContainer
 	{
 		internal unsafe CSclTerminal* pScl
 		{
@@ -585,7 +585,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclText : SclContainer
+	public partial class SclText : SclContainer
 	{
 		internal unsafe CSclText* pScl
 		{
@@ -597,7 +597,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclTimerActivatedControl : SclContainer
+	public partial class SclTimerActivatedControl : SclContainer
 	{
 		internal unsafe CSclTimerActivatedControl* pScl
 		{
@@ -609,7 +609,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclTransformerWinding : SclContainer
+	public partial class SclTransformerWinding : SclContainer
 	{
 		internal unsafe CSclTransformerWinding* pScl
 		{
@@ -621,7 +621,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclTrgOps : SclContainer
+	public partial class SclTrgOps : SclContainer
 	{
 		internal unsafe CSclTrgOps* pScl
 		{
@@ -633,7 +633,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclVal : SclContainer
+	public partial class SclVal : SclContainer
 	{
 		internal unsafe CSclVal* pScl
 		{
@@ -645,7 +645,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclVoltage : SclContainer
+	public partial class SclVoltage : SclContainer
 	{
 		internal unsafe CSclVoltage* pScl
 		{
@@ -657,7 +657,7 @@ namespace Siemens.Garlalin.SclNET
 		}
 	}
 
-	public class SclVoltageLevel : SclContainer
+	public partial class SclVoltageLevel : SclContainer
 	{
 		internal unsafe CSclVoltageLevel* pScl
 		{
@@ -673,7 +673,7 @@ namespace Siemens.Garlalin.SclNET
 	/// Wraps the native file element. FILE is 2 in SclClassIdNet, among the general XML kinds, yet
 	/// this class still derives from SclContainer.
 	/// </summary>
-	public class SclFile : SclContainer
+	public partial class SclFile : SclContainer
 	{
 		internal unsafe CSclFile* pScl
 		{
@@ -698,7 +698,7 @@ namespace Siemens.Garlalin.SclNET
 	/// Derives from Scl directly, not from SclContainer, so a remark exposes none of the container
 	/// members. The constructor upcasts to CScl*.
 	/// </summary>
-	public class SclRemark : Scl
+	public partial class SclRemark : Scl
 	{
 		internal unsafe CSclRemark* pScl
 		{
@@ -714,7 +714,7 @@ namespace Siemens.Garlalin.SclNET
 	/// Like SclRemark, a value sits on Scl itself and gets its pointer through the CScl*
 	/// constructor.
 	/// </summary>
-	public class SclValue : Scl
+	public partial class SclValue : Scl
 	{
 		internal unsafe CSclValue* pScl
 		{
