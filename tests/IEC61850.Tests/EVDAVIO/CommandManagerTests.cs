@@ -6,7 +6,6 @@ using Xunit;
 
 namespace IEC61850.Tests.EVDAVIO
 {
-	[Collection("CommandManager")]
 	public class CommandManagerTests
 	{
 		/// <summary>The data the test commands change; saved and loaded as one line of text.</summary>

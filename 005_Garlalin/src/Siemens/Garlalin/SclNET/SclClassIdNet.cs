@@ -202,7 +202,7 @@ namespace Siemens.Garlalin.SclNET
 		public SclValueIdNet DA;
 	}
 
-	public class SclLinkInfos
+	public partial class SclLinkInfos
 	{
 	}
 
@@ -234,7 +234,7 @@ namespace Siemens.Garlalin.SclNET
 	}
 
 	/// <exclude />
-	public class SclSipText
+	public partial class SclSipText
 	{
 		unsafe private CSclSipText *m_pSclSipText;
 	}
