@@ -294,10 +294,10 @@ namespace Siemens.Fenbelia.IEC61850Msg
 
 				if (Report)
 				{
-                    SharedReporterPage.GetFenbeliaMessageTypeFromIcon(icon);
+                    FenbeliaMessageType type = SharedReporterPage.GetFenbeliaMessageTypeFromIcon(icon);
 
 					SharedReporterPage.BeginSection(s_title);	
-					SharedReporterPage.AddMessage(s_text,0 , FenbeliaMessageType.Status);
+					SharedReporterPage.AddMessage(s_text,0 , type);
 					SharedReporterPage.EndSection(String.Empty , FenbeliaMessageType.Status );
 				}
 
