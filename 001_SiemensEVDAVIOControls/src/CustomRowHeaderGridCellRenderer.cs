@@ -37,6 +37,29 @@ namespace Siemens.EVDAVIO.Controls
 		static Pen			s_Pen;
 		static SolidBrush	s_Brush;
 
+		/// <summary>
+		/// The symbols sit in the s_RHW wide strip at the left of the row header (18 pixel rows);
+		/// the selection arrow points right just beside it.
+		/// </summary>
+		static CustomRowHeaderGridCellRenderer()
+		{
+			s_Arrow = new Point[] { new Point(s_RHW + 3, 4), new Point(s_RHW + 8, 9), new Point(s_RHW + 3, 14) };
+
+			s_Rect = new Rectangle(1, 5, 8, 8);
+			s_Minus_L = new Point(s_Rect.Left + 2, s_Rect.Top + 4);
+			s_Minus_R = new Point(s_Rect.Right - 2, s_Rect.Top + 4);
+			s_Plus_T = new Point(s_Rect.Left + 4, s_Rect.Top + 2);
+			s_Plus_B = new Point(s_Rect.Left + 4, s_Rect.Bottom - 2);
+
+			s_Line_V_T = new Point(s_Rect.Left + 4, 0);
+			s_Line_V_B = new Point(s_Rect.Left + 4, 18);
+			s_Line_H_L = new Point(s_Rect.Right, s_Rect.Top + 4);
+			s_Line_H_R = new Point(s_RHW, s_Rect.Top + 4);
+
+			s_Pen = new Pen(SystemColors.ControlDark, 1);
+			s_Brush = new SolidBrush(SystemColors.ControlText);
+		}
+
 		
 		internal CustomRowHeaderGridCellRenderer(GridControlBase grid, GridCellModelBase cellmodel) :
 			base(grid, cellmodel)

@@ -1372,6 +1372,122 @@ namespace Siemens.EVDAVIO.Controls
 		}
 
 		/// <summary>
+		/// A left click selects the clicked row, or its merged range in the clicked column (column
+		/// mode when a key column is hit, row mode otherwise); a click on a node that is already
+		/// selected keeps the selection so several rows can be dragged. Ctrl toggles the row or
+		/// range, Shift selects from the start row to the clicked row. A plain click arms the drag
+		/// when QueryDrag approves it. A right click on an unselected row selects that row.
+		/// </summary>
+		private void On_MouseDown(object sender, MouseEventArgs e)
+		{
+			m_DragDrop = false;
+			m_DragThreshold = Rectangle.Empty;
+
+			int row, col;
+
+			bool hit = m_GridControl.PointToRowCol(new Point(e.X, e.Y), out row, out col);
+
+			if (!hit || row <= 0 || row > m_VisibleRows.Count + 1)
+				return;
+
+			object node = row > m_VisibleRows.Count ? null : m_VisibleRows[row - 1];
+			string column = col > 1 ? m_Cols[col - 2] : string.Empty;
+			int range_col = col > 1 ? col : 0;
+
+			if (e.Button == MouseButtons.Right)
+			{
+				if (m_SelectedNodes.Contains(node) && column == m_SelectedColumn)
+					return;
+
+				m_SelectedNodes.Clear();
+				m_SelectedColumn = column;
+				m_ActiveRow = row;
+				m_StartRow = row;
+				UpdateSelectedNodes(row, range_col);
+				UpdateSelections();
+				m_GridControl.Refresh();
+				return;
+			}
+
+			if (e.Button != MouseButtons.Left)
+				return;
+
+			m_GridControl.BeginUpdate();
+
+			if (Control.ModifierKeys == Keys.Control)
+			{
+				if (column != m_SelectedColumn || m_SelectedNodes.Contains(null) || node == null)
+					m_SelectedNodes.Clear();
+
+				m_SelectedColumn = column;
+
+				if (node != null && m_SelectedNodes.Contains(node))
+				{
+					GridRangeInfo range;
+					if (!m_GridControl.CoveredRanges.Find(row, range_col, out range))
+					{
+						m_SelectedNodes.Remove(node);
+					}
+					else
+					{
+						for (int r = range.Top; r <= range.Bottom; r++)
+							m_SelectedNodes.Remove(m_VisibleRows[r - 1]);
+					}
+				}
+				else
+				{
+					UpdateSelectedNodes(row, range_col);
+				}
+
+				m_ActiveRow = row;
+				m_StartRow = row;
+			}
+			else if (Control.ModifierKeys == Keys.Shift && node != null && m_StartRow > 0 && m_StartRow <= m_VisibleRows.Count)
+			{
+				m_SelectedNodes.Clear();
+				m_SelectedColumn = column;
+
+				int min = m_StartRow < row ? m_StartRow : row;
+				int max = m_StartRow > row ? m_StartRow : row;
+
+				for (int r = min; r <= max; r++)
+					UpdateSelectedNodes(r, range_col);
+
+				m_ActiveRow = row;
+			}
+			else
+			{
+				if (node == null || !m_SelectedNodes.Contains(node) || column != m_SelectedColumn)
+				{
+					m_SelectedNodes.Clear();
+					m_SelectedColumn = column;
+					UpdateSelectedNodes(row, range_col);
+				}
+
+				m_ActiveRow = row;
+				m_StartRow = row;
+
+				if (node != null && m_DragDropAllowed && this.QueryDrag != null)
+				{
+					m_DragDrop = this.QueryDrag(this, m_SelectedNodes.ToArray());
+
+					if (m_DragDrop)
+					{
+						Size size = SystemInformation.DragSize;
+						m_DragThreshold = new Rectangle(e.X - size.Width / 2, e.Y - size.Height / 2, size.Width, size.Height);
+						m_DragStartColumn = column;
+					}
+				}
+			}
+
+			UpdateSelections();
+			m_GridControl.Refresh();
+			RaiseSelectedNodes();
+
+			m_GridControl.EndUpdate();
+		}
+
+		/// <summary>
 		/// Right-click opens the context menu built from GL_ContextMenu, with group separators
 		/// placed before the items of GL_ContextMenuGroups. A plain left-click selects the clicked
 		/// row, or its whole merged range in that column. Shift-clicks are left to the grid.

@@ -353,6 +353,90 @@ namespace Siemens.EVDAVIO.Controls
 			}
 		}
 
+		/// <summary>
+		/// Rebuilds m_Rows and redraws the grid. With node == null, or a node that has no row, the
+		/// whole expanded tree is flattened anew. With a node that has a row, only its old
+		/// descendant rows are dropped and, if it is expanded, its visible descendants are inserted
+		/// again after it. Selection, anchor and range end stay on their nodes.
+		/// </summary>
+		public void Refresh(TreeListViewNode node)
+		{
+			ArrayList oldRows = new ArrayList(m_Rows);
+			if (node != null && m_Rows.Contains(node)) RemoveSubRows(node);
+			if (node == null || !m_Rows.Contains(node))
+			{
+				m_Rows.Clear();
+				ProcessNodes(m_Nodes, null);
+			}
+			else ProcessNodes(node.Nodes, node);
+			KeepSelection(oldRows);
+			if (m_GridControl == null) return;
+			if (m_GridControl.InvokeRequired) m_GridControl.Invoke(new Call(GridRefresh));
+			else GridRefresh();
+		}
+
+		/// <summary>
+		/// Drops the rows that follow the node and belong to its subtree, or to nodes already
+		/// detached from this view. Used for a collapsed node whose rows must go even while an outer
+		/// BeginUpdate defers the rebuild.
+		/// </summary>
+		private void CollapseData(TreeListViewNode node)
+		{
+			ArrayList oldRows = new ArrayList(m_Rows);
+			if (RemoveSubRows(node) > 0) KeepSelection(oldRows);
+		}
+
+		private int RemoveSubRows(TreeListViewNode node)
+		{
+			int row = m_Rows.IndexOf(node);
+			if (row < 0) return 0;
+			int count = 0;
+			for (int i = row + 1; i < m_Rows.Count && IsSubRow(m_Rows[i] as TreeListViewNode, node); i++) count++;
+			if (count > 0) m_Rows.RemoveRange(row + 1, count);
+			return count;
+		}
+
+		private bool IsSubRow(TreeListViewNode tlvn, TreeListViewNode node)
+		{
+			for (TreeListViewNode tmp = tlvn; tmp != null; tmp = tmp.Parent)
+			{
+				if (tmp.TreeListView != this || tmp.Parent == node) return true;
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// After m_Rows changed, moves the grid selection, m_StartRow and m_StopRow from their rows
+		/// in oldRows to the rows of the same nodes now. Nodes without a row drop out (-1).
+		/// </summary>
+		private void KeepSelection(ArrayList oldRows)
+		{
+			m_StartRow = NewRow(oldRows, m_StartRow);
+			m_StopRow = NewRow(oldRows, m_StopRow);
+			if (m_GridControl == null || m_GridControl.Selections.Count <= 0) return;
+			ArrayList ranges = new ArrayList();
+			for (int i = 0; i < m_GridControl.Selections.Count; i++)
+			{
+				int row = NewRow(oldRows, m_GridControl.Selections.Ranges[i].Top);
+				if (row > 0) ranges.Add(GridRangeInfo.Row(row));
+			}
+			ClearSelections();
+			foreach (GridRangeInfo gri in ranges) AddSelection(gri);
+		}
+
+		private int NewRow(ArrayList oldRows, int row)
+		{
+			if (row <= 0 || row > oldRows.Count) return -1;
+			int index = m_Rows.IndexOf(oldRows[row-1]);
+			return index < 0 ? -1 : index + 1;
+		}
+
+		private void GridRefresh()
+		{
+			m_GridControl.ResetVolatileData();
+			m_GridControl.Refresh();
+		}
+
 		// Events of GridControl
 		private void On_CurrentCellActivating(object sender, GridCurrentCellActivatingEventArgs e)
 		{
@@ -1408,6 +1492,38 @@ namespace Siemens.EVDAVIO.Controls
 			return count;
 
 		}
+		/// <summary>
+		/// Sets the grid selection to the ranges saved by SaveOldSelections plus each row from
+		/// startRow to stopRow whose node has the parent of the startRow node. (-1,-1) puts back only
+		/// the saved ranges. Rows go in one by one, as SelectedNodes reads only one-row ranges.
+		/// </summary>
+		private void DrawSelection(int startRow, int stopRow)
+		{
+			ArrayList ranges = new ArrayList();
+			foreach (GridRangeInfo gri in m_Selections)
+			{
+				if (!ranges.Contains(gri)) ranges.Add(gri);
+			}
+			if (startRow == -1) startRow = stopRow;
+			if (stopRow == -1) stopRow = startRow;
+			if (startRow > 0 && startRow <= m_Rows.Count)
+			{
+				TreeListViewNode baseNode = m_Rows[startRow-1] as TreeListViewNode;
+				int from = Math.Max(1, Math.Min(startRow, stopRow));
+				int to = Math.Min(m_Rows.Count, Math.Max(startRow, stopRow));
+				for (int row = from; row <= to; row++)
+				{
+					TreeListViewNode tlvn = m_Rows[row-1] as TreeListViewNode;
+					GridRangeInfo gri = GridRangeInfo.Row(row);
+					if (tlvn != null && baseNode != null && tlvn.Parent == baseNode.Parent && !ranges.Contains(gri)) ranges.Add(gri);
+				}
+			}
+			ClearSelections();
+			foreach (GridRangeInfo gri in ranges) AddSelection(gri);
+			m_UpdateSelectedNodes = true;
+			m_GridControl.Invalidate();
+		}
+
 		/// <summary>
 		/// If the anchor row is a root node, only that root is expanded. Otherwise every selected
 		/// node is expanded. Both are done inside one update.

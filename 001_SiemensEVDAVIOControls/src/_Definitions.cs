@@ -90,6 +90,36 @@ namespace Siemens.EVDAVIO.Controls
 		/// childnodes will be copied activly or replaced.
 		/// </summary>
 		CopyReplace,
+
+		/// <summary>
+		/// A <see cref="Copy"/> dropped onto a <see cref="TreeListView"/> with Shift held.
+		/// </summary>
+		CopyAll,
+
+		/// <summary>
+		/// A <see cref="Move"/> dropped onto a <see cref="TreeListView"/> with Shift held.
+		/// </summary>
+		MoveAll,
+
+		/// <summary>
+		/// A copy dropped onto a <see cref="GroupingList"/> without Shift.
+		/// </summary>
+		Copy_Add,
+
+		/// <summary>
+		/// A copy dropped onto a <see cref="GroupingList"/> with Shift held.
+		/// </summary>
+		Copy_Move,
+
+		/// <summary>
+		/// A move dropped onto a <see cref="GroupingList"/> without Shift.
+		/// </summary>
+		Move_Add,
+
+		/// <summary>
+		/// A move dropped onto a <see cref="GroupingList"/> with Shift held.
+		/// </summary>
+		Move_Move,
 	}
 
 	/// <summary>
@@ -149,6 +179,11 @@ namespace Siemens.EVDAVIO.Controls
 	/// </summary>
 	public enum GroupingListEffect
 	{
+		/// <summary>
+		/// Stored for a column whose effect was removed before any was set: no bit set.
+		/// </summary>
+		The_Remove = 0,
+
 		/// <summary>
 		/// No effect will displayed. 
 		/// </summary>

@@ -26,8 +26,8 @@ namespace Siemens.Fenbelia.IEC61850Bat
 
 			bool b_success = batch.Run();
 
-			batch.WriteLine(Line, FenbeliaMessageType.log);
-			batch.WriteLine("------>Bitte drücken sie return/enter", FenbeliaMessageType.log);
+			batch.WriteLine(Line, FenbeliaMessageType.Normal);
+			batch.WriteLine("------>Bitte drücken sie return/enter", FenbeliaMessageType.Normal);
 			// The prompt is still written in silent mode, but the wait for input is skipped so
 			// unattended callers are not blocked.
 			if (!batch.CmdLine.Silent)
@@ -39,22 +39,22 @@ namespace Siemens.Fenbelia.IEC61850Bat
 				return 0;
 			}
 
-			  // no devices in the project
-			if ((batch.StartupErr & StartupError.NoDevicesInProject) == StartupError.NoDevicesInProject)
+			  // station not up to date
+			if ((batch.StartupErr & StartupError.StationNotUpToDate) == StartupError.StationNotUpToDate)
 			{
 				batch.ConsoleTrace("Return code: 4 = Station is not up to date, Syskon must be started before Ex/Import", "Return code");
 				return 4;
 			}
 
-			  // unknown types in scd file
-			if ((batch.StartupErr & StartupError.UnknownDevice) == StartupError.UnknownDevice)
+			  // unknown GARLALIN devices in scd file
+			if ((batch.StartupErr & StartupError.UnknownGARLALINDevices) == StartupError.UnknownGARLALINDevices)
 			{
 				batch.ConsoleTrace("Return code: 3 = Devices unknown in the FENBELIA Project found in the SCD-File, including GARLALIN devices.", "Return code");
 				return 3;
 			}
 
-			 // unknown types in project
-			if ((batch.StartupErr & StartupError.UnknownDevicesInProject) == StartupError.UnknownDevicesInProject)
+			 // unknown 3rd party devices in scd file
+			if ((batch.StartupErr & StartupError.Unknown3rdPartyDevices) == StartupError.Unknown3rdPartyDevices)
 			{
 				batch.ConsoleTrace("Return code: 2 = Devices unknown in the FENBELIA Project found in the SCD-File. No GARLALIN devices affected.", "Return code");
 				return 2;
@@ -111,15 +111,15 @@ namespace Siemens.Fenbelia.IEC61850Bat
 			}
 
 			VerboseInit();
-			WriteLine(MessageBox.GetText("Batch.Init"), FenbeliaMessageType.log);
+			WriteLine(MessageBox.GetText("Batch.Init"), FenbeliaMessageType.Normal);
 
 			if (! SclFileManager.Instance.ProjectFile.AnalyzeProjectFile(CmdLine.ProjectFilePath))
 			{
-				WriteLine(MessageBox.GetText("Batch.FehlerProjektdatei"), FenbeliaMessageType.error);
+				WriteLine(MessageBox.GetText("Batch.FehlerProjektdatei"), FenbeliaMessageType.Error);
 				// In silent mode the section is left open, matching the rule that silent runs
 				// write nothing interactive.
 				if (!CmdLine.Silent)
-					SharedReporterPage.EndSection(string.Empty, FenbeliaMessageType.error);
+					SharedReporterPage.EndSection(string.Empty, FenbeliaMessageType.Error);
 				return false;
 			}
 			StartupStrategy startupMode = null;
@@ -141,15 +141,15 @@ namespace Siemens.Fenbelia.IEC61850Bat
 			}
 			else 
 			{
-				WriteLine(MessageBox.GetText("Batch.ModusNichtImp"), FenbeliaMessageType.alert);
+				WriteLine(MessageBox.GetText("Batch.ModusNichtImp"), FenbeliaMessageType.Warning);
 				if (!CmdLine.Silent)
-					SharedReporterPage.EndSection(string.Empty, FenbeliaMessageType.alert);
+					SharedReporterPage.EndSection(string.Empty, FenbeliaMessageType.Warning);
 				return false;
 			}
 
 			bool success = SclFileManager.Instance.Startup(startupMode);
 
-			// ErrorFlags are copied only on failure, so StartupErr stays OK after success and Main
+			// ErrorFlags are copied only on failure, so StartupErr stays Success after success and Main
 			// reads it only when Run returned false.
 			if (!success)
 				StartupErr = startupMode.ErrorFlags;
@@ -196,13 +196,13 @@ namespace Siemens.Fenbelia.IEC61850Bat
 		{
 			if (!CmdLine.Valid)
 			{
-				WriteLine(MessageBox.GetText("Batch.Modus"), FenbeliaMessageType.log);
-				WriteLine(Line, FenbeliaMessageType.log);
-				WriteLine(MessageBox.GetText("Batch.ArgumenteFalsch"), FenbeliaMessageType.error);
-				WriteLine(MessageBox.GetText("Batch.Verwendung1"), FenbeliaMessageType.log);
-				WriteLine(MessageBox.GetText("Batch.Verwendung2"), FenbeliaMessageType.log);
-				WriteLine(Line, FenbeliaMessageType.log);
-				WriteLine(MessageBox.GetText("Batch.KeineAktion"), FenbeliaMessageType.error, true);
+				WriteLine(MessageBox.GetText("Batch.Modus"), FenbeliaMessageType.Normal);
+				WriteLine(Line, FenbeliaMessageType.Normal);
+				WriteLine(MessageBox.GetText("Batch.ArgumenteFalsch"), FenbeliaMessageType.Error);
+				WriteLine(MessageBox.GetText("Batch.Verwendung1"), FenbeliaMessageType.Normal);
+				WriteLine(MessageBox.GetText("Batch.Verwendung2"), FenbeliaMessageType.Normal);
+				WriteLine(Line, FenbeliaMessageType.Normal);
+				WriteLine(MessageBox.GetText("Batch.KeineAktion"), FenbeliaMessageType.Error, true);
 			}
 			else
 			{
@@ -216,22 +216,22 @@ namespace Siemens.Fenbelia.IEC61850Bat
 				if (CmdLine.ScdImport)
 					temp += MessageBox.GetText("Batch.AktiverModus2");
 
-				WriteLine(temp, FenbeliaMessageType.log);
-				WriteLine(Line, FenbeliaMessageType.log);
+				WriteLine(temp, FenbeliaMessageType.Normal);
+				WriteLine(Line, FenbeliaMessageType.Normal);
 
 				temp = MessageBox.GetText("Batch.ProjDatei");
-				WriteLine(temp + CmdLine.ProjectFilePath, FenbeliaMessageType.log);
+				WriteLine(temp + CmdLine.ProjectFilePath, FenbeliaMessageType.Normal);
 
 				temp = MessageBox.GetText("Batch.SCDDatei");
-				WriteLine(temp + CmdLine.ScdPath, FenbeliaMessageType.log);
-				WriteLine(Line, FenbeliaMessageType.log);
+				WriteLine(temp + CmdLine.ScdPath, FenbeliaMessageType.Normal);
+				WriteLine(Line, FenbeliaMessageType.Normal);
 			}
 		}
 		#endregion methods
 		#region variables
 
 		private CommandLine _cmdLine = new CommandLine();
-		private StartupError _startupErr = StartupError.OK;
+		private StartupError _startupErr = StartupError.Success;
 
 		// merker fur wegschreiben einer neuen section
 		private bool m_IsFirstLine = true;
@@ -361,9 +361,9 @@ namespace Siemens.Fenbelia.IEC61850Bat
 				// 1, because the later "-xx" parts fall into group 2.
 				System.Text.RegularExpressions.Match match = System.Text.RegularExpressions.Regex.Match(arg, @"^/L:([a-zA-Z]*-[a-zA-Z]*)(-[a-zA-Z]*)*$",
 					System.Text.RegularExpressions.RegexOptions.Multiline); 
-				// Regex.Match never returns null, and Groups.Count is always at least 2 for this
-				// pattern, so this test passes for every argument; only Groups[1] of a successful
-				// match holds a language such as "de-DE".
+				// Regex.Match never returns null; a failed match is Match.Empty, whose Groups.Count
+				// is 1, so this test passes only for an argument that matches, and Groups[1] then
+				// holds a language such as "de-DE".
 				if (match != null && match.Groups.Count > 1)
 				{
 					// Argument hat richtiges Format im Stil /L:de-DE
@@ -373,8 +373,7 @@ namespace Siemens.Fenbelia.IEC61850Bat
 			}
 
 			// Removal happens after the loop because an ArrayList may not be changed while foreach
-			// enumerates it; Remove drops only the first equal entry, so a flag given twice still
-			// leaves one copy in args.
+			// enumerates it; every occurrence was queued, so a flag given twice is removed twice.
 			foreach (string arg in argsToBeRemoved)
 			{
 				Trace.WriteLineIf(s_traceSwitch.TraceError, arg, "CommandLine"); 

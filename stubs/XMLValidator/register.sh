@@ -11,8 +11,13 @@ here="$(cd "$(dirname "$0")" && pwd)"
 dir="$(readlink -m "${1:-$here/bin/Debug/net48}")"
 [ -f "$dir/XMLValidator.exe" ] || echo "register.sh: no XMLValidator.exe in $dir yet (build stubs/XMLValidator first)" >&2
 export XMLVALIDATOR_DIR="$dir/"
-csharp -e 'var key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"Software\Siemens\Fenbelia4\Programme");
-key.SetValue("XMLValidator", System.Environment.GetEnvironmentVariable("XMLVALIDATOR_DIR"));
-key.SetValue("XMLSchema", System.Environment.GetEnvironmentVariable("XMLVALIDATOR_DIR"));
-key.Close();'
+csharp -e 'try {
+	var key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"Software\Siemens\Fenbelia4\Programme");
+	key.SetValue("XMLValidator", System.Environment.GetEnvironmentVariable("XMLVALIDATOR_DIR"));
+	key.SetValue("XMLSchema", System.Environment.GetEnvironmentVariable("XMLVALIDATOR_DIR"));
+	key.Close();
+} catch (System.Exception e) {
+	System.Console.Error.WriteLine("register.sh: " + e.Message + " (run as root, or export MONO_REGISTRY_PATH=<writable folder>)");
+	System.Environment.Exit(1);
+}'
 echo "HKLM\\Software\\Siemens\\Fenbelia4\\Programme: XMLValidator = XMLSchema = $XMLVALIDATOR_DIR (registry: ${MONO_REGISTRY_PATH:-/etc/mono/registry})"

@@ -237,7 +237,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 				return false;
 			}
 			
-			ied = connAP.RefAccessPoint.get_Parent(SclClassIdNet.ied) as SclIED;
+			ied = connAP.RefAccessPoint.get_Parent(SclClassIdNet.IED) as SclIED;
 
 			if (ied == null)
 			{

@@ -443,7 +443,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 			SclSCL tmp = theSclFile.CreateSclContainer(SclClassIdNet.SCL, -1) as SclSCL;
 			// The private's content is parsed into a separate, throwaway SCL tree, so reading it
 			// does not touch the project file.
-			tmp.ReadFromString(priv.Content, Siemens.Garlalin.XmlParserNET.FileFormatNet.FENBELIA55);
+			tmp.ReadFromString(priv.Content, Siemens.Garlalin.XmlParserNET.FileFormatNet.Utf8);
 
 			RecursiveRemoveSclItem recRemSclItemCmd = new RecursiveRemoveSclItem();
 			if (!recRemSclItemCmd.Initialize (priv))

@@ -1,12 +1,9 @@
 using System;
 using Siemens.EVDAVIO;
 using Siemens.EVDAVIO.CommandHandling;
-using Siemens.Garlalin.DataPolicy;
 using Siemens.Garlalin.SclNET;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using Siemens.Fenbelia.IEC61850Logic.ProjectFile;
-using Siemens.Fenbelia.IEC61850ProvisioningProxy;
-using WorkFlowHandling;
 
 namespace Siemens.Fenbelia.IEC61850Logic.Commands
 {
@@ -23,7 +20,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
         /// serialized and resolved again in Execute and Undo.
         /// </summary>
         private SclIdStructNet[] m_parentPath = null;
-        private SclClassIdNet m_type = SclClassIdNet._NOTHING;
+        private SclClassIdNet m_type = SclClassIdNet.NONE;
         private SclIdStructNet[] m_newChildPath = null;
         /// <summary>
         /// Not serialized; after deserialization the element is reached only through
@@ -181,7 +178,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             SclErrorNet errorCode = parent.DeleteChild((SclContainer)newElement);
             // On a delete error the command keeps its executed state and the reference remains
             // set.
-            if (errorCode != SclErrorNet.NONE)
+            if (errorCode != SclErrorNet.Ok)
             {
                 Trace.WriteLineIf(s_traceSwitch.TraceVerbose, "Rückgängig erfolgreich von -> Elements: Typ:" + m_type.ToString() + " unterhalb von " + parent.NameId +"Konte nicht wieder entfernt werden: " + errorCode.ToString(), "AddSclItem");
                 return false;

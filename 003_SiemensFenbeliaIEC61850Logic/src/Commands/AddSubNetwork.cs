@@ -1,11 +1,9 @@
 using System;
 using Siemens.EVDAVIO;
 using Siemens.EVDAVIO.CommandHandling;
-using Siemens.Garlalin.DataPolicy;
 using Siemens.Garlalin.SclNET;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using Siemens.Fenbelia.IEC61850Logic.ProjectFile;
-using WorkFlowHandling;
 
 namespace Siemens.Fenbelia.IEC61850Logic.Commands
 {
@@ -157,7 +155,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             // Neues Subnetz entfernen
             SclErrorNet errorCode = comm.DeleteChild((SclContainer)newSubnet);
             // On failure the command stays executed and NewSubnet keeps its reference.
-            if (errorCode != SclErrorNet.NONE)
+            if (errorCode != SclErrorNet.Ok)
             {
                 Trace.WriteLineIf(s_traceSwitch.TraceVerbose, "Subnetz konnte beim Undo nicht entfernt werden", "AddSubnetwork");
                 return false;

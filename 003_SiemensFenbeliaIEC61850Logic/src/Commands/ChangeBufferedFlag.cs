@@ -82,7 +82,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 				foreach (SclReportControl reportCtrl in app.ReportControls)
 				{
 					ChangeSclItemProperty changeBool = new ChangeSclItemProperty();
-					if (!changeBool.Initialize(reportCtrl, buffered ? "true" : "false", SclNameIdNet.sclfBuffered))
+					if (!changeBool.Initialize(reportCtrl, buffered ? "true" : "false", SclNameIdNet.buffered))
 					{
 						return false;
 					}
@@ -90,7 +90,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 
 					ChangeSclItemProperty changeReference = new ChangeSclItemProperty();
 					string newReference = TextHelper.CreateReportControlReference(reportCtrl, buffered);
-					if (!changeReference.Initialize(reportCtrl, newReference, SclNameIdNet.sclfRptID))
+					if (!changeReference.Initialize(reportCtrl, newReference, SclNameIdNet.rptID))
 					{
 						return false;
 					}

@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Collections;
 using Siemens.Garlalin.SclNET;
 
-using Siemens.Fenbelia.IEC61850Logic.EnumNames;
 using Siemens.EVDAVIO.CommandHandling;
 
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;

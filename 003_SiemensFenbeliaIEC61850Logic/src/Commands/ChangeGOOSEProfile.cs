@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Siemens.EVDAVIO.CommandHandling;
 
 using Siemens.Garlalin.SclNET;
-using Siemens.Fenbelia.IEC61850Logic.CommandManager;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using Siemens.Fenbelia.IEC61850Logic.Control;
@@ -67,7 +66,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 
             foreach (SclDataSet dataSet in app.DataSets)
             {
-                SclIED ied = dataSet.get_Parent(SclClassIdNet.scl_ied) as SclIED;
+                SclIED ied = dataSet.get_Parent(SclClassIdNet.IED) as SclIED;
                 if (ied != null && !m_IEDs2Update.Contains(ied.name))
                 {
                     m_IEDs2Update.Add(ied.name);
@@ -133,14 +132,14 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                     // MaxTime and MinTime are written through ChangeSclItemProperty as text, after
                     // the blocks are sure to exist, so undo can restore the old values.
                     ChangeSclItemProperty cmdMaxTime = new ChangeSclItemProperty();
-                    if (!cmdMaxTime.Initialize(gse, profile.MaxTime.ToString(), SclNameIdNet.mCommand_MaxTime))
+                    if (!cmdMaxTime.Initialize(gse, profile.MaxTime.ToString(), SclNameIdNet.MaxTime))
                     {
                         success = false; break;
                     }
                     EnqueueCommand(cmdMaxTime);
 
                     ChangeSclItemProperty cmdMinTime = new ChangeSclItemProperty();
-                    if (!cmdMinTime.Initialize(gse, profile.MinTime.ToString(), SclNameIdNet.mCommand_MinTime))
+                    if (!cmdMinTime.Initialize(gse, profile.MinTime.ToString(), SclNameIdNet.MinTime))
                     {
                         success = false; break;
                     }

@@ -3,7 +3,6 @@ using System.Collections;
 using Siemens.EVDAVIO.CommandHandling;
 using Siemens.Garlalin.SclNET;
 using Siemens.Fenbelia.IEC61850Logic.ProjectFile;
-using Siemens.Fenbelia.IEC61850Logic.CommandManager;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using Siemens.Fenbelia.IEC61850Logic.SclCheck;

@@ -1,7 +1,6 @@
 using System;
 using Siemens.EVDAVIO.CommandHandling;
 using Siemens.Garlalin.SclNET;
-using Siemens.Fenbelia.IEC61850Logic.CommandManager;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using Siemens.EVDAVIO;
 
@@ -86,7 +85,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             // up holding the last match's content.
             foreach (Scl child in parentCastedStrongly.Children)
             {
-                if (child.IsClass(SclClassIdNet.scl_private))
+                if (child.IsClass(SclClassIdNet.Private))
                 {
                     privateObject = (SclPrivate)child;
                     // A direct cast throws on a wrong type and never gives null, so this branch
@@ -109,7 +108,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             {
                 // Created only when no private of this type exists; its path is kept so Undo
                 // deletes it rather than blanking it.
-                privateObject = (SclPrivate)parentCastedStrongly.CreateSclContainer(SclClassIdNet.scl_private, -1);
+                privateObject = (SclPrivate)parentCastedStrongly.CreateSclContainer(SclClassIdNet.Private, -1);
                 if (privateObject == null)
                 {
                     return false;
@@ -155,7 +154,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             // content just before it is deleted below.
             foreach (Scl child in parentCastedStrongly.Children)
             {
-                if (child.IsClass(SclClassIdNet.scl_private))
+                if (child.IsClass(SclClassIdNet.Private))
                 {
                     privateObject = (SclPrivate)child;
                     if (privateObject == null)
@@ -182,7 +181,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                     return false;
                 }
                 SclErrorNet delErr = parentCastedStrongly.DeleteChild(childCastedStrongly);
-                if (delErr != SclErrorNet.NoError)
+                if (delErr != SclErrorNet.Ok)
                 {
                     Trace.WriteLineIf(s_traceSwitch.TraceError, "Rückgängig fehlgeschlagen. Das Kind konnte nicht gelöscht werden", "ChangeNetworkPrivates");
                     return false;

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using Siemens.EVDAVIO.CommandHandling;
 using Siemens.Garlalin.SclNET;
-using Siemens.Fenbelia.IEC61850Logic.CommandManager;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using Siemens.EVDAVIO;
 
@@ -139,7 +138,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             // one's content.
             foreach (Scl child in parentCastedStrongly.Children)
             {
-                if (child.IsClass(SclClassIdNet.scl_p))
+                if (child.IsClass(SclClassIdNet.P))
                 {
                     pObject = (SclP)child;
                     if (pObject == null)
@@ -153,7 +152,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                         // ebenso MSI3 compliance update of XSD type for private(type,XSD type) mechanism
                         if (XmlConstants.XsiTypes.ContainsKey(m_PType))
                         {
-                            pObject.set_Value(SclNameIdNet.mEnum_xsi_type,
+                            pObject.set_Value(SclNameIdNet.Xsi_type,
                                     XmlConstants.XsiTypes[m_PType] as string);
                         }
                         typeFound = true;
@@ -166,7 +165,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             {
                 // If the type is not present, a new P is created and its path recorded; Undo
                 // deletes it by that path, because a P has no path of its own until it exists.
-                pObject = (SclP)parentCastedStrongly.CreateSclContainer(SclClassIdNet.scl_p, -1);
+                pObject = (SclP)parentCastedStrongly.CreateSclContainer(SclClassIdNet.P, -1);
                 if (pObject == null)
                 {
                     return false;
@@ -176,7 +175,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                 // MSI3 compliance if there is a XSD type(type, xsd:type) mechanism then set XSD type
                 if (XmlConstants.XsiTypes.ContainsKey(m_PType))
                 {
-                    pObject.set_Value(SclNameIdNet.mEnum_xsi_type,
+                    pObject.set_Value(SclNameIdNet.Xsi_type,
                             XmlConstants.XsiTypes[m_PType] as string);
                 }
                 
@@ -232,7 +231,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             SclP pObject = null;
             foreach (Scl child in parentCastedStrongly.Children)
             {
-                if (child.IsClass(SclClassIdNet.scl_p))
+                if (child.IsClass(SclClassIdNet.P))
                 {
                     pObject = (SclP)child;
                     if (pObject == null)
@@ -260,7 +259,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                     return false;
                 }
                 SclErrorNet delErr = parentCastedStrongly.DeleteChild(pObjectCastedStrongly);
-                if (delErr != SclErrorNet.NoError)
+                if (delErr != SclErrorNet.Ok)
                 {
                     Trace.WriteLineIf(s_traceSwitch.TraceError, "Rückgängig fehlgeschlagen. Das Kind konnte nicht gelöscht werden", "ChangeNetworkPrivates");
                     return false;

@@ -1,6 +1,5 @@
 using System;
 using Siemens.EVDAVIO.CommandHandling;
-using Siemens.Fenbelia.IEC61850Logic.CommandManager;
 using Siemens.Garlalin.SclNET;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 

@@ -3,7 +3,6 @@ using System;
 
 using Siemens.EVDAVIO.CommandHandling;
 using Siemens.Garlalin.SclNET;
-using Siemens.Fenbelia.IEC61850Logic.CommandManager;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 
 namespace Siemens.Fenbelia.IEC61850Logic.Commands

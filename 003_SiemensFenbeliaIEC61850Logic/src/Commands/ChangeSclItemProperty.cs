@@ -80,12 +80,12 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 
             // there is a problem with the propertiy "ConnectedAP.name". According to the IEC 61850 spec, this property doesn't
             // officially exist. Therefore we have to create one if the user wants to change this property...
-            if ((NameId == SclNameIdNet.ConnectedAPNameProperty)
-                && (item.get_ChildByNameId(SclNameIdNet.ConnectedAPNameProperty) == null))
+            if ((NameId == SclNameIdNet.Text)
+                && (item.get_ChildByNameId(SclNameIdNet.Text) == null))
             {
                 // The text child is created at once, not during Execute, so Undo does not remove
                 // it again and it stays in the model.
-                item.CreateSclContainer( SclClassIdNet.SclTextClass );
+                item.CreateSclContainer( SclClassIdNet.Text );
             }
             return true;
         }
@@ -101,7 +101,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 
             // The typed branches write a fixed unit with the value; they only change an existing
             // child and never create a missing one.
-            if (m_PropertyNameId == SclNameIdNet.ConnectedAPNameProperty)
+            if (m_PropertyNameId == SclNameIdNet.Text)
             {
                 SclText newText = sclContainer.get_ChildByNameId(m_PropertyNameId) as SclText;
                 if (newText != null)
@@ -111,7 +111,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                     newText.Content = m_newValue;
                 }
             }
-            else if (m_PropertyNameId == SclNameIdNet.GSEMinimalTime)
+            else if (m_PropertyNameId == SclNameIdNet.MinTime)
             {
                 SclMinTime minTime = sclContainer.get_ChildByNameId(m_PropertyNameId) as SclMinTime;
                 if (minTime != null)
@@ -124,7 +124,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                     minTime.multiplier = "m";
                 }
             }
-            else if (m_PropertyNameId == SclNameIdNet.GSEMaximalTime)
+            else if (m_PropertyNameId == SclNameIdNet.MaxTime)
             {
                 SclMaxTime maxTime = sclContainer.get_ChildByNameId(m_PropertyNameId) as SclMaxTime;
                 if (maxTime != null)
@@ -135,7 +135,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                     maxTime.multiplier = "m";
                 }
             }
-            else if (m_PropertyNameId == SclNameIdNet.VoltageOfPhysConn)
+            else if (m_PropertyNameId == SclNameIdNet.Voltage)
             {
                 SclVoltage voltage = sclContainer.get_ChildByNameId(m_PropertyNameId) as SclVoltage;
                 if (voltage != null)
@@ -147,7 +147,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                     voltage.unit = "V";
                 }
             }
-            else if (m_PropertyNameId == SclNameIdNet.BitRateOfPhysConn)
+            else if (m_PropertyNameId == SclNameIdNet.BitRate)
             {
                 SclBitRate bitRate = sclContainer.get_ChildByNameId(m_PropertyNameId) as SclBitRate;
                 if (bitRate != null)
@@ -197,7 +197,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             if (sclContainer == null)
                 return false;
 
-            if (m_PropertyNameId == SclNameIdNet.ConnectedAPNameProperty)
+            if (m_PropertyNameId == SclNameIdNet.Text)
             {
                 SclText newText = sclContainer.get_ChildByNameId(m_PropertyNameId) as SclText;
                 if (newText != null)
@@ -205,7 +205,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                     newText.Content = m_oldValue;
                 }
             }
-            else if (m_PropertyNameId == SclNameIdNet.GSEMinimalTime)
+            else if (m_PropertyNameId == SclNameIdNet.MinTime)
             {
                 SclMinTime minTime = sclContainer.get_ChildByNameId(m_PropertyNameId) as SclMinTime;
                 if (minTime != null)
@@ -213,7 +213,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                     minTime.Content = m_oldValue;
                 }
             }
-            else if (m_PropertyNameId == SclNameIdNet.GSEMaximalTime)
+            else if (m_PropertyNameId == SclNameIdNet.MaxTime)
             {
                 SclMaxTime maxTime = sclContainer.get_ChildByNameId(m_PropertyNameId) as SclMaxTime;
                 if (maxTime != null)
@@ -221,7 +221,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                     maxTime.Content = m_oldValue;
                 }
             }
-            else if (m_PropertyNameId == SclNameIdNet.VoltageOfPhysConn)
+            else if (m_PropertyNameId == SclNameIdNet.Voltage)
             {
                 SclVoltage voltage = sclContainer.get_ChildByNameId(m_PropertyNameId) as SclVoltage;
                 if (voltage != null)
@@ -229,7 +229,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                     voltage.Content = m_oldValue;
                 }
             }
-            else if (m_PropertyNameId == SclNameIdNet.BitRateOfPhysConn)
+            else if (m_PropertyNameId == SclNameIdNet.BitRate)
             {
                 SclBitRate bitRate = sclContainer.get_ChildByNameId(m_PropertyNameId) as SclBitRate;
                 if (bitRate != null)

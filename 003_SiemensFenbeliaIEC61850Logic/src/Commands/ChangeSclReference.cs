@@ -67,7 +67,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             // command still reports success and raises the change event.
             switch (((Garlalin.SclNET.Scl)sclContainer).ClassId)
             {
-                case SclClassIdNet.SclLNodeClass:
+                case SclClassIdNet.LNode:
                     {
                         SclLNBase refLNBase = refTargetContainer as SclLNBase;
                         SclLNode lNode = sclContainer as SclLNode;
@@ -81,7 +81,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                         }
                         break;
                     }
-                case SclClassIdNet.TerminalClass:
+                case SclClassIdNet.Terminal:
                     {
                         SclTerminal terminal = sclContainer as SclTerminal;
                         SclConnectivityNode refConNode = refTargetContainer as SclConnectivityNode;
@@ -118,7 +118,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 
             switch (((Garlalin.SclNET.Scl)sclContainer).ClassId)
             {
-                case SclClassIdNet.SclLNodeClass:
+                case SclClassIdNet.LNode:
                     {
                         SclLNBase refLNBase = oldRefTargetContainer as SclLNBase;
                         SclLNode lNode = sclContainer as SclLNode;
@@ -130,7 +130,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                         // returns to being unreferenced.
                         if (lNode != null && refLNBase == null)
                         {
-                            SclRef refLN = sclContainer.get_ChildByNameId(SclNameIdNet.RefLNClass) as SclRef;
+                            SclRef refLN = sclContainer.get_ChildByNameId(SclNameIdNet.LNRef) as SclRef;
                             if (refLN != null)
                             {
                                 refLN.RefSclContainer = null;
@@ -138,7 +138,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                         }
                         break;
                     }
-                case SclClassIdNet.TerminalClass:
+                case SclClassIdNet.Terminal:
                     {
                         SclTerminal terminal = sclContainer as SclTerminal;
                         SclConnectivityNode refConNode = oldRefTargetContainer as SclConnectivityNode;
@@ -148,9 +148,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                         }
                         if (terminal != null && refConNode == null)
                         {
-                            // The terminal's reference child is looked up under RefLNClass, the
-                            // same name id used for the LNode case.
-                            SclRef refCon = sclContainer.get_ChildByNameId(SclNameIdNet.RefLNClass) as SclRef;
+                            // The terminal's reference child is its connectivity node reference.
+                            SclRef refCon = sclContainer.get_ChildByNameId(SclNameIdNet.ConNodeRef) as SclRef;
                             if (refCon != null)
                             {
                                 refCon.RefSclContainer = null;

@@ -28,7 +28,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 
         public bool Initialize(SclSubNetwork subnet, string newName)
         {
-            if (m_ChangeSclSubnetProperty.Initialize(subnet, newName, SclNameIdNet.SCLSubNetworkName) == false)
+            if (m_ChangeSclSubnetProperty.Initialize(subnet, newName, SclNameIdNet.name) == false)
                 return false;
             // Read before Execute runs, while the subnet still has its old name; Execute and Undo
             // look the subnet up by name.

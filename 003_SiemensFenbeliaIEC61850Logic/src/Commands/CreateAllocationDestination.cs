@@ -125,10 +125,10 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 
             // A DOI yields its underlying DO, so both paths give the same DO type for the lookups
             // below.
-            if (anyContainer.ClassId == SclClassIdNet.cDO)
+            if (anyContainer.ClassId == SclClassIdNet.DO)
                 return anyContainer as SclDO;
 
-            if (anyContainer.ClassId == SclClassIdNet.cDOI)
+            if (anyContainer.ClassId == SclClassIdNet.DOI)
                 return (anyContainer as SclDOI).DO;
 
             return null;

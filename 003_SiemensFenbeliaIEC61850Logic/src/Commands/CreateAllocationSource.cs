@@ -219,7 +219,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             {
                 foreach (LConnection conn in alloc.LConnections)
                 {
-                    if (null != conn.Destination && ((Scl)conn.Destination).ClassId == SclClassIdNet.C_PRV)
+                    if (null != conn.Destination && ((Scl)conn.Destination).ClassId == SclClassIdNet.Private)
                         destPrivateList.Add(conn.Destination);
                 }
             }

@@ -5,13 +5,11 @@ using Siemens.EVDAVIO;
 using Siemens.EVDAVIO.CommandHandling;
 
 using Siemens.Fenbelia.IEC61850Msg;
-using Siemens.Fenbelia.IEC61850Contracts;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
 
 using Siemens.Garlalin.SclNET;
 
-using IEC61850Logic.Properties;
 
 namespace Siemens.Fenbelia.IEC61850Logic.Commands
 {

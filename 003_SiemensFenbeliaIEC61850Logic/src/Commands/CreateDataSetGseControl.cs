@@ -5,14 +5,12 @@ using Siemens.EVDAVIO;
 using Siemens.EVDAVIO.CommandHandling;
 
 using Siemens.Fenbelia.IEC61850Msg;
-using Siemens.Fenbelia.IEC61850Contracts;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
 using Siemens.Fenbelia.IEC61850Logic.ConfPresets;
 
 using Siemens.Garlalin.SclNET;
 
-using IEC61850Logic.Properties;
 
 namespace Siemens.Fenbelia.IEC61850Logic.Commands
 {
@@ -168,10 +166,10 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 
             // The deletions stop at the first failure, and the objects already deleted are not
             // restored.
-            if (dataSet.Parent.DeleteChild(dataSet) != SclErrorNet.S_OK ||
-                gse.Parent.DeleteChild(gse) != SclErrorNet.S_OK ||
-                gseControl.Parent.DeleteChild(gseControl) != SclErrorNet.S_OK ||
-                privGSE.Parent.DeleteChild(privGSE) != SclErrorNet.S_OK)
+            if (dataSet.Parent.DeleteChild(dataSet) != SclErrorNet.Ok ||
+                gse.Parent.DeleteChild(gse) != SclErrorNet.Ok ||
+                gseControl.Parent.DeleteChild(gseControl) != SclErrorNet.Ok ||
+                privGSE.Parent.DeleteChild(privGSE) != SclErrorNet.Ok)
             {
                 return false;
             }
@@ -282,7 +280,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 
             priv.type = "Siemens-Application-GSEControl";
 
-            priv.set_Value(SclNameIdNet.@private, content);
+            priv.set_Value(SclNameIdNet.Private, content);
 
             Trace.WriteLineIf(s_traceSwitch.TraceInfo,
                 "Private des GSE im ConnAP erfolgreich erzeugt und initialisisert");

@@ -10,7 +10,6 @@ using Siemens.Fenbelia.IEC61850Logic.Helpers;
 
 using Siemens.Garlalin.SclNET;
 
-using IEC61850Logic.Properties;
 
 namespace Siemens.Fenbelia.IEC61850Logic.Commands
 {
@@ -149,7 +148,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 
 			// The private is deleted before the block is recycled, because the private is looked
 			// up from that block.
-			if (priv.Parent.DeleteChild(priv) != SclErrorNet.S_OK)
+			if (priv.Parent.DeleteChild(priv) != SclErrorNet.Ok)
 			{
 				return false;
 			}
@@ -163,7 +162,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             // A data set that the caller supplied is kept, and only a data set this command
             // created is deleted.
             if (!m_existingDataSetUsed &&
-                dataSet.Parent.DeleteChild(dataSet) != SclErrorNet.S_OK)
+                dataSet.Parent.DeleteChild(dataSet) != SclErrorNet.Ok)
             {
                 return false;
             }

@@ -9,7 +9,6 @@ using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
 using Siemens.Fenbelia.IEC61850Logic.ConfPresets;
 
 using Siemens.Garlalin.SclNET;
-using IEC61850Logic.Properties;
 
 namespace Siemens.Fenbelia.IEC61850Logic.Commands
 {
@@ -132,7 +131,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             }
             // The entry is deleted before the subnetwork is resolved. If that lookup fails, Undo
             // reports failure even though the entry is already gone.
-            if (priv.Parent.DeleteChild(priv) != SclErrorNet.S_OK)
+            if (priv.Parent.DeleteChild(priv) != SclErrorNet.Ok)
             {
                 return false;
             }

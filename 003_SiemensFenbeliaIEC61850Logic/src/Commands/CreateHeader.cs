@@ -35,7 +35,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             // Undo deletes the station's current header object, whichever object that is, and
             // m_IsExecuted is not reset here.
             SclErrorNet err = SclObjectFinder.ScdScl.DeleteChild(HeaderTools.Header);
-            if (err != SclErrorNet.S_OK)
+            if (err != SclErrorNet.Ok)
             {
                 EVDAVIO.Trace.WriteLineIf(s_traceSwitch.TraceVerbose, "Stations Header anlegen konnte nicht rückgängig gemacht werden:" + err.ToString(), "CreateHeader.Undo");
                 return false;

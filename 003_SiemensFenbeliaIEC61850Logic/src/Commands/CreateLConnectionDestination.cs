@@ -145,7 +145,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             {
                 return false;
             }
-            if (extRef.Parent.DeleteChild(extRef) != SclErrorNet.NoError)
+            if (extRef.Parent.DeleteChild(extRef) != SclErrorNet.Ok)
             {
                 return false;
             }
@@ -160,7 +160,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             SclInputs inputs = SclObjectFinder.ResolveIdStructArray(m_InputsPath) as SclInputs;
             if (inputs != null)
             {
-                if (inputs.Parent.DeleteChild(inputs) != SclErrorNet.NoError)
+                if (inputs.Parent.DeleteChild(inputs) != SclErrorNet.Ok)
                 {
                     return false;
                 }
@@ -204,19 +204,19 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             SclLNBase sourceLnBase = sourceObj.LNBase;
             
             extRef.RefLNBase = sourceLnBase;
-            extRef.set_Value(SclNameIdNet.AttributName_doName, sourceObj.DoName);
+            extRef.set_Value(SclNameIdNet.doName, sourceObj.DoName);
                 
             // intAddr is written only when the destination yields a non-empty address. daName is
             // written only when the source names a data attribute.
             string intAdr = TextHelper.CreateIntAdr(destObj);
             if (intAdr != string.Empty)
             {
-                extRef.set_Value(SclNameIdNet.AttributName_intAddr, intAdr);
+                extRef.set_Value(SclNameIdNet.intAddr, intAdr);
             }
 
             if (sourceObj.DaName != string.Empty)
             {
-                extRef.set_Value(SclNameIdNet.AttributName_daName, sourceObj.DaName);
+                extRef.set_Value(SclNameIdNet.daName, sourceObj.DaName);
             }
             return extRef;
         }

@@ -89,7 +89,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             SclPrivate sclprivate = SclObjectFinder.ResolveIdStructArray(m_PrivatePath) as SclPrivate;
             // Undo fails if the Private cannot be found, for example when it was removed outside
             // this command.
-            if (sclprivate == null || sclprivate.Parent.DeleteChild(sclprivate) != SclErrorNet.NoError)
+            if (sclprivate == null || sclprivate.Parent.DeleteChild(sclprivate) != SclErrorNet.Ok)
             {
                 return false;
             }

@@ -94,7 +94,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                 DataSetTools.UnsetModifiedFlag(fcda.Parent as SclDataSet);
             }
 
-            if (fcda.Parent.DeleteChild(fcda) != SclErrorNet.NoError)
+            if (fcda.Parent.DeleteChild(fcda) != SclErrorNet.Ok)
             {
                 return false;
             }

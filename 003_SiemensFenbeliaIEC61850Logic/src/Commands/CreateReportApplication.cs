@@ -65,7 +65,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             {
                 return false;
             }
-            if (scl_private.Parent.DeleteChild(scl_private) != SclErrorNet.NoError)
+            if (scl_private.Parent.DeleteChild(scl_private) != SclErrorNet.Ok)
             {
                 return false;
             }

@@ -188,7 +188,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 			if (parentElement == null) return;
 			else if (parentElement.ClassId == SclClassIdNet.IED)
 				BasicTools.RaiseChildCountChangedEvent(new ChildCountChangedEventArgs(parentElement, ApplicationType.ReportSiemensApplication, isDeleted));
-			else if (parentElement.ClassId == SclClassIdNet.SclSubNetwork)
+			else if (parentElement.ClassId == SclClassIdNet.SubNetwork)
 				BasicTools.RaiseChildCountChangedEvent(new ChildCountChangedEventArgs(parentElement, ApplicationType.GooseSiemensApplication, isDeleted));
 		}
 		#endregion

@@ -81,12 +81,12 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 
 			switch (controlBlock.ClassId)
 			{
-				case SclClassIdNet.SCLGSEControl:
+				case SclClassIdNet.GSEControl:
 					if (!DeleteGseControl(controlBlock as SclGSEControl))
 						return false;
 					break;
 
-				case SclClassIdNet.SCLReportControl:
+				case SclClassIdNet.ReportControl:
 					if (!DeleteReportControl(controlBlock as SclReportControl))
 						return false;
 					break;
@@ -103,7 +103,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 
 			// The indexer walks up to the nearest LN ancestor; that node is the one that receives
 			// the report control again on undo.
-			SclLNBase lnBase = repControl.Parent[SclClassIdNet.SCLLN] as SclLNBase;
+			SclLNBase lnBase = repControl.Parent[SclClassIdNet.LNBase] as SclLNBase;
 			if (lnBase == null)
 				return false;
 
@@ -138,7 +138,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 
 				// The private is removed before the control is recycled, so a failure here leaves
 				// the control itself untouched.
-				if (connApPrivate.Parent.DeleteChild(connApPrivate) != SclErrorNet.Success)
+				if (connApPrivate.Parent.DeleteChild(connApPrivate) != SclErrorNet.Ok)
 					return false;
 			}
 
@@ -256,7 +256,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             //                    <P type=APPID>1234 </P> 
             //                    <P type=VLAN-PRIORITY> 4 </P> 
             //                    <P type=VLAN-ID> 3 </P> </Address>
-            foreach (SclGSE refer in SclObjectFinder.GetReferencingContainersByType(gseControl, SclClassIdNet.SCLGSE))
+            foreach (SclGSE refer in SclObjectFinder.GetReferencingContainersByType(gseControl, SclClassIdNet.GSE))
             {
                 referenceList.Add(refer);
                 // The private element may also reference the gsecontrol
@@ -296,20 +296,20 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             if (repControl == null)
                 return null;
 
-            SclAccessPoint ap = repControl.Parent[SclClassIdNet.SCLAccessPoint] as SclAccessPoint;
+            SclAccessPoint ap = repControl.Parent[SclClassIdNet.AccessPoint] as SclAccessPoint;
             if (ap == null)
                 return null;
 
-            SclLDevice inst = repControl.Parent[SclClassIdNet.SCLLDevice] as SclLDevice;
+            SclLDevice inst = repControl.Parent[SclClassIdNet.LDevice] as SclLDevice;
             if (inst == null)
                 return null;
 
-            SclLNBase lnBase = repControl.Parent[SclClassIdNet.SCLLN] as SclLNBase;
+            SclLNBase lnBase = repControl.Parent[SclClassIdNet.LNBase] as SclLNBase;
             if (lnBase == null)
                 return null;
 
             // Only ConnectedAPs that reference the control's own access point are searched.
-            foreach (SclConnectedAP currConApRef in SclObjectFinder.GetReferencingContainersByType(ap, SclClassIdNet.SCLConnectedAP))
+            foreach (SclConnectedAP currConApRef in SclObjectFinder.GetReferencingContainersByType(ap, SclClassIdNet.ConnectedAP))
             {
                 foreach (SclPrivate currConApPri in currConApRef.Privates)
                 {

@@ -75,7 +75,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 			foreach (SclRef currRefs in dataSet.RefList)
 			{
 				// only RepCtrlBlocks are currently referencing DataSets
-				if (currRefs.ClassId != SclClassIdNet.SCLRepCtrlRef)
+				if (currRefs.ClassId != SclClassIdNet.DataSetRef)
 					continue;
 
 				// The reference's parent is the report control that owns it.

@@ -87,7 +87,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 			if (cont.Children.Length-1 < m_pos)
 				m_pos = -1;
 
-			SclPrivate priv = cont.CreateSclContainer(SclClassIdNet.SCLPrivate, m_pos) as SclPrivate;
+			SclPrivate priv = cont.CreateSclContainer(SclClassIdNet.Private, m_pos) as SclPrivate;
 			if (priv == null)
 				return false;
 

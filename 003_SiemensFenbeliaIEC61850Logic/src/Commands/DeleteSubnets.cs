@@ -108,7 +108,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 			SclCommunication com = SclObjectFinder.GetCommunicationSection();
 			// The redraw event is raised even after a partial failure, so the view matches
 			// whatever was removed.
-			ChildCountChangedEventArgs	countChanged = new ChildCountChangedEventArgs(com, SclClassIdNet.SCLSubNetwork, null);
+			ChildCountChangedEventArgs	countChanged = new ChildCountChangedEventArgs(com, SclClassIdNet.SubNetwork, null);
 			BasicTools.RaiseChildCountChangedEvent(countChanged);
 			
 
@@ -141,7 +141,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 
             // trigger redrawing of subnets
             SclCommunication com = SclObjectFinder.GetCommunicationSection();
-            ChildCountChangedEventArgs	countChanged = new ChildCountChangedEventArgs(com, SclClassIdNet.SCLSubNetwork, null);
+            ChildCountChangedEventArgs	countChanged = new ChildCountChangedEventArgs(com, SclClassIdNet.SubNetwork, null);
             BasicTools.RaiseChildCountChangedEvent(countChanged);
             return success;
         }

@@ -109,7 +109,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 					ap2iptable.Count,
 					out ipList);
 
-				if (ipErr != IPErrorCode.IPAddressApproved)
+				if (ipErr != IPErrorCode.None)
 				{
 					ErrorMessage = "IPErrorCode."+ipErr.ToString();
 					m_ErrorCode = MessageBoxIcon.Error;
@@ -130,7 +130,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 					if (IPControlling.ValidateIP(
 						ap2iptable[ap],
 						SubnetworkTools.GetDefaultSubnetMask(subnet),
-						out resultIP36_48) != IPErrorCode.IPAddressApproved)
+						out resultIP36_48) != IPErrorCode.None)
 					{
 						// whether it's not approbe or not within
 						// auto adress handling, remove that

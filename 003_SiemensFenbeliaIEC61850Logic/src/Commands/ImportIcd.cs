@@ -236,7 +236,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             // is missing, one is created and its presence is checked again.
             if (SclObjectFinder.ScdScl.DataTypeTemplates == null) {
                 AddSclItem addDTT = new AddSclItem();
-                if (!addDTT.Initialize(SclObjectFinder.ScdScl, SclClassIdNet.SclDataTypeTemplates)) {
+                if (!addDTT.Initialize(SclObjectFinder.ScdScl, SclClassIdNet.DataTypeTemplates)) {
                     return false;
                 }
                 if (!addDTT.Execute()) {
@@ -353,12 +353,12 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 			}
 			// Copies the whole IED subtree into the empty IED that was just appended to the SCD.
 			SclErrorNet rtc = iedToCopyTo.Copy(iedToCopyFrom);
-			if (rtc != SclErrorNet.ERR_NONE) {
+			if (rtc != SclErrorNet.Ok) {
 				Trace.WriteLineIf(s_traceSwitch.TraceError, "Das Kopieren eines IED-Abschittes ist fehlgeschlagen:," + rtc, "Commands.ImportIcd.Execute");
 				// Removes the empty IED again so that a failed copy leaves no stray IED in the
 				// SCD.
 				SclErrorNet rtc2 = scdRoot.DeleteChild(iedToCopyTo);
-				if (rtc2 != SclErrorNet.ERR_NONE) {
+				if (rtc2 != SclErrorNet.Ok) {
 					Trace.WriteLineIf(s_traceSwitch.TraceError, "Nach dem das Kopieren eines IED-Abschittes fehlgeschlagen ist, konnte ein Element nicht mehr entfernt werden: " + rtc2, "Commands.ImportIcd.Execute");
 				}
 				return null;
@@ -458,7 +458,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 					if (SclObjectFinder.ScdScl.Communication == null) {
 						// Create a communication node
 						AddSclItem addCommunication = new AddSclItem();
-						if (!addCommunication.Initialize(SclObjectFinder.ScdScl, SclClassIdNet.SclCommunication)) {
+						if (!addCommunication.Initialize(SclObjectFinder.ScdScl, SclClassIdNet.Communication)) {
 							return false;
 						}
 						// These structural additions run through CommandManager and are not pushed
@@ -482,7 +482,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 					}
 					// Create a subnetwork
 					AddSclItem addSubnet = new AddSclItem();
-					if (!addSubnet.Initialize(SclObjectFinder.ScdScl.Communication, SclClassIdNet.SclSubNetwork)) {
+					if (!addSubnet.Initialize(SclObjectFinder.ScdScl.Communication, SclClassIdNet.SubNetwork)) {
 						return false;
 					}
 					if (!CommandManager.Instance.Execute(addSubnet)) {
@@ -603,7 +603,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 			}
 			ChangeSclItemProperty cmd = new ChangeSclItemProperty();
 			// Writes the project object name into the IED's TYPE property.
-			if (!cmd.Initialize(scdIED, iedInfo.ObjectName, SclNameIdNet.TYPE)) {
+			if (!cmd.Initialize(scdIED, iedInfo.ObjectName, SclNameIdNet.type)) {
 				return false;
 			}
 			bool isSuccess = cmd.Execute();
@@ -668,7 +668,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             {
                 // The estimate only sizes the buffer for serialisation.
                 int estimatedLength = BasicTools.EstimateXmlStringLength(icdRoot.Communication);
-                xmlData = icdRoot.Communication.WriteToString(estimatedLength, FileFormatNet.CE_NAME_SCL, true);
+                xmlData = icdRoot.Communication.WriteToString(estimatedLength, FileFormatNet.Utf8, true);
             }
             catch
             {
@@ -711,7 +711,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                     try
                     {
                         int estimatedLength = BasicTools.EstimateXmlStringLength(section);
-                        xmlData = section.WriteToString(estimatedLength, FileFormatNet.CE_NAME_SCL, true);
+                        xmlData = section.WriteToString(estimatedLength, FileFormatNet.Utf8, true);
                     }
                     catch
                     {
@@ -851,7 +851,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 				// Only the first access point of each IED is reported. An IED without access
 				// points shows as not connected.
 				if (ied.AccessPointCount > 0) {					
-					SclConnectedAP connectedAP = SclObjectFinder.GetFirstReferencingContainerByType(ied.AccessPoints[0], SclClassIdNet.SclConnectedAP) as SclConnectedAP;
+					SclConnectedAP connectedAP = SclObjectFinder.GetFirstReferencingContainerByType(ied.AccessPoints[0], SclClassIdNet.ConnectedAP) as SclConnectedAP;
 					encodedResult = CreateConnectedAPDebugString(connectedAP);
 				}
 				Trace.WriteLineIf(s_traceSwitch_ConnAP.TraceVerbose, "IED found " + ied.name + " connected to: " + encodedResult, "ImportIcd.TraceIEDAndConnAPState");

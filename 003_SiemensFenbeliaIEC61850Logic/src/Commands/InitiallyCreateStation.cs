@@ -3,11 +3,8 @@ using Siemens.Fenbelia.IEC61850Logic.ProjectFile;
 using Siemens.Fenbelia.IEC61850Logic.Helpers;
 using Siemens.Garlalin.SclNET;
 using Siemens.Fenbelia.IEC61850SharedReporterPage;
-using Siemens.EVDAVIO.IEC61850.Resources;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
-using Siemens.EVDAVIO.TraceServices;
 using Siemens.EVDAVIO.CommandHandling;
-using Siemens.EVDAVIO.SamplerControls;
 
 namespace Siemens.Fenbelia.IEC61850Logic.Commands
 {

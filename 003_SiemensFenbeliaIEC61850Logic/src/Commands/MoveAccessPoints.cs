@@ -224,7 +224,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             }
             else
             {
-                ChildCountChangedEventArgs eventargs = new ChildCountChangedEventArgs(targetSubnet, SclClassIdNet.SCL_CLASS_ID_NET_CONNECTED_AP, null);
+                ChildCountChangedEventArgs eventargs = new ChildCountChangedEventArgs(targetSubnet, SclClassIdNet.ConnectedAP, null);
                 BasicTools.RaiseChildCountChangedEvent(eventargs);
             }
 
@@ -256,7 +256,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             else
             {
                 SclSubNetwork beforesnet = SclObjectFinder.ResolveIdStructArray(m_TargetSubnet) as SclSubNetwork;
-                ChildCountChangedEventArgs eventargs = new ChildCountChangedEventArgs(beforesnet, SclClassIdNet.SCL_CLASS_ID_NET_CONNECTED_AP, null);
+                ChildCountChangedEventArgs eventargs = new ChildCountChangedEventArgs(beforesnet, SclClassIdNet.ConnectedAP, null);
                 BasicTools.RaiseChildCountChangedEvent(eventargs);
             }
             return success;

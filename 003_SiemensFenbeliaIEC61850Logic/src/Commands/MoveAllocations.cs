@@ -704,7 +704,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                 Allocation oldSourceAllocation = AllocationData.FindAllocationByAllocationData(allocationData, oldAllocations, false, true);
                 oldAllocations.Remove(oldSourceAllocation);
 
-                SclObject parent = applicationSource.GetCorrespondingParentElement();
+                SclContainer parent = applicationSource.GetCorrespondingParentElement();
 
                 // Without an old source allocation that has an LN, the source is built from the
                 // stored data. Otherwise the old allocation is passed in, so that the new entry

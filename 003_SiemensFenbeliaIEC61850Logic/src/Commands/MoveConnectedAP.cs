@@ -195,7 +195,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             if (subnet == null || connAp == null)
                 return names;
 
-            ApplicationBase[] applications = ApplicationBase.GetApplications(subnet);
+            ArrayList applications = ApplicationBase.GetApplications(subnet);
       
             foreach (ApplicationBase app in applications)
             {

@@ -84,7 +84,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             string newValue =
                 SclNaming.CreateUniqueChildNameForCopy(destContainer, sourceContainer.Id);
 
-            m_oldName = sourceContainer.get_Value(SclNameIdNet.Name);
+            m_oldName = sourceContainer.get_Value(SclNameIdNet.name);
 
             // alle Daten des zu verschiebenden Objektes in neu erzeugtes Objekt kopieren 
             if (newContainer.Copy(sourceContainer) != 0)
@@ -98,7 +98,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             // namensänderung durchführen...
             if (newContainer.ClassId != SclClassIdNet.ConnectedAP)
             {
-                Scl nameScl = newContainer.get_ChildByNameId(SclNameIdNet.Name);
+                Scl nameScl = newContainer.get_ChildByNameId(SclNameIdNet.name);
                 if (nameScl != null)
                     nameScl.Value = newValue;
             }
@@ -177,7 +177,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             // namensänderung durchführen...
             if (containerToRecreate.ClassId != SclClassIdNet.ConnectedAP)
             {
-                Scl nameScl = containerToRecreate.get_ChildByNameId(SclNameIdNet.Name);
+                Scl nameScl = containerToRecreate.get_ChildByNameId(SclNameIdNet.name);
                 if (nameScl != null)
                     nameScl.Value = newValue;
             }

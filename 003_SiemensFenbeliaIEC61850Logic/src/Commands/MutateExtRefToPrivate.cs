@@ -4,7 +4,6 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands {
     using System;
 
     using Siemens.Fenbelia.IEC61850Logic.ProjectFile;
-    using Siemens.Fenbelia.IEC61850Logic.SclModel;
     using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
     using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
     using Siemens.Fenbelia.IEC61850Msg;
@@ -314,7 +313,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands {
             if (priv == null) {
                 return false;
             }
-            if (priv.Parent.DeleteChild(priv) != SclErrorNet.SCL_NO_ERROR) {
+            if (priv.Parent.DeleteChild(priv) != SclErrorNet.Ok) {
                 return false;
             }
             m_IsExecuted = false;

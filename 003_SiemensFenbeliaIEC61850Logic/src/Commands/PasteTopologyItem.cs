@@ -62,7 +62,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 
             // Copy container
             SclErrorNet error = newContainer.Copy(childCont);
-            if (error != SclErrorNet.NoError)
+            if (error != SclErrorNet.Ok)
             {
                 // A failed copy removes the half-built container, so no partial element stays in
                 // the target.
@@ -71,7 +71,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             }
 
             // Set new name / id
-            Scl nameIdChild = newContainer.get_ChildByNameId(SclNameIdNet.Name);
+            Scl nameIdChild = newContainer.get_ChildByNameId(SclNameIdNet.name);
             // The copy carries the source's name, so the name is replaced afterwards to avoid a
             // duplicate among siblings.
             if (nameIdChild != null)
@@ -108,7 +108,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             SclClassIdNet newClassId = newContainer.ClassId;
 
             // remove new container
-            if (targetParent.DeleteChild(newContainer) != SclErrorNet.NoError)
+            if (targetParent.DeleteChild(newContainer) != SclErrorNet.Ok)
                 return false;
 
             // raise events

@@ -42,7 +42,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 			// Precondition: the resolved element has a parent.
 			Siemens.Garlalin.SclNET.SclContainer par = theElem.Parent;
 
-			if ( par.DeleteChild( theElem ) != Siemens.Garlalin.SclNET.SclErrorNet.SclNoError )
+			if ( par.DeleteChild( theElem ) != Siemens.Garlalin.SclNET.SclErrorNet.Ok )
 			{
 				return false;
 			}

@@ -55,7 +55,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 			}
 			SclContainer parent = item.Parent;
 			// An LNode item is removed entirely by the first pass, so it gets no second pass.
-			bool bMode = item.IsClass( SclClassIdNet.SclLNodeIdClass );
+			bool bMode = item.IsClass( SclClassIdNet.LNode );
 			// First pass removes only LNode elements, leaf first. The second pass then removes
 			// everything else, children before parents, so no element is removed while it still
 			// holds a reference.
@@ -83,14 +83,14 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 					continue;
 				// Reference children are neither recursed into nor removed on their own.
 				// RemoveSclItem records an element's reference itself for undo.
-				if( childContainer.IsClass( SclClassIdNet.SclRefIdClass ) == false )
+				if( childContainer.IsClass( SclClassIdNet.REF ) == false )
 					items.Add( childContainer );
 			}
 			// Children are gathered first so that removals do not change the collection being
 			// enumerated.
 			foreach( SclContainer childContainer in items )
 				RemoveRecursive( childContainer, removeOnlyTerminals );
-			if( nextItem.IsClass( SclClassIdNet.SclLNodeIdClass ) != removeOnlyTerminals )
+			if( nextItem.IsClass( SclClassIdNet.LNode ) != removeOnlyTerminals )
 				return true;
 			RemoveSclItem remove = new RemoveSclItem();
 			remove.IsLeaf = true;

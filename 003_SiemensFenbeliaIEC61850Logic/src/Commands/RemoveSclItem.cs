@@ -30,11 +30,11 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 		}
 
 		private SclIdStructNet[] m_parentPath = null;
-		private SclClassIdNet m_type = SclClassIdNet.SclNoClass;
+		private SclClassIdNet m_type = SclClassIdNet.NONE;
 		private SclIdStructNet[] m_ItemPath = null;
 		System.Collections.Hashtable m_Values = new System.Collections.Hashtable();
 		SclIdStructNet[] m_reference = null;
-		SclClassIdNet m_referenceClassId = SclClassIdNet.SclNoClass;
+		SclClassIdNet m_referenceClassId = SclClassIdNet.NONE;
 		int m_pos = -1;
 
 
@@ -67,9 +67,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 			{
 				if( elem == null )
 					return false;
-				if( true == elem.IsClass( SclClassIdNet.SclDefAttrIdClass ) )
+				if( true == elem.IsClass( SclClassIdNet.VALUE ) )
 					m_Values.Add( elem.NameId, elem.Value );
-				if( true == elem.IsClass( SclClassIdNet.SclRefIdClass ) )
+				if( true == elem.IsClass( SclClassIdNet.REF ) )
 				{
 					SclRef referTo = (SclRef)elem;
 					if( null != referTo.RefSclContainer )
@@ -100,12 +100,12 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 			m_pos = theElem.Index;
 			SclClassIdNet evClass = theElem.ClassId;
 			// References are never removed by this command. Execute fails for them.
-			if( theElem.IsClass( SclClassIdNet.SclRefIdClass ) )
+			if( theElem.IsClass( SclClassIdNet.REF ) )
 			{
 				return false;
 			}
 			// jetzt ist das zu entfernende Objekt kein SclRefObjectType mehr
-			if( par.DeleteChild( theElem ) != SclErrorNet.SclNoError )
+			if( par.DeleteChild( theElem ) != SclErrorNet.Ok )
 			{
 				return false;
 			}
@@ -139,7 +139,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 				newItem.set_Value(
 					( SclNameIdNet )dict.Key, ( string ) dict.Value );
 			}
-			if( null != m_reference && SclClassIdNet.SclNoClass != m_referenceClassId )
+			if( null != m_reference && SclClassIdNet.NONE != m_referenceClassId )
 			{
 				SclRef newChild = newItem.CreateSclContainer( m_referenceClassId, -1 ) as SclRef;
 				if( null == newChild )

@@ -135,7 +135,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
       // An empty old value is taken to mean Execute created the P element, so Undo deletes it; an
       // existing P whose content was empty is also deleted.
       if (m_OldValue == string.Empty) {
-        if (p.Parent.DeleteChild(p) != SclErrorNet.None) {	// all zero for ok
+        if (p.Parent.DeleteChild(p) != SclErrorNet.Ok) {	// all zero for ok
           return false;
         }
       }else{

@@ -3,9 +3,6 @@ using System.Resources;
 
 using Siemens.Garlalin.SclNET;
 using Siemens.EVDAVIO.CommandHandling;
-using Siemens.EVDAVIO.Utils;
-using Siemens.EVDAVIO.Eventlog;
-using Siemens.Fenbelia.IEC61850Logic.Generator;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 
 
@@ -51,7 +48,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             {
                 // Add throws on a duplicate key. If Execute runs again without a new instance, an
                 // id already stored would throw.
-                if (sclChild.IsClass(SclClassIdNet.Value))
+                if (sclChild.IsClass(SclClassIdNet.VALUE))
                 {
                     m_valueChilds.Add(sclChild.NameId, sclChild.Value);
                 }

@@ -160,7 +160,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.ConfPresets
             string addr = m_preset.CommunicationPresets.SubnetworkPreset.AutoAddressStartAddress;
             // ValidateIP may normalize the address and returns the result through addr.
             IPErrorCode iPErrorCode = Siemens.Fenbelia.IEC61850Logic.Helpers.IPControlling.ValidateIP (addr, string.Empty, out addr);
-            m_preset.CommunicationPresets.SubnetworkPreset.AutoAddressStartAddress = (iPErrorCode == IPErrorCode.IPOK) ? addr : "172.16.0.1";
+            m_preset.CommunicationPresets.SubnetworkPreset.AutoAddressStartAddress = (iPErrorCode == IPErrorCode.None) ? addr : "172.16.0.1";
 
             return true;
         }

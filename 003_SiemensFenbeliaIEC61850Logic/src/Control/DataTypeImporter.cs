@@ -2,11 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Specialized;
 using Siemens.EVDAVIO;
-using Microsoft.VisualC;
 
-using Siemens.Syskon.MNMS;
 using Siemens.Garlalin.SclNET;
-using Siemens.Fenbelia.Common.Localization;
 
 using Siemens.Fenbelia.IEC61850Logic.Helpers;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
@@ -29,10 +26,10 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 		/// </summary>
 		private static SclClassIdNet[] s_clsIds = new SclClassIdNet[4] 
 			{  
-				SclClassIdNet.SCL_EnumType, 
-				SclClassIdNet.SCL_DAType, 
-				SclClassIdNet.SCL_DOType, 
-				SclClassIdNet.SCL_LNodeType
+				SclClassIdNet.EnumType, 
+				SclClassIdNet.DAType, 
+				SclClassIdNet.DOType, 
+				SclClassIdNet.LNodeType
 			};
 
 
@@ -147,7 +144,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 				return null;
 			}
 
-			if (newType.Copy(type) != SclErrorNet.SCL_ROK)
+			if (newType.Copy(type) != SclErrorNet.Ok)
 			{
 				Trace.WriteLineIf(s_traceSwitch.TraceError,"Error copying a SclContainer of type:" + type.ClassId, 
 					"ImportIcd.ImportTypesAsUnique");
@@ -186,13 +183,13 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 				return;
 
 			int nb=0;
-			string id = type.get_Value(SclNameIdNet.SCL_Id);
+			string id = type.get_Value(SclNameIdNet.id);
 			// Appends _1, _2, ... to the original ID until it is free in the same type category,
 			// e.g. "X" clashes with "X" and "X_1" and becomes "X_2".
 			while ( DoesIdAllreadyExist(type) )
 			{
 				nb++;
-				type.set_Value(SclNameIdNet.SCL_Id, id + "_" + nb.ToString());
+				type.set_Value(SclNameIdNet.id, id + "_" + nb.ToString());
 			}
 			// Recording the final ID keeps later imported types of the same class from taking it.
 			AddTypeName(type);
@@ -226,17 +223,17 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 			
 			switch(type.ClassId)
 			{
-				case SclClassIdNet.SCL_LNodeType:
-					this.m_existingLNodeTypeNames.Add(type.get_Value(SclNameIdNet.SCL_Id));
+				case SclClassIdNet.LNodeType:
+					this.m_existingLNodeTypeNames.Add(type.get_Value(SclNameIdNet.id));
 					break;
-				case SclClassIdNet.SCL_DOType:
-					this.m_existingDOTypeNames.Add(type.get_Value(SclNameIdNet.SCL_Id));
+				case SclClassIdNet.DOType:
+					this.m_existingDOTypeNames.Add(type.get_Value(SclNameIdNet.id));
 					break;
-				case SclClassIdNet.SCL_DAType:
-					this.m_existingDATypeNames.Add(type.get_Value(SclNameIdNet.SCL_Id));
+				case SclClassIdNet.DAType:
+					this.m_existingDATypeNames.Add(type.get_Value(SclNameIdNet.id));
 					break;
-				case SclClassIdNet.SCL_EnumType:
-					this.m_existingEnumTypeNames.Add(type.get_Value(SclNameIdNet.SCL_Id));
+				case SclClassIdNet.EnumType:
+					this.m_existingEnumTypeNames.Add(type.get_Value(SclNameIdNet.id));
 					break;
 			}
 		}
@@ -250,14 +247,14 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 			// IDs only clash within one type class; an LNodeType and a DOType may share an ID.
 			switch(newType.ClassId)
 			{
-				case SclClassIdNet.SCL_LNodeType:
-					return this.m_existingLNodeTypeNames.Contains(newType.get_Value(SclNameIdNet.SCL_Id));
-				case SclClassIdNet.SCL_DOType:
-					return this.m_existingDOTypeNames.Contains(newType.get_Value(SclNameIdNet.SCL_Id));
-				case SclClassIdNet.SCL_DAType:
-					return this.m_existingDATypeNames.Contains(newType.get_Value(SclNameIdNet.SCL_Id));
-				case SclClassIdNet.SCL_EnumType:
-					return this.m_existingEnumTypeNames.Contains(newType.get_Value(SclNameIdNet.SCL_Id));
+				case SclClassIdNet.LNodeType:
+					return this.m_existingLNodeTypeNames.Contains(newType.get_Value(SclNameIdNet.id));
+				case SclClassIdNet.DOType:
+					return this.m_existingDOTypeNames.Contains(newType.get_Value(SclNameIdNet.id));
+				case SclClassIdNet.DAType:
+					return this.m_existingDATypeNames.Contains(newType.get_Value(SclNameIdNet.id));
+				case SclClassIdNet.EnumType:
+					return this.m_existingEnumTypeNames.Contains(newType.get_Value(SclNameIdNet.id));
 			}
 			return false;
 		}

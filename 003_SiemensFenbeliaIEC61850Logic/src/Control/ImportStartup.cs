@@ -117,7 +117,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 
 			if (this.PerformScdImport())
 			{
-				SharedReporterPage.EndSection(MessageTable.GetText("ImportErfolgreich"), FenbeliaMessageType.msgInformation);
+				SharedReporterPage.EndSection(MessageTable.GetText("ImportErfolgreich"), FenbeliaMessageType.Information);
 				return true;
 			}
 
@@ -144,7 +144,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 			// or not the file also has unknown devices.
 			if (m_projektIED.Count > 0)
 			{
-				SharedReporterPage.EndSection(MessageTable.GetText("ImportNotAllDevicesInFile"), FenbeliaMessageType.msgError);
+				SharedReporterPage.EndSection(MessageTable.GetText("ImportNotAllDevicesInFile"), FenbeliaMessageType.Error);
 				m_errorFlags |= StartupError.UnknownError;
 				return false;
 			}
@@ -165,24 +165,24 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 			if ((m_errorFlags & StartupError.UnknownGARLALINDevices) == StartupError.UnknownGARLALINDevices &&
 				(m_errorFlags & StartupError.Unknown3rdPartyDevices) == StartupError.Unknown3rdPartyDevices)
 			{
-				SharedReporterPage.EndSection(MessageTable.GetText("ImportAskUserGarlalinsNotFound"), FenbeliaMessageType.msgInformation);
+				SharedReporterPage.EndSection(MessageTable.GetText("ImportAskUserGarlalinsNotFound"), FenbeliaMessageType.Information);
 				return false;
 			}
 			else if ((m_errorFlags & StartupError.UnknownGARLALINDevices) == StartupError.UnknownGARLALINDevices)
 			{
-				SharedReporterPage.EndSection(MessageTable.GetText("ImportGarlalinsNotFound"), FenbeliaMessageType.msgInformation);
+				SharedReporterPage.EndSection(MessageTable.GetText("ImportGarlalinsNotFound"), FenbeliaMessageType.Information);
 				return false;
 			}
 			else if ((m_errorFlags & StartupError.Unknown3rdPartyDevices) == StartupError.Unknown3rdPartyDevices)
 			{
-				SharedReporterPage.EndSection(MessageTable.GetText("ImportAskUser"), FenbeliaMessageType.msgInformation);
+				SharedReporterPage.EndSection(MessageTable.GetText("ImportAskUser"), FenbeliaMessageType.Information);
 				return false;
 			}
 
 
 			if (this.PerformScdImport())
 			{
-				SharedReporterPage.EndSection(MessageTable.GetText("ImportErfolgreich"), FenbeliaMessageType.msgInformation);
+				SharedReporterPage.EndSection(MessageTable.GetText("ImportErfolgreich"), FenbeliaMessageType.Information);
 				return true;
 			}
 
@@ -210,7 +210,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 				// Pending new, renamed or deleted devices in the project must be brought up to
 				// date before an import can be compared.
 				this.m_errorFlags |= StartupError.StationNotUpToDate;
-				SharedReporterPage.AddMessage(MessageTable.GetText("ImportUpdateNecessary"), 0, FenbeliaMessageType.msgError);
+				SharedReporterPage.AddMessage(MessageTable.GetText("ImportUpdateNecessary"), 0, FenbeliaMessageType.Error);
 				return false;
 			}
 
@@ -223,7 +223,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 				if (SclFileManager.Instance.ValidationErrorOccured)
 				{
 					string validationMessage = MessageTable.GetText("XerxesScdValidation");
-					SharedReporterPage.AddMessage(validationMessage, 0, FenbeliaMessageType.msgError);
+					SharedReporterPage.AddMessage(validationMessage, 0, FenbeliaMessageType.Error);
 
 					// An empty line in the validation output starts a new error block. The first
 					// line after it is reported as an error and the lines that follow are reported
@@ -237,12 +237,12 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 						}
 						else if (firstTime)
 						{
-							SharedReporterPage.AddMessage(errorMessage, 0, FenbeliaMessageType.msgError);
+							SharedReporterPage.AddMessage(errorMessage, 0, FenbeliaMessageType.Error);
 							firstTime = false;
 						}
 						else
 						{
-							SharedReporterPage.AddMessage(errorMessage, 0, FenbeliaMessageType.msgC);
+							SharedReporterPage.AddMessage(errorMessage, 0, FenbeliaMessageType.Blank);
 						}
 					}
 				}
@@ -348,7 +348,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 				Console.WriteLine("-->" + oneIedName.ToString());
 				string message = MessageTable.GetText("NichtInSCDDatei");
 				message = string.Format(message, oneIedName.ToString());
-                SharedReporterPage.AddMessage(message, 1, FenbeliaMessageType.msgW);
+                SharedReporterPage.AddMessage(message, 1, FenbeliaMessageType.Warning);
             }
 
 			if (m_projektIED.Count > 0)
@@ -369,7 +369,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 					currentIED += " (GARLALIN)";
 				}
 				message = string.Format(message, currentIED);
-				SharedReporterPage.AddMessage(message, 1, FenbeliaMessageType.msgW);
+				SharedReporterPage.AddMessage(message, 1, FenbeliaMessageType.Warning);
 			}
 
 			if ((m_scdIED.Count > 0) || (m_projektIED.Count > 0))
@@ -396,8 +396,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 			{
 				Console.WriteLine("Fehler bein Kopieren der SCD-Datei.");
 				Console.WriteLine(e.Message);
-				SharedReporterPage.AddMessage(MessageTable.GetText("ImportKopierFehler"), 1, FenbeliaMessageType.msgError);
-				SharedReporterPage.AddMessage(e.Message, 1, FenbeliaMessageType.msgError);
+				SharedReporterPage.AddMessage(MessageTable.GetText("ImportKopierFehler"), 1, FenbeliaMessageType.Error);
+				SharedReporterPage.AddMessage(e.Message, 1, FenbeliaMessageType.Error);
 
 				m_errorFlags |= StartupError.UnknownError;
 				return false;
@@ -441,7 +441,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 		/// <returns></returns>
 		private bool EndWithError()
 		{
-			SharedReporterPage.EndSection(MessageTable.GetText("ImportFehler"), FenbeliaMessageType.msgError);
+			SharedReporterPage.EndSection(MessageTable.GetText("ImportFehler"), FenbeliaMessageType.Error);
 			return false;
 		}
 

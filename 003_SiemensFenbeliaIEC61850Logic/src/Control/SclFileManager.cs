@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Collections.Specialized;
 using Siemens.Garlalin.XmlParserNET;
 using Siemens.Garlalin.SclNET;
-using Siemens.Garlalin.SclNET.BaseTypes;
 using Siemens.EVDAVIO;
 using Siemens.Fenbelia.IEC61850Logic.Helpers;
 using Siemens.Fenbelia.IEC61850Msg;
@@ -89,7 +88,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 					Trace.WriteLineIf(s_traceSwitch.TraceVerbose, "Kein ScdFile geladen.", "SclManager.get_ScdRoot");
 					return null;
 				}
-				SclSCL scdRoot = m_ScdFile.get_ChildByInstanceIndex(SclClassIdNet.SCLSCL, 0) as SclSCL;
+				SclSCL scdRoot = m_ScdFile.get_ChildByInstanceIndex(SclClassIdNet.SCL, 0) as SclSCL;
 				return scdRoot;
 			}
 		}
@@ -141,7 +140,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 			// No checksum is recorded while no SCD with an SCL root element is loaded; the old
 			// value stays.
 			if (ScdRoot == null) return;
-			Scl scd = (ScdRoot.get_Parent(SclClassIdNet.SCLFILE) as SclFile);
+			Scl scd = (ScdRoot.get_Parent(SclClassIdNet.FILE) as SclFile);
 			if (scd == null) return;
 
 			// GetCRC32 is called with -1 for the whole file.
@@ -351,7 +350,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 
 			// The file stays registered under the key even when it has no SCL root element and
 			// false is returned.
-			icdroot = icdFile.get_ChildByNameId(SclNameIdNet.SCLSCL) as SclSCL;
+			icdroot = icdFile.get_ChildByNameId(SclNameIdNet.SCL) as SclSCL;
 			if(icdroot == null)
 			{Trace.WriteLineIf(s_traceSwitch.TraceError, "Die Datei "+ path+ " enthält kein SCL-Element (Wurzelelement)", "SclManager.LoadIcd"); return false;}
 
@@ -403,19 +402,19 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 			m_ScdFile = new SclFile();
 
 			// The XML declaration container is created first, before the SCL root element.
-			SclContainer xmlHeader = m_ScdFile.CreateSclContainer(SclClassIdNet.SCLXML, -1);
-			xmlHeader.set_Value(SclNameIdNet.VERSION, "1.0");
-			xmlHeader.set_Value(SclNameIdNet.ENCODING, "UTF-8");
+			SclContainer xmlHeader = m_ScdFile.CreateSclContainer(SclClassIdNet._xml, -1);
+			xmlHeader.set_Value(SclNameIdNet.version, "1.0");
+			xmlHeader.set_Value(SclNameIdNet.encoding, "UTF-8");
 
 			// create new scl
-			SclContainer sclContainer = m_ScdFile.CreateSclContainer(SclClassIdNet.SCLSCL, -1);
+			SclContainer sclContainer = m_ScdFile.CreateSclContainer(SclClassIdNet.SCL, -1);
 			if (sclContainer == null) return false;
-			sclContainer.set_Value(SclNameIdNet.XMLNS, ConfPresetManager.Instance.Preset.ValidationPreset.ScdXmlnsEntry);
-			sclContainer.set_Value(SclNameIdNet.XMLNSXSI,ConfPresetManager.Instance.Preset.ValidationPreset.ScdXmlnsXsiEntry);
+			sclContainer.set_Value(SclNameIdNet.xmlns, ConfPresetManager.Instance.Preset.ValidationPreset.ScdXmlnsEntry);
+			sclContainer.set_Value(SclNameIdNet.Xmlns_xsi,ConfPresetManager.Instance.Preset.ValidationPreset.ScdXmlnsXsiEntry);
 			// Each schema location from the preset becomes its own xsi:schemaLocation value.
 			foreach(string entry in ConfPresetManager.Instance.Preset.ValidationPreset.ScdXsiSchemaLocationEntries)
 			{
-				SclValue schemaLocationEntry = sclContainer.CreateSclValue(SclNameIdNet.XSISCHEMALOCATION, -1);
+				SclValue schemaLocationEntry = sclContainer.CreateSclValue(SclNameIdNet.Xsi_schemaLocation, -1);
 				if (schemaLocationEntry != null) schemaLocationEntry.Value = entry;
 			}
 
@@ -500,7 +499,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 				Scl.TextEventHandler = new TextEventHandler(this.SclTexts);
 
 				// it is needed for compatibility reasons, that xml-Prefixes are not used
-				sclFile.FileFormat = FileFormatNet.FormattedXml;
+				sclFile.FileFormat = FileFormatNet.Utf8;
 				// Sorting is applied only when requested; SaveScdAs sorts, SaveDataState writes
 				// the tree in its current order.
 				if (sort) sclFile.Sort(true);
@@ -664,7 +663,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 				Scl.TextEventHandler = new TextEventHandler(this.SclTexts);
 
 				// it is needed for compatibility reasons, that xml-Prefixes are not used
-				sclFile.FileFormat = FileFormatNet.FormattedXml;
+				sclFile.FileFormat = FileFormatNet.Utf8;
 
 				sclFile.Read(path);
 				sclFile.SclName = path;

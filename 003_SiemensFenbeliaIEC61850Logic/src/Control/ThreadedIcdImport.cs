@@ -6,7 +6,6 @@ using Siemens.Fenbelia.IEC61850Logic.Helpers;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using Siemens.Garlalin.SclNET;
 using Siemens.EVDAVIO;
-using Siemens.Garlalin.SclUtil; //Fenbelia Bauteiltest braucht ein Using auf die Warnings
 using Siemens.Fenbelia.IEC61850Progress;
 
 namespace Siemens.Fenbelia.IEC61850Logic.Control
@@ -81,7 +80,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
             string newName = string.Empty;
             // A fresh unique IED name is made before the import, so the import never meets a name
             // clash dialog.
-            newName = SclNaming.CreateUniqueChildName(SclFileManager.Instance.ScdRoot, SclClassIdNet.SclIED);
+            newName = SclNaming.CreateUniqueChildName(SclFileManager.Instance.ScdRoot, SclClassIdNet.IED);
 
             // Schritt 2: Import mit neuen Namen ausführen, meint ohne NamenExistiertBereitsDialog
             pb.Invoke(new Delegate_NextStep(pb.NextStep), newName, true);

@@ -8,16 +8,14 @@ using System.Threading;
 using Siemens.EVDAVIO;
 using Siemens.Garlalin.SclNET;
 using Siemens.EVDAVIO.CommandHandling;
-using Siemens.EVDAVIO.Eventlog;
 using Siemens.Fenbelia.IEC61850Logic;
 using Siemens.Fenbelia.IEC61850Logic.Commands;
-using Siemens.Fenbelia.IEC61850Logic.Generator;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
+using Siemens.Fenbelia.IEC61850Logic.ProjectFile;
 using Siemens.Fenbelia.IEC61850Progress;
 
 using Siemens.Fenbelia.IEC61850Msg;
 using System.Windows.Forms;
-using Siemens.Fenbelia.IEC61850Logic.DeviceModel;
 
 namespace Siemens.Fenbelia.IEC61850Logic.Control
 {

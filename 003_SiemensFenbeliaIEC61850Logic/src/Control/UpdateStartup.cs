@@ -4,34 +4,20 @@ using System.Windows.Forms;
 using System.Collections.Specialized;
 using Siemens.EVDAVIO;
 using Siemens.EVDAVIO.CommandHandling;
-using Siemens.Copacabana.SharedSE.Errors;
 
-using Siemens.Fenbelia.IEC61850Basic;
 using Siemens.Fenbelia.IEC61850Progress;
 using Siemens.Fenbelia.IEC61850Logic.Commands;
 using Siemens.Fenbelia.IEC61850Logic.Helpers;
-using Siemens.Fenbelia.IEC61850Logic.Messages;
-using Siemens.Fenbelia.IEC61850Logic.Project;
 using Siemens.Fenbelia.IEC61850Logic.ProjectFile;
-using Siemens.Fenbelia.IEC61850Logic.SclComment;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
-using Siemens.Fenbelia.IEC61850Logic.ProjectFile.TopologyLayer;
 
 using Siemens.Garlalin.SclNET;
-using Siemens.Garlalin.SclNET.Element;
-using Siemens.Garlalin.SclNET.Enu;
-using Siemens.Garlalin.SclNET.Exp;
-using Siemens.Garlalin.SclNET.LNGroup;
-using Siemens.Garlalin.SclNET.Struct;
 
-using Siemens.Fenbelia.IEC61850Logic.ProjectFile.NetworkLayer;
-using Siemens.Fenbelia.IEC61850Logic.Utility.Update;
 using Siemens.Fenbelia.IEC61850Logic.ConfPresets;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
 using Siemens.Fenbelia.IEC61850Msg;
 using Siemens.Fenbelia.IEC61850SharedReporterPage;
 using Siemens.Fenbelia.IEC61850Logic.Merging;
-using IEC61850Logic.CommandHandling.Commands.GoosePerformance;
 
 using MessageBox = Siemens.Fenbelia.IEC61850Msg.MessageBox;
 
@@ -452,7 +438,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 			if (station == null)
 			{
 				AddSclItem addItem = new AddSclItem();
-				addItem.Initialize(SclFileManager.Instance.ScdRoot, SclClassIdNet.SclSubstation);
+				addItem.Initialize(SclFileManager.Instance.ScdRoot, SclClassIdNet.Substation);
 				CommandManager.Instance.Execute(addItem);
 			}
 			station = SclObjectFinder.GetSubstation();
@@ -464,7 +450,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 			{
 				ChangeSclItemProperty changeName = new ChangeSclItemProperty();
 				changeName.Initialize(station, ProjectFileManager.Instance.IEC61850StationInfo.Name,
-					SclNameIdNet.Name);
+					SclNameIdNet.name);
 				CommandManager.Instance.Execute(changeName);
 			}
 			return true;
@@ -667,7 +653,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 					return false;
 
 				ChangeSclItemProperty changeName = new ChangeSclItemProperty(); 
-				changeName.Initialize(iedScl , newName, SclNameIdNet.Name);
+				changeName.Initialize(iedScl , newName, SclNameIdNet.name);
 				success &= CommandManager.Instance.Execute(changeName);
 				
 				if (success)
@@ -892,7 +878,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 							// "Siemens-ControlBlockStorage" privates; a failed delete is traced
 							// and the loop goes on.
 							if (privat.type == "Siemens-ControlBlockStorage" && 
-								sclLn.DeleteChild(privat) != SclErrorNet.SclNoError)
+								sclLn.DeleteChild(privat) != SclErrorNet.Ok)
 								Trace.WriteLineIf(s_traceSwitch.TraceError,
 									"Could not delete Private", "ArrestPredefinedControlBlocks");
 						}

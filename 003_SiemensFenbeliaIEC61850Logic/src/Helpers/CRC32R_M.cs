@@ -88,6 +88,26 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
         }
 
         /// <summary>
+        /// Erhöht die MAC-Adresse um eins (letztes Byte zuerst, mit Übertrag); nach der höchsten Adresse wird sie null
+        /// </summary>
+        /// <param name="addr">MAC-Addresse in Byte-Schreibweise</param>
+        static void AddrInc(ref byte[] addr)
+        {
+            if (addr == null)
+                return;
+            for (int i = addr.Length - 1; i >= 0; i--)
+            {
+                if (addr[i] < 0xFF)
+                {
+                    addr[i]++;
+                    return;
+                }
+                addr[i] = 0;
+            }
+            addr = null;
+        }
+
+        /// <summary>
         /// Table for a reflected CRC-32 that processes the low bit first, one entry for each byte
         /// value.
         /// </summary>

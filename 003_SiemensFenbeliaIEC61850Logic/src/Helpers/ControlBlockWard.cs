@@ -39,7 +39,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
             else
             {                
                 bool isSicamLN = false;
-                SclIED exportIED = lnBase.get_Parent((SclClassIdNet)CLASSID.SCLIED) as SclIED;
+                SclIED exportIED = lnBase.get_Parent(SclClassIdNet.IED) as SclIED;
                 if(IEDTools.IsSiemensDevice(exportIED))
                     isSicamLN = true;
 
@@ -179,7 +179,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
         
             // The storage entry is removed only after the restored copy exists. A failed delete
             // returns null, yet the new report control is left on the node.
-            if (lnBase.DeleteChild(prison) != SclErrorNet.NO_ERROR)
+            if (lnBase.DeleteChild(prison) != SclErrorNet.Ok)
                 return null;    //******************************>
 
             return repControl;
@@ -198,13 +198,13 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
             SclFile file = new SclFile();
             // The text is parsed inside a temporary SCL container that is not attached to the
             // node, so peeking never changes the model.
-            SclSCL prisonComplex = file.CreateSclContainer((SclClassIdNet)CLASSID.SCLSCL, -1) as SclSCL;
-            if (prisonComplex.ReadFromString(serializedControlBlock, (Siemens.Garlalin.XmlParserNET.FileFormatNet)FILEFORMAT.XMLFORMAT) != SclErrorNet.NO_ERROR)
+            SclSCL prisonComplex = file.CreateSclContainer(SclClassIdNet.SCL, -1) as SclSCL;
+            if (prisonComplex.ReadFromString(serializedControlBlock, Siemens.Garlalin.XmlParserNET.FileFormatNet.Utf8) != SclErrorNet.Ok)
                 return null;
 
             prisonComplex.Complete();
 
-            SclReportControl repControl = prisonComplex.get_ChildByInstanceIndex((SclClassIdNet)CLASSID.SCLREPORTCONTROL, 0) as SclReportControl;
+            SclReportControl repControl = prisonComplex.get_ChildByInstanceIndex(SclClassIdNet.ReportControl, 0) as SclReportControl;
             repControl.Complete();
 
             return repControl;
@@ -224,7 +224,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
             if (newReportControl == null)
                 return null;
 
-            if (newReportControl.Copy(reportControl) != SclErrorNet.NO_ERROR)
+            if (newReportControl.Copy(reportControl) != SclErrorNet.Ok)
                 return null;
 
             newReportControl.Complete();
@@ -258,7 +258,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
             if (repControl == null)
                 return false;
 
-            return (repControl.Parent.DeleteChild(repControl) == SclErrorNet.NO_ERROR);
+            return (repControl.Parent.DeleteChild(repControl) == SclErrorNet.Ok);
         }
 
         static bool Brand(SclReportControl repControl)
@@ -290,7 +290,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
             if (lnBase.Privates.Length > 0)
                 idx = lnBase.Privates[0].Index;
 
-            SclPrivate prison = lnBase.CreateSclContainer((SclClassIdNet)CLASSID.SCLPRIVATE, idx) as SclPrivate;
+            SclPrivate prison = lnBase.CreateSclContainer(SclClassIdNet.Private, idx) as SclPrivate;
             if (prison == null)
                 return null;
 
@@ -300,7 +300,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
             //             THIS WOULD CAUSE TOO MUCH SIDE EFFECTS WITHIN SICAM FILE PROCESSING!!!
 
             int estimatedLength = BasicTools.EstimateXmlStringLength(repControl);
-            string serializedReportControl = repControl.WriteToString(estimatedLength, (Siemens.Garlalin.XmlParserNET.FileFormatNet)FILEFORMAT.XMLFORMAT, false);
+            string serializedReportControl = repControl.WriteToString(estimatedLength, Siemens.Garlalin.XmlParserNET.FileFormatNet.Utf8, false);
             // Stored as name plus XML so that name checks can read the name without parsing the
             // XML.
             prison.Content = PrivateTools.ComposeContent(repControl.name, serializedReportControl);
@@ -354,7 +354,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
 		private static string CreateUniqueControlBlockName(SclLNBase lnBase)
 		{
             StringCollection numberCollection = new StringCollection();
-            SclAccessPoint accessP = lnBase.get_Parent((SclClassIdNet)CLASSID.SCLACCESSPOINT) as SclAccessPoint;
+            SclAccessPoint accessP = lnBase.get_Parent(SclClassIdNet.AccessPoint) as SclAccessPoint;
             if (accessP == null)
                 return string.Empty;
 

@@ -268,6 +268,33 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
 
 
         /// <summary>
+        /// Increments the IP-Adress by one (last part first, with carry).
+        /// </summary>
+        /// <param name="oldip">the parts of the IP-Adress, incremented in place</param>
+        /// <param name="ip">the incremented IP-Adress</param>
+        /// <returns>
+        /// <see cref="Siemens.Fenbelia.IEC61850Logic.Helpers.IPErrorCode.None"/>
+        /// <see cref="Siemens.Fenbelia.IEC61850Logic.Helpers.IPErrorCode.IPNoMoreIPsInSubnet"/> after 255.255.255.255
+        /// </returns>
+        static private IPErrorCode IncrementIP(ref int[] oldip, out string ip)
+        {
+            ip = string.Empty;
+            if (oldip == null || oldip.Length != 4) return IPErrorCode.IPNoMoreIPsInSubnet;
+
+            for (int i = 3; i >= 0; i--)
+            {
+                if (oldip[i] < 255)
+                {
+                    oldip[i]++;
+                    ip = Join(oldip);
+                    return IPErrorCode.None;
+                }
+                oldip[i] = 0;
+            }
+            return IPErrorCode.IPNoMoreIPsInSubnet;
+        }
+
+        /// <summary>
         /// Increments the IP-Adress.
         /// </summary>
         /// <param name="ip"></param>

@@ -31,7 +31,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
         /// <summary>
         /// Defaults to Info, but the only constructor always overwrites it.
         /// </summary>
-        private FenbeliaMessageType m_messageType = FenbeliaMessageType.Info;
+        private FenbeliaMessageType m_messageType = FenbeliaMessageType.Information;
 
         /// <summary>
         /// Gets or sets a value indicating whether [word wrap].

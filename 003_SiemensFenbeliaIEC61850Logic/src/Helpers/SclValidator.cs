@@ -3,7 +3,6 @@ using System.Xml.Schema;
 using System.IO;
 using System.Globalization;
 using System.Diagnostics;
-using Siemens.EVDAVIO.GarlalinEnvironment.GlobalSettings;
 using Siemens.Fenbelia.IEC61850Logic.ProjectFile;
 using Siemens.Fenbelia.IEC61850Logic.ConfPresets;
 using Siemens.EVDAVIO;

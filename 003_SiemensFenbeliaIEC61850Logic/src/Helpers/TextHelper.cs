@@ -4,9 +4,7 @@ using System.Linq;
 using System.Text;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using Siemens.Garlalin.SclNET;
-using Siemens.Garlalin.SclUtil;
 using Siemens.EVDAVIO;
-using Siemens.IEC61850Line.Util;
 
 namespace Siemens.Fenbelia.IEC61850Logic.Helpers
 {
@@ -54,7 +52,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
         {
             // A logical node whose parent is not a logical device yields an empty string, so
             // callers must treat empty as "no address".
-            if(destObj == null || destObj.LNBase == null || destObj.DO == null || !destObj.LNBase.Parent.IsClass(SclClassIdNet.SclLDevice))
+            if(destObj == null || destObj.LNBase == null || destObj.DO == null || !destObj.LNBase.Parent.IsClass(SclClassIdNet.LDevice))
             {
                 return string.Empty;
             }
@@ -87,6 +85,27 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
             return objectPath;
         }
         
+		/// <summary>
+		/// Format innerhalb des AP: IED/AP/LDevice/LN/Objekt, wie bei ExtRefs und Privates
+		/// </summary>
+        public static string CreateObjectPath(SclLNBase lnBase, SclContainer obj)
+        {
+            if (lnBase == null || obj == null)
+            {
+                return string.Empty;
+            }
+
+            SclAccessPoint ap = AccessPointTools.GetParentAccessPoint(lnBase);
+            SclLDevice lDevice = lnBase.get_Parent(SclClassIdNet.LDevice) as SclLDevice;
+            if (ap == null || lDevice == null)
+            {
+                return string.Empty;
+            }
+
+            return ((SclIED)ap.Parent).name + GUISeparator + ap.name + GUISeparator +
+                   lDevice.inst + GUISeparator + lnBase.Id + GUISeparator + obj.get_Value(SclNameIdNet.name);
+        }
+
         /// <summary>
         /// Format innerhalb Topologie
         /// </summary>
@@ -198,7 +217,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
 
             // The path starts with the access point, so the result is empty unless the node sits
             // below one.
-            SclAccessPoint accessPoint = lnBase.get_Parent(SclClassIdNet.SclAccessPoint) as SclAccessPoint;
+            SclAccessPoint accessPoint = lnBase.get_Parent(SclClassIdNet.AccessPoint) as SclAccessPoint;
             if (accessPoint == null)
             {
                 return string.Empty;
@@ -207,7 +226,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
             StringBuilder objectPath = new StringBuilder();
             objectPath.Append(AccessPointTools.GetNormText(accessPoint));
 
-            SclLDevice lDevice =  lnBase.get_Parent( SclClassIdNet.SclLDevice ) as SclLDevice;
+            SclLDevice lDevice =  lnBase.get_Parent( SclClassIdNet.LDevice ) as SclLDevice;
             if(lDevice == null)
             {
                 return string.Empty;
@@ -295,7 +314,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
 
         private static string GetDestinationTextForLn( SclContainer dest )
         {
-            SclLNBase refLn = dest.get_Parent( SclClassIdNet.SclLNBase ) as SclLNBase;
+            SclLNBase refLn = dest.get_Parent( SclClassIdNet.LNBase ) as SclLNBase;
             if(refLn == null)
             {
                 return string.Empty;
@@ -303,10 +322,10 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
 
             StringBuilder sipText = new StringBuilder();
 
-            SclAccessPoint refAccessPoint = dest.get_Parent( SclClassIdNet.SclAccessPoint ) as SclAccessPoint;
+            SclAccessPoint refAccessPoint = dest.get_Parent( SclClassIdNet.AccessPoint ) as SclAccessPoint;
             AppendWithSeparator(ref sipText, refAccessPoint!= null ? AccessPointTools.GetGarlalinText(refAccessPoint) : GUIEmptySiprotexText );
 
-            SclLDevice refLDevice = dest.get_Parent(SclClassIdNet.SclLDevice) as SclLDevice;
+            SclLDevice refLDevice = dest.get_Parent(SclClassIdNet.LDevice) as SclLDevice;
             if (refLDevice != null)
             {
                 AppendWithSeparator(ref sipText, refLDevice.desc != string.Empty ? refLDevice.desc : GUIEmptySiprotexText);
@@ -320,11 +339,11 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
         {
             StringBuilder sb = new StringBuilder();
 
-            SclAccessPoint accessPoint = dest.get_Parent(SclClassIdNet.SclAccessPoint) as SclAccessPoint;
+            SclAccessPoint accessPoint = dest.get_Parent(SclClassIdNet.AccessPoint) as SclAccessPoint;
             AppendWithSeparator(ref sb, accessPoint != null ? AccessPointTools.GetGarlalinText(accessPoint) : GUIEmptySiprotexText );
 
             SclLNBase refLn = null;
-            SclServer topLevelServer = dest.get_Parent(SclClassIdNet.SclServer) as SclServer;
+            SclServer topLevelServer = dest.get_Parent(SclClassIdNet.Server) as SclServer;
             // Without a server above the reference, the node is looked up by ID at access point
             // level; accessPoint must then be non-null or this throws.
             if(topLevelServer == null)
@@ -400,7 +419,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
                 return string.Empty;
             }
 
-            SclIED iedContainingFCDA = lnBase.get_Parent( SclClassIdNet.SclIED) as SclIED;
+            SclIED iedContainingFCDA = lnBase.get_Parent( SclClassIdNet.IED) as SclIED;
             // Texts are built only for devices that IEDTools recognises; all other devices give an
             // empty string.
             if (!IEDTools.IsSiemensDevice(iedContainingFCDA))
@@ -409,7 +428,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
             }
 
             StringBuilder sb = new StringBuilder();
-            SclAccessPoint accessPoint = lnBase.get_Parent(SclClassIdNet.SclAccessPoint) as SclAccessPoint;
+            SclAccessPoint accessPoint = lnBase.get_Parent(SclClassIdNet.AccessPoint) as SclAccessPoint;
             AppendWithSeparator(ref sb, accessPoint != null ? AccessPointTools.GetGarlalinText(accessPoint) : GUIEmptySiprotexText);
 
             // Assumes the node's direct parent is a logical device; any other parent makes this
@@ -451,7 +470,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
                 return string.Empty;
             }
 
-            if(sipTextObject.IsClass(SclClassIdNet.SclPrivate))
+            if(sipTextObject.IsClass(SclClassIdNet.Private))
             {
                 SclPrivate sclPrivateObject = (SclPrivate)sipTextObject;
                 // Only private elements of type "Siemens-Application-IntAdr" carry an internal
@@ -462,11 +481,11 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
                 }
                return GetGarlalinText((SclPrivate)sipTextObject);
             }
-            else if( sipTextObject.IsClass( SclClassIdNet.SclExtRef ))
+            else if( sipTextObject.IsClass( SclClassIdNet.ExtRef ))
             {
                 return GetGarlalinText((SclExtRef)sipTextObject);
             }
-            else if(sipTextObject.IsClass( SclClassIdNet.SclFCDA ))
+            else if(sipTextObject.IsClass( SclClassIdNet.FCDA ))
             {
                 return GetGarlalinText((SclFCDA)sipTextObject);
             }
@@ -569,7 +588,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
             {
                 return languageCode;
             }
-            SclIED iedContainingDaGroup = containerInIED.get_Parent(SclClassIdNet.SclIED) as SclIED;
+            SclIED iedContainingDaGroup = containerInIED.get_Parent(SclClassIdNet.IED) as SclIED;
             if(iedContainingDaGroup == null)
             {
                 return languageCode;
@@ -625,7 +644,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
             }
             StringBuilder reportControlReference = new StringBuilder(); 
             //Ein01/ 
-            SclIED iedContainingRepControl = repControl.get_Parent(SclClassIdNet.SclIED) as SclIED;
+            SclIED iedContainingRepControl = repControl.get_Parent(SclClassIdNet.IED) as SclIED;
             if(iedContainingRepControl == null)
             {
                 return string.Empty;
@@ -633,7 +652,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
             reportControlReference.Append(iedContainingRepControl.name);
 
             //"LN0"
-            SclLDevice lDevContainingRepControl = repControl.get_Parent(SclClassIdNet.SclLDevice) as SclLDevice;
+            SclLDevice lDevContainingRepControl = repControl.get_Parent(SclClassIdNet.LDevice) as SclLDevice;
             if (lDevContainingRepControl == null)
             {
                 return reportControlReference.ToString();

@@ -1,11 +1,8 @@
 using System;
 
 using Siemens.EVDAVIO;
-using Siemens.EVDAVIO.Tools;
 using Siemens.Garlalin.SclNET;
-using Siemens.Garlalin.SclNET.Collections;
 using System.Collections.Specialized;
-using Siemens.Fenbelia.IEC61850Logic.Collections;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
 using System.Collections;
@@ -336,7 +333,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
 
             ArrayList appInfos = VirtualScd.Instance.GetVirtApplicationInfos(virtExtRef);
             string subnet = string.Empty;
-            SclIED iedta = virtExtRef.get_Parent(SclClassIdNet.SCL_IED) as SclIED;
+            SclIED iedta = virtExtRef.get_Parent(SclClassIdNet.IED) as SclIED;
             if (iedta != null)
             {
                 // Despite the variable name, the IED name is stored in the subnet argument.
@@ -344,7 +341,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
             }
 
             //Alle Daten als fehlend markieren
-            SclLNBase lnClassOfSource = virtExtRef.get_Parent(SclClassIdNet.SCL_LN0) as SclLNBase;
+            SclLNBase lnClassOfSource = virtExtRef.get_Parent(SclClassIdNet.LN0) as SclLNBase;
 
             foreach (ApplicationInfo appInfo in appInfos)
             {
@@ -392,7 +389,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
 
             ArrayList appInfos = VirtualScd.Instance.GetVirtApplicationInfos(virtPrivate);
             string subnet = string.Empty;
-            SclIED iedta = virtPrivate.get_Parent(SclClassIdNet.SCL_IED) as SclIED;
+            SclIED iedta = virtPrivate.get_Parent(SclClassIdNet.IED) as SclIED;
             if (iedta != null)
             {
                 subnet = iedta.name;

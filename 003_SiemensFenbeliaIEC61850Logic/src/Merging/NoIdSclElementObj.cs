@@ -85,7 +85,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
                 // empty string.
                 switch (cId)
                 {
-                    case SclClassIdNet.ConnectedAccesspoint:
+                    case SclClassIdNet.ConnectedAP:
                         SclConnectedAP cAP = cont as SclConnectedAP;
                         // The id is the IED name and the access point name joined by a slash, for
                         // example "IED1" and "AP1" give "IED1/AP1". FindConnectedAP splits on this
@@ -110,7 +110,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
             // null.
             switch (m_classId)
             {
-                case SclClassIdNet.ConnectedAccesspoint:
+                case SclClassIdNet.ConnectedAP:
                     return FindConnectedAP(m_id);
             }
             return null;
@@ -147,7 +147,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
 
         #region Private Fields
 
-        SclClassIdNet m_classId = SclClassIdNet.Invalid;
+        SclClassIdNet m_classId = SclClassIdNet.NONE;
         SclIdStructNet[] m_idStructArray = null;
         string m_id = string.Empty;
         #endregion

@@ -102,7 +102,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
                         return false;
                     }
                     // copy content of current private
-                    if (newPriv.Copy(currPriv) != SclErrorNet.NoError)
+                    if (newPriv.Copy(currPriv) != SclErrorNet.Ok)
                     {
                         Trace.WriteLineIf(s_TraceSwitch.TraceError, "Could not copy Private content", "RestorePrivates");
                         return false;
@@ -141,7 +141,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
                         Trace.WriteLineIf(s_TraceSwitch.TraceError, "Error creating Private in virtual SCD-File", "PrivateGuardian.AddPrivatesRecursive");
                         return false;
                     }
-                    if (copy.Copy(currChild) != SclErrorNet.NoError)
+                    if (copy.Copy(currChild) != SclErrorNet.Ok)
                     {
                         Trace.WriteLineIf(s_TraceSwitch.TraceError, "Error copying Private in virtual SCD-File", "PrivateGuardian.AddPrivatesRecursive");
                         return false;
@@ -176,7 +176,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
         SclFile m_virtFile = new SclFile();
         ArrayList m_excludePrivateTypes = new ArrayList(new string[] { PrivateTools.SiemensICDLanguage });
         Hashtable m_noIdElems = new Hashtable();
-        ArrayList m_noIdElemTypes = new ArrayList(new SclClassIdNet[] { SclClassIdNet.ConnectedAccesspoint });
+        ArrayList m_noIdElemTypes = new ArrayList(new SclClassIdNet[] { SclClassIdNet.ConnectedAP });
         #endregion
 
         #region static fields

@@ -3,10 +3,6 @@ using System;
 using Siemens.Garlalin.SclNET;
 
 using Siemens.EVDAVIO;
-using Siemens.EVDAVIO.Filtering;
-using Siemens.EVDAVIO.Utils;
-using Siemens.Fenbelia.IEC61850Logic.Generator;
-using Siemens.Fenbelia.IEC61850Logic.SclClassExtensions;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using Siemens.Fenbelia.IEC61850Logic.ProjectFile;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
@@ -48,7 +44,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
             string intro = MessageTable.GetText("UpdateReporterController.Intro");
 
             SharedReporterPage.BeginSection(section);
-            SharedReporterPage.AddMessage("------------------------------", 0, FenbeliaMessageType.Info);
+            SharedReporterPage.AddMessage("------------------------------", 0, FenbeliaMessageType.Information);
 
             if (MergeTools.TimeserverRemoved)
             {
@@ -60,14 +56,14 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
             // message.
             if (MergeTools.RemovedDAs.Count <= 0)
             {
-                SharedReporterPage.AddMessage("------------------------------", 0, FenbeliaMessageType.Info);
+                SharedReporterPage.AddMessage("------------------------------", 0, FenbeliaMessageType.Information);
                 SharedReporterPage.EndSection(string.Empty, FenbeliaMessageType.ImportantInformation);
                 return;
             }
 
-            SharedReporterPage.AddMessage("------------------------------", 0, FenbeliaMessageType.Info);
+            SharedReporterPage.AddMessage("------------------------------", 0, FenbeliaMessageType.Information);
             SharedReporterPage.AddMessage(intro, 0, FenbeliaMessageType.ImportantInformation);
-            SharedReporterPage.AddMessage("------------------------------", 0, FenbeliaMessageType.Info);
+            SharedReporterPage.AddMessage("------------------------------", 0, FenbeliaMessageType.Information);
 
             // Sorting groups the entries, so the header change checks below print each application
             // once. This relies on AllocDAEntry's comparison ordering by application and then by
@@ -133,13 +129,13 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
                     {
                         SharedReporterPage.AddMessage(
                             MessageTable.GetText("UpdateReporterController.Sources"), 2,
-                            FenbeliaMessageType.Info);
+                            FenbeliaMessageType.Information);
                     }
                     else
                     {
                         SharedReporterPage.AddMessage(
                             MessageTable.GetText("UpdateReporterController.Destinations"), 2, 
-                            FenbeliaMessageType.Info);
+                            FenbeliaMessageType.Information);
                     }
                     // A new application always starts with its own Sources or Destinations
                     // heading. The state is reset here so the check below does not repeat that
@@ -155,23 +151,23 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
                     {
                         SharedReporterPage.AddMessage(
                             MessageTable.GetText("UpdateReporterController.Sources"), 2, 
-                            FenbeliaMessageType.Info);
+                            FenbeliaMessageType.Information);
                     }
                     else
                     {
                         SharedReporterPage.AddMessage(
                             MessageTable.GetText("UpdateReporterController.Destinations"), 2, 
-                            FenbeliaMessageType.Info);
+                            FenbeliaMessageType.Information);
                     }
                     isInputAppSourceState = zwEntry.IsSource;
                 }
                 SharedReporterPage.AddMessageNoWordWrap(
-                    " - " + zwEntry.ReporterEntry,  4, FenbeliaMessageType.Info);
+                    " - " + zwEntry.ReporterEntry,  4, FenbeliaMessageType.Information);
                 zwCounter += 1; 
                 // The closing separator is printed after the last entry only.
                 if (zwCounter == MergeTools.RemovedDAs.Count)
                 {
-                    SharedReporterPage.AddMessage("------------------------------", 0, FenbeliaMessageType.Info);
+                    SharedReporterPage.AddMessage("------------------------------", 0, FenbeliaMessageType.Information);
                 }
              }
             SharedReporterPage.EndSection(string.Empty, FenbeliaMessageType.ImportantInformation);

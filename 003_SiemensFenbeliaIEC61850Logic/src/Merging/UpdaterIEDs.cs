@@ -7,11 +7,9 @@ using Siemens.Garlalin.SclNET;
 using Siemens.Fenbelia.IEC61850Logic.Commands;
 using Siemens.Fenbelia.IEC61850Logic.Control;
 using Siemens.Fenbelia.IEC61850Logic.ProjectFile;
-using Siemens.Fenbelia.IEC61850Logic.SclCheckAndCorrection;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using Siemens.Fenbelia.IEC61850Logic.Helpers;
-using Siemens.Fenbelia.IEC61850Logic.SclTransaction;
 using Siemens.Fenbelia.IEC61850Msg;
 
 
@@ -130,7 +128,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
 
 			ArrayList toBeReferesheds = new ArrayList();
 
-			ArrayList referencingNames = SclObjectFinder.GetReferencingContainersByType(virtIED, SclClassIdNet.SclIEDName);
+			ArrayList referencingNames = SclObjectFinder.GetReferencingContainersByType(virtIED, SclClassIdNet.IEDName);
 			foreach (SclIEDName virtIEDName in referencingNames)
 			{
 				SclIEDName origIEDName = VirtualScd.Instance.FindEquivalentIEDNameInOrigScd(virtIEDName);
@@ -444,7 +442,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
 				return true;
 
 			ArrayList remove = new ArrayList();
-			ArrayList listApp = SclObjectFinder.GetReferencingContainersByType(realLnBase, SclClassIdNet.SclClientLN);
+			ArrayList listApp = SclObjectFinder.GetReferencingContainersByType(realLnBase, SclClassIdNet.ClientLN);
 			
 			// Every ClientLN that refers to this LN but no longer resolves to an LN is removed.
 			foreach(SclClientLN cln in listApp)
@@ -663,9 +661,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
 					// Entfernen der Privates und ExtRefs aus dem orig LN
 					foreach (Scl child in origInputs.Children)
 					{
-						if (child.IsClass(SclClassIdNet.SclExtRef))
+						if (child.IsClass(SclClassIdNet.ExtRef))
 						{
-							if (origInputs.DeleteChild(child) != SclErrorNet.sclNoError)
+							if (origInputs.DeleteChild(child) != SclErrorNet.Ok)
 								Trace.WriteLineIf(s_TraceSwitch.TraceError, "Could not delete ExtRef in Inputs Section for a refresh: " + origInputs.IdNamePath);
 						}
 					}
@@ -673,7 +671,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
 					{
 						if (p.type == "Siemens-ExtRef-Application")
 						{
-							if (origInputs.DeleteChild(p) != SclErrorNet.sclNoError)
+							if (origInputs.DeleteChild(p) != SclErrorNet.Ok)
 								Trace.WriteLineIf(s_TraceSwitch.TraceError, "Could not delete Private in Inputs Section for a refresh: " + origInputs.IdNamePath);
 						}
 					}
@@ -921,10 +919,10 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
 			}
 
 			ArrayList referencings = new ArrayList();
-			referencings.AddRange(SclObjectFinder.GetReferencingContainersByType(virtDataSet, SclClassIdNet.SclReportControl));
-			referencings.AddRange(SclObjectFinder.GetReferencingContainersByType(virtDataSet, SclClassIdNet.SclLogControl));
-			referencings.AddRange(SclObjectFinder.GetReferencingContainersByType(virtDataSet, SclClassIdNet.SclGSEControl));
-			referencings.AddRange(SclObjectFinder.GetReferencingContainersByType(virtDataSet, SclClassIdNet.SclSampledValueControl));
+			referencings.AddRange(SclObjectFinder.GetReferencingContainersByType(virtDataSet, SclClassIdNet.ReportControl));
+			referencings.AddRange(SclObjectFinder.GetReferencingContainersByType(virtDataSet, SclClassIdNet.LogControl));
+			referencings.AddRange(SclObjectFinder.GetReferencingContainersByType(virtDataSet, SclClassIdNet.GSEControl));
+			referencings.AddRange(SclObjectFinder.GetReferencingContainersByType(virtDataSet, SclClassIdNet.SampledValueControl));
 
 			foreach (SclContainer virtControlBlock in referencings)
 			{
@@ -976,7 +974,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
 			SclClassIdNet classId = virtControlBlock.ClassId;
 			switch (classId)
 			{
-				case SclClassIdNet.SclGSEControl: // GSE
+				case SclClassIdNet.GSEControl: // GSE
 					if (!MergeReferencingGSEs(virtControlBlock as SclGSEControl, realControlBlock as SclGSEControl))
 					{
 						Trace.WriteLineIf(s_TraceSwitch.TraceError, "Merging of GSE-Element failed, ControlBlock : " +
@@ -984,7 +982,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
 						return false;
 					}
 					break;
-				case SclClassIdNet.SclSampledValueControl: // SMV
+				case SclClassIdNet.SampledValueControl: // SMV
 					if (!MergeReferencingSMVs(virtControlBlock as SclSampledValueControl, realControlBlock as SclSampledValueControl))
 					{
 						Trace.WriteLineIf(s_TraceSwitch.TraceError, "Merging of SMV-Element failed, ControlBlock : " +
@@ -993,8 +991,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
 					}
 					break;
 				// Log and Report controls have no communication-section entries to carry over.
-				case SclClassIdNet.SclLogControl: // Log
-				case SclClassIdNet.SclReportControl: // Report
+				case SclClassIdNet.LogControl: // Log
+				case SclClassIdNet.ReportControl: // Report
 				default:
 					// Kein weiteres Mergen notwendig ..
 					break;
@@ -1010,7 +1008,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
 					"MergeReferencingSMVs");
 				return false;
 			}
-			ArrayList smvList = SclObjectFinder.GetReferencingContainersByType(virtSampledValueControl, SclClassIdNet.SclSMV);			
+			ArrayList smvList = SclObjectFinder.GetReferencingContainersByType(virtSampledValueControl, SclClassIdNet.SMV);			
 			foreach (SclSMV virtSclSMV in smvList)
 			{
 				SclSMV realSclSMV = VirtualScd.Instance.FindEquivalentSMVInOrigScd(virtSclSMV);
@@ -1020,14 +1018,14 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
 					// A missing SMV is copied under the single ConnectedAP of the original access
 					// point. Zero or several ConnectedAPs make the merge fail. The new SMV is then
 					// linked to the original control.
-					SclAccessPoint virtSclAP = virtSampledValueControl.get_Parent(SclClassIdNet.SclAccessPoint) as SclAccessPoint;
+					SclAccessPoint virtSclAP = virtSampledValueControl.get_Parent(SclClassIdNet.AccessPoint) as SclAccessPoint;
 					SclAccessPoint realSclAP = VirtualScd.Instance.FindEquivalentInOrigScd(virtSclAP) as SclAccessPoint;
 					if (realSclAP == null)
 					{
 						Trace.WriteLineIf(s_TraceSwitch.TraceError, "AccessPoint not found in orig SCD", "MergeReferencingSMVs");
 						return false;
 					}
-					ArrayList realSclConAPs = SclObjectFinder.GetReferencingContainersByType(realSclAP, SclClassIdNet.SclConnectedAP);
+					ArrayList realSclConAPs = SclObjectFinder.GetReferencingContainersByType(realSclAP, SclClassIdNet.ConnectedAP);
 					
 					if (realSclConAPs == null || realSclConAPs.Count != 1 || realSclConAPs[0] == null)
 					{
@@ -1055,7 +1053,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
 					"MergeReferencingGSEs");
 				return false;
 			}
-			ArrayList gseList = SclObjectFinder.GetReferencingContainersByType(virtGSEControl, SclClassIdNet.SclGSE);			
+			ArrayList gseList = SclObjectFinder.GetReferencingContainersByType(virtGSEControl, SclClassIdNet.GSE);			
 			foreach (SclGSE virtSclGSE in gseList)
 			{
 				SclGSE realSclGSE = VirtualScd.Instance.FindEquivalentGSEInOrigScd(virtSclGSE);
@@ -1064,14 +1062,14 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
 				{
 					// Same rule as for SMVs: exactly one ConnectedAP is required, and the new GSE
 					// is linked to the original GSEControl.
-					SclAccessPoint virtSclAP = virtGSEControl.get_Parent(SclClassIdNet.SclAccessPoint) as SclAccessPoint;
+					SclAccessPoint virtSclAP = virtGSEControl.get_Parent(SclClassIdNet.AccessPoint) as SclAccessPoint;
 					SclAccessPoint realSclAP = VirtualScd.Instance.FindEquivalentInOrigScd(virtSclAP) as SclAccessPoint;
 					if (realSclAP == null)
 					{
 						Trace.WriteLineIf(s_TraceSwitch.TraceError, "AccessPoint not found in orig SCD", "MergeReferencingGSEs");
 						return false;
 					}
-					ArrayList realSclConAPs = SclObjectFinder.GetReferencingContainersByType(realSclAP, SclClassIdNet.SclConnectedAP);
+					ArrayList realSclConAPs = SclObjectFinder.GetReferencingContainersByType(realSclAP, SclClassIdNet.ConnectedAP);
 					
 					if (realSclConAPs == null || realSclConAPs.Count != 1 || realSclConAPs[0] == null)
 					{
@@ -1175,10 +1173,10 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
                     {
                         switch (child.ClassId)
                         {
-                            case SclClassIdNet.SclGSEControl:
+                            case SclClassIdNet.GSEControl:
                                 neededGSECBs.Add((child as SclGSEControl).name);
                                 break;
-                            case SclClassIdNet.SclReportControl:
+                            case SclClassIdNet.ReportControl:
                                 neededRCBs.Add((child as SclReportControl).name);
                                 break;
                         }
@@ -1188,7 +1186,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
                 
                 // The control-block names collected so far also include those from earlier access
                 // points of this IED.
-                SclConnectedAP realConAP = SclObjectFinder.GetFirstReferencingContainerByType(realAccessPoint, SclClassIdNet.SclConnectedAP) as SclConnectedAP;
+                SclConnectedAP realConAP = SclObjectFinder.GetFirstReferencingContainerByType(realAccessPoint, SclClassIdNet.ConnectedAP) as SclConnectedAP;
                 if (realConAP == null)
                 {
                     // The first access point without a ConnectedAP ends the scan for the whole

@@ -73,7 +73,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
             // Deleting the current element shifts the following ones down by one, so the index is
             // stepped back to visit the element that moved into this slot; if the delete fails the
             // entry is simply skipped.
-            if (network.DeleteChild(connAP) == SclErrorNet.ERR_OK)
+            if (network.DeleteChild(connAP) == SclErrorNet.Ok)
               --i;
 
             continue;
@@ -100,7 +100,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
             Siemens.EVDAVIO.Trace.WriteLineIf(s_traceSwitch.TraceError, "Der Eintrag " + iedString + " existiert bereits in der Hashtable!", "UpdaterNetwork.SaveData");
             // A duplicate IED/AP pair is removed here, so each pair keeps only its first
             // ConnectedAP and the map stays one-to-one when restoring.
-            if (network.DeleteChild(connAP) == SclErrorNet.ERR_OK)
+            if (network.DeleteChild(connAP) == SclErrorNet.Ok)
               --i;
           }
         }

@@ -34,11 +34,11 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
 
         // With no substation present, a new one is created with the station name and an empty
         // description, but the method still returns false and no LNode references are recorded.
-        SclContainer container = SclFileManager.Instance.ScdRoot.CreateSclContainer(SclClassIdNet.CLASSID_SUBSTATION, -1);
+        SclContainer container = SclFileManager.Instance.ScdRoot.CreateSclContainer(SclClassIdNet.Substation, -1);
         if (container != null)
         {
-          container.set_Value(SclNameIdNet.VALUEID_NAME, m_StationName);
-          container.set_Value(SclNameIdNet.VALUEID_DESC, m_StationDesc);
+          container.set_Value(SclNameIdNet.name, m_StationName);
+          container.set_Value(SclNameIdNet.desc, m_StationDesc);
         }
       }
       else
@@ -75,7 +75,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
         if (lNode == null)
           continue;
 
-        if (lNode.IsClass(SclClassIdNet.CLASSID_LNODE))
+        if (lNode.IsClass(SclClassIdNet.LNode))
         {
           SclLNode lNodeArtificial = lNode as SclLNode;
           if (lNodeArtificial.RefLNBase != null)
@@ -101,7 +101,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
         if (lNode == null)
           continue;
 
-        if (lNode.IsClass(SclClassIdNet.CLASSID_LNODE))
+        if (lNode.IsClass(SclClassIdNet.LNode))
         {
           SclLNode lNodeArtificial = lNode as SclLNode;
           // Only references the merge has cleared are restored; existing ones stay untouched, and

@@ -10,9 +10,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.ProjectFile
         /// Created eagerly when the type is initialised. The private constructor and Instance make
         /// this the only instance until Reset replaces it.
         /// </summary>
-        static private ProjectFileManager m_instance = new ProjectFileManager();
         static private readonly Siemens.EVDAVIO.TraceSwitch s_traceSwitch
             = new Siemens.EVDAVIO.TraceSwitch("FENBELIA_IEC61850Logic_Projectfile", "Alle Traces im Zusammenhang mit dem Projectfile");
+        static private ProjectFileManager m_instance = new ProjectFileManager();
 
         #region private variables
 

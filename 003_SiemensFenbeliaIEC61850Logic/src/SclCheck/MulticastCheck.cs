@@ -5,17 +5,14 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclCheck {
     using System.Collections;
     using System.Collections.Generic;
 
-    using Siemens.Fenbelia.IEC61850Logic.AttributeEditor;
     using Siemens.Fenbelia.IEC61850Logic.Commands;
     using Siemens.Fenbelia.IEC61850Logic.Control;
     using Siemens.Fenbelia.IEC61850Logic.Helpers;
     using Siemens.Fenbelia.IEC61850Logic.ProjectFile;
-    using Siemens.Fenbelia.IEC61850Logic.SclModel;
     using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
     using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
     using Siemens.Fenbelia.IEC61850Msg;
     using Siemens.Fenbelia.IEC61850SharedReporterPage;
-    using Siemens.Fenbelia.Settings;
     using Siemens.Garlalin.SclNET;
     using Siemens.EVDAVIO;
 

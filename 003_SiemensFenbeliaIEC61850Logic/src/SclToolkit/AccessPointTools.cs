@@ -283,7 +283,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 		public static SclAccessPoint GetParentAccessPoint(SclContainer cont)
 		{
 			if (cont != null)
-				return cont.get_Parent(SclClassIdNet.accessPoint) as SclAccessPoint;
+				return cont.get_Parent(SclClassIdNet.AccessPoint) as SclAccessPoint;
 			return null;
 		}
 
@@ -369,7 +369,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 				return null;
 			}
 			
-			SclConnectedAP cap = gse.get_Parent(SclClassIdNet.connectedAP) as SclConnectedAP;
+			SclConnectedAP cap = gse.get_Parent(SclClassIdNet.ConnectedAP) as SclConnectedAP;
 
 			if (cap == null)
 			{

@@ -69,7 +69,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
          }
          switch(newElement.ClassId)
          {
-            case SclClassIdNet.CONNECTEDAP:
+            case SclClassIdNet.ConnectedAP:
             {
                SclConnectedAP connectedAP = (SclConnectedAP)newElement;
                SclAddress newAddress = connectedAP.CreateAddress(-1);
@@ -82,7 +82,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                // gets its address and P entries in one call.
                return AddSubElementsAtCreationTime(newAddress);
             }
-            case SclClassIdNet.ADDRESS:
+            case SclClassIdNet.Address:
             {
                SclAddress address = (SclAddress)newElement;
                SclP p = address.CreateP(-1);
@@ -110,7 +110,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 
                return true;
             }
-            case SclClassIdNet.SUBNETWORK:
+            case SclClassIdNet.SubNetwork:
             {
                SclSubNetwork subNetwork = (SclSubNetwork)newElement;
                // Type, bit rate, start address and mask are all read from the current

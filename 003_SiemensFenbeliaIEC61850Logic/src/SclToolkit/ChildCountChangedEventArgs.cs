@@ -116,32 +116,32 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
             // other child class leaves the type at UnknownAction.
             switch (((Scl)parent).ClassId)
             {
-                case SclClassIdNet.SclRootClass:
+                case SclClassIdNet.Communication:
                     {
-                        if (m_childClassId == SclClassIdNet.SclSubNetworkClass)
+                        if (m_childClassId == SclClassIdNet.SubNetwork)
                             m_childType = ChildCountChangedEventType.SclSubNetwork;
                         break;
                     }
-                case SclClassIdNet.SclSubNetworkClass:
+                case SclClassIdNet.SubNetwork:
                     {
-                        if (m_childClassId == SclClassIdNet.SclConnectedAPClass)
+                        if (m_childClassId == SclClassIdNet.ConnectedAP)
                             m_childType = ChildCountChangedEventType.SclConnectedAP;
                         break;
                     }
                 // Every topology parent gives TopologyElement, whatever the child class.
-                case SclClassIdNet.ConnectivityNodeClass:
-                case SclClassIdNet.IEDClass:
-                case SclClassIdNet.LNodeClass:
-                case SclClassIdNet.NeutralPointClass:
-                case SclClassIdNet.PowerSystemResourceClass:
-                case SclClassIdNet.SclLNClass:
-                case SclClassIdNet.SclLNBaseClass:
-                case SclClassIdNet.SubEquipmentClass:
-                case SclClassIdNet.SubFunctionClass:
-                case SclClassIdNet.SubstationClass:
-                case SclClassIdNet.TerminalClass:
-                case SclClassIdNet.GeneralEquipmentClass:
-                case SclClassIdNet.VoltageLevelClass:
+                case SclClassIdNet.ConnectivityNode:
+                case SclClassIdNet.IED:
+                case SclClassIdNet.LNode:
+                case SclClassIdNet.NeutralPoint:
+                case SclClassIdNet.PowerSystemResource:
+                case SclClassIdNet.LN:
+                case SclClassIdNet.LNBase:
+                case SclClassIdNet.SubEquipment:
+                case SclClassIdNet.SubFunction:
+                case SclClassIdNet.Substation:
+                case SclClassIdNet.Terminal:
+                case SclClassIdNet.GeneralEquipment:
+                case SclClassIdNet.VoltageLevel:
                     {
                         m_childType = ChildCountChangedEventType.TopologyElement;
                         break;

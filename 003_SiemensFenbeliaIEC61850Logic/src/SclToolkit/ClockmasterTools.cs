@@ -40,14 +40,14 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                 // part of the name.
                 if (ied.AccessPoints.Length == 1)
                 {
-                    SclConnectedAP conApRet = SclObjectFinder.GetFirstReferencingContainerByType(ied.AccessPoints[0], SclClassIdNet.SclConnectedAPClass) as SclConnectedAP;
+                    SclConnectedAP conApRet = SclObjectFinder.GetFirstReferencingContainerByType(ied.AccessPoints[0], SclClassIdNet.ConnectedAP) as SclConnectedAP;
                     return conApRet;
                 }
                 foreach (SclAccessPoint ap in ied.AccessPoints)
                 {
                     if (ap.name != apName)
                         continue;
-                    SclConnectedAP conAp = SclObjectFinder.GetFirstReferencingContainerByType(ap, SclClassIdNet.SclConnectedAPClass) as SclConnectedAP;
+                    SclConnectedAP conAp = SclObjectFinder.GetFirstReferencingContainerByType(ap, SclClassIdNet.ConnectedAP) as SclConnectedAP;
                     // Returns on the first matching access point, even if it has no connected AP
                     // and the result is null.
                     return conAp;
@@ -88,7 +88,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
             ArrayList conAPs = new ArrayList();
             foreach (SclAccessPoint ap in accessPoints)
             {
-                SclConnectedAP conAP = SclObjectFinder.GetFirstReferencingContainerByType(ap, SclClassIdNet.SclConnectedAPClass) as SclConnectedAP;
+                SclConnectedAP conAP = SclObjectFinder.GetFirstReferencingContainerByType(ap, SclClassIdNet.ConnectedAP) as SclConnectedAP;
                 if (conAP != null)
                     conAPs.Add(conAP);
             }
@@ -103,7 +103,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
             SclAccessPoint ap = GetPrimaryGARLALINClockmaster();
             if (ap == null)
                 return null;
-            SclConnectedAP conAP = SclObjectFinder.GetFirstReferencingContainerByType(ap, SclClassIdNet.SclConnectedAPClass) as SclConnectedAP;
+            SclConnectedAP conAP = SclObjectFinder.GetFirstReferencingContainerByType(ap, SclClassIdNet.ConnectedAP) as SclConnectedAP;
             return conAP;
         }
 
@@ -115,7 +115,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
             SclAccessPoint ap = GetSecondaryGARLALINClockmaster();
             if (ap == null)
                 return null;
-            SclConnectedAP conAP = SclObjectFinder.GetFirstReferencingContainerByType(ap, SclClassIdNet.SclConnectedAPClass) as SclConnectedAP;
+            SclConnectedAP conAP = SclObjectFinder.GetFirstReferencingContainerByType(ap, SclClassIdNet.ConnectedAP) as SclConnectedAP;
             return conAP;
         }
 

@@ -2,11 +2,8 @@ using System;
 using System.Collections;
 
 using Siemens.EVDAVIO;
-using Microsoft.VisualC;
 
-using Siemens.Syskon.MNMS;
 using Siemens.Garlalin.SclNET;
-using Siemens.Fenbelia.Common.Localization;
 
 using Siemens.Fenbelia.IEC61850Logic.Helpers;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
@@ -265,7 +262,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 			if (sourceLn == null)
 				return PublishResultCode.InvalidArguments;
 
-			SclIED ied = sourceLn.get_Parent(SclClassIdNet.SCL_IED) as SclIED;
+			SclIED ied = sourceLn.get_Parent(SclClassIdNet.IED) as SclIED;
 
 			if( !IEDTools.IsGooseCapable( ied, true ) )
 			{
@@ -300,7 +297,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 			ArrayList gseControls = DataSetTools.FindMatchingGSEControls(dataSet);
 			foreach (SclGSEControl gseControl in gseControls)
 			{
-				lstGSEs.AddRange( SclObjectFinder.GetReferencingContainersByType(gseControl, SclClassIdNet.SCL_GSE) );
+				lstGSEs.AddRange( SclObjectFinder.GetReferencingContainersByType(gseControl, SclClassIdNet.GSE) );
 			}
 			return lstGSEs;
 		}
@@ -314,7 +311,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 				return null;
 			}
 
-			return SclObjectFinder.GetReferencingContainersByType(dataSet, SclClassIdNet.SCL_GSEControl );
+			return SclObjectFinder.GetReferencingContainersByType(dataSet, SclClassIdNet.GSEControl );
 		}
 
 
@@ -360,17 +357,17 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 			{
 				// GOOSE and sampled value control blocks live in LN0 of the data set's logical
 				// device; report and log controls live in the LN that holds the data set.
-				case SclClassIdNet.SCL_GSEControl:
-				case SclClassIdNet.SCL_SampledValueControl :
+				case SclClassIdNet.GSEControl:
+				case SclClassIdNet.SampledValueControl :
 				{
-					SclLDevice ld = dataSet.get_Parent(SclClassIdNet.SCL_LDevice) as SclLDevice;
+					SclLDevice ld = dataSet.get_Parent(SclClassIdNet.LDevice) as SclLDevice;
 					if (ld == null)
 						return null;
 					return ld.LN0;
 				}
 				
-				case SclClassIdNet.SCL_LogControl:
-				case SclClassIdNet.SCL_ReportControl:
+				case SclClassIdNet.LogControl:
+				case SclClassIdNet.ReportControl:
 				{
 					return dataSet.Parent as SclLNBase;
 				}
@@ -386,16 +383,16 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 				return null;
 			
 			ArrayList returnList = new ArrayList();
-			ArrayList reportControlList = SclObjectFinder.GetReferencingContainersByType(datSet, SclClassIdNet.SCL_ReportControl);
+			ArrayList reportControlList = SclObjectFinder.GetReferencingContainersByType(datSet, SclClassIdNet.ReportControl);
 			foreach (SclReportControl rptCtrl in reportControlList)
 			{
-				SclAccessPoint myAccessPoint = rptCtrl.get_Parent(SclClassIdNet.SCL_AccessPoint) as SclAccessPoint;
+				SclAccessPoint myAccessPoint = rptCtrl.get_Parent(SclClassIdNet.AccessPoint) as SclAccessPoint;
 				// An access point that cannot be resolved, or a count of connected APs other than
 				// exactly one, ends the search and returns what was gathered so far.
 				if (myAccessPoint == null)
 					return returnList;
 				
-				ArrayList conAPList = SclObjectFinder.GetReferencingContainersByType(myAccessPoint, SclClassIdNet.SCL_ConnectedAP);
+				ArrayList conAPList = SclObjectFinder.GetReferencingContainersByType(myAccessPoint, SclClassIdNet.ConnectedAP);
 				if (conAPList.Count != 1)
 					return returnList;
 				
@@ -455,7 +452,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 			if (dataSet == null)
 				return null;
 			
-			ArrayList reportList = SclObjectFinder.GetReferencingContainersByType(dataSet, SclClassIdNet.SCL_ReportControl);
+			ArrayList reportList = SclObjectFinder.GetReferencingContainersByType(dataSet, SclClassIdNet.ReportControl);
 			if (reportList.Count < 1)
 				return null;
 
@@ -479,7 +476,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 			if (prvt == null)
 				return null;
 			
-			SclLDevice ld = controlBlock.get_Parent(SclClassIdNet.SCL_LDevice) as SclLDevice;
+			SclLDevice ld = controlBlock.get_Parent(SclClassIdNet.LDevice) as SclLDevice;
 			if (ld == null)
 				return null;
 
@@ -535,7 +532,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 			if (privt == null)
 				return false;
 
-			if( privt.Parent.DeleteChild(privt) != SclErrorNet.SCL_ROK )
+			if( privt.Parent.DeleteChild(privt) != SclErrorNet.Ok )
 				return false;
 
 			return true;
@@ -572,11 +569,11 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 		{
 			foreach (SclRef sclRef in dataSet.RefList)
 			{
-				if( sclRef.ClassId == SclClassIdNet.SCL_Ref)
+				if( sclRef.ClassId == SclClassIdNet.DataSetRef)
 				{
 					switch(sclRef.Parent.ClassId)
 					{
-						case SclClassIdNet.SCL_GSEControl:
+						case SclClassIdNet.GSEControl:
 						{
 							SclGSEControl gseControl = (SclGSEControl)sclRef.Parent;
 							if (gseControl.confRev == string.Empty)
@@ -590,7 +587,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 						}
 						break;
 
-						case SclClassIdNet.SCL_ReportControl:
+						case SclClassIdNet.ReportControl:
 						{
 							SclReportControl gseControl = (SclReportControl)sclRef.Parent;
 							if (gseControl.confRev == string.Empty)

@@ -4,7 +4,6 @@ using Siemens.EVDAVIO;
 using Siemens.Fenbelia.IEC61850Logic.ProjectFile;
 using System.Windows.Forms;
 using Siemens.Fenbelia.IEC61850Logic.Helpers;
-using Siemens.Fenbelia.IEC61850Logic.TreeNodes;
 
 namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 {

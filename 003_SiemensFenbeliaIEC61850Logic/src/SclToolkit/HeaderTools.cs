@@ -153,9 +153,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
       }
 
       // Check text / Name
-      if ((Header.Text == null) || (Header.get_Value(SclNameIdNet.NIT_TEXT) == string.Empty))
+      if ((Header.Text == null) || (Header.get_Value(SclNameIdNet.Text) == string.Empty))
       {
-        Header.set_Value(SclNameIdNet.NIT_TEXT, ProjectFileManager.Instance.IEC61850StationInfo.Name);
+        Header.set_Value(SclNameIdNet.Text, ProjectFileManager.Instance.IEC61850StationInfo.Name);
       }
 
       // Version

@@ -54,7 +54,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
     {
       if (container != null)
       {
-        SclIED ied = container.get_Parent(SclClassIdNet.Class_IED) as SclIED;
+        SclIED ied = container.get_Parent(SclClassIdNet.IED) as SclIED;
         if (ied != null)
         {
           return ied.name;
@@ -72,7 +72,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
     {
       if (container != null)
       {
-        SclIED ied = container.get_Parent(SclClassIdNet.Class_IED) as SclIED;
+        SclIED ied = container.get_Parent(SclClassIdNet.IED) as SclIED;
         if (ied != null)
         {
           return ied;

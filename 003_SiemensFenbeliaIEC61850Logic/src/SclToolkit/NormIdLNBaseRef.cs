@@ -87,7 +87,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
             traceName = ln.IdNamePath;
             // LLN0 is stored with a fixed class "LLN0" and empty prefix and inst, because Retrieve
             // finds it by name id rather than by its composed id.
-            if (ln.IsClass(SclClassIdNet.LLN0))
+            if (ln.IsClass(SclClassIdNet.LN0))
             {
                 isLN0 = true;
                 LN_Inst = string.Empty;
@@ -156,7 +156,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                     return null;
             }
             if (isLN0)
-                return cont.get_ChildByNameId(SclNameIdNet.LLN0) as SclLNBase;
+                return cont.get_ChildByNameId(SclNameIdNet.LN0) as SclLNBase;
             else
                 return cont.get_ChildById(SclClassIdNet.LN, LN_Prefix + LN_LNClass + LN_Inst) as SclLNBase;
         }

@@ -74,7 +74,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
             // a clash.
             foreach (Scl child in container.Children)
             {
-                if (child.IsClass (SclClassIdNet.SCL_CLASS_CONTAINER))
+                if (child.IsClass (SclClassIdNet.CONTAINER))
                 {
                     SclContainer current = (SclContainer)child;
                     if (current.HasId)
@@ -115,21 +115,21 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
         /// </summary>
         static ArrayList m_uniqueNameTypes = new ArrayList (new SclClassIdNet[]
         {
-            SclClassIdNet.SCL_CLASS_SUBNETWORK,
-            SclClassIdNet.SCL_CLASS_VOLTAGELEVEL,
-            SclClassIdNet.SCL_CLASS_BAY,
-            SclClassIdNet.SCL_CLASS_CONNODE,
-            SclClassIdNet.SCL_CLASS_CONEQUIPMENT ,
-            SclClassIdNet.SCL_CLASS_BAY,
-            SclClassIdNet.SCL_CLASS_TERMINAL,
-            SclClassIdNet.SCL_CLASS_SUBSTATION,
-            SclClassIdNet.SCL_CLASS_IED,
-            SclClassIdNet.SCL_CLASS_FUNCTION,
-            SclClassIdNet.SCL_CLASS_SUBFUNCTION,
-            SclClassIdNet.SCL_CLASS_POWERTRANSFORMER,
-            SclClassIdNet.SCL_CLASS_TRANSFORMERWINDING,
-            SclClassIdNet.SCL_CLASS_TAPCHANGER,
-            SclClassIdNet.SCL_CLASS_GENERALEQUIPMENT,
+            SclClassIdNet.SubNetwork,
+            SclClassIdNet.VoltageLevel,
+            SclClassIdNet.Bay,
+            SclClassIdNet.ConnectivityNode,
+            SclClassIdNet.ConductingEquipment ,
+            SclClassIdNet.Bay,
+            SclClassIdNet.Terminal,
+            SclClassIdNet.Substation,
+            SclClassIdNet.IED,
+            SclClassIdNet.Function,
+            SclClassIdNet.SubFunction,
+            SclClassIdNet.PowerTransformer,
+            SclClassIdNet.TransformerWinding,
+            SclClassIdNet.TapChanger,
+            SclClassIdNet.GeneralEquipment,
         });
 
 
@@ -309,35 +309,35 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
             // active text resources and are not fixed literals.
             switch (classId)
             {
-                case SclClassIdNet.SCL_CLASS_SUBNETWORK:
+                case SclClassIdNet.SubNetwork:
                     return (MessageTable.GetText ("DefaultNameBase.Subnetwork"));
-                case SclClassIdNet.SCL_CLASS_VOLTAGELEVEL:
+                case SclClassIdNet.VoltageLevel:
                     return (MessageTable.GetText ("DefaultNameBase.VoltageLevel"));
-                case SclClassIdNet.SCL_CLASS_BAY:
+                case SclClassIdNet.Bay:
                     return (MessageTable.GetText ("DefaultNameBase.Bay"));
-                case SclClassIdNet.SCL_CLASS_CONNODE:
+                case SclClassIdNet.ConnectivityNode:
                     return (MessageTable.GetText ("DefaultNameBase.ConNode"));
-                case SclClassIdNet.SCL_CLASS_CONEQUIPMENT:
+                case SclClassIdNet.ConductingEquipment:
                     return (MessageTable.GetText ("DefaultNameBase.ConductingEquipment"));
-                case SclClassIdNet.SCL_CLASS_TERMINAL:
+                case SclClassIdNet.Terminal:
                     return (MessageTable.GetText ("DefaultNameBase.Terminal"));
-                case SclClassIdNet.SCL_CLASS_SUBEQUIPMENT:
+                case SclClassIdNet.SubEquipment:
                     return (MessageTable.GetText ("DefaultNameBase.SubEquipment"));
-                case SclClassIdNet.SCL_CLASS_SUBSTATION:
+                case SclClassIdNet.Substation:
                     return (MessageTable.GetText ("DefaultNameBase.Substation"));
-                case SclClassIdNet.SCL_CLASS_IED:
+                case SclClassIdNet.IED:
                     return (MessageTable.GetText ("DefaultNameBase.IED"));
-                case SclClassIdNet.SCL_CLASS_FUNCTION:
+                case SclClassIdNet.Function:
                     return (MessageTable.GetText ("DefaultNameBase.Function"));
-                case SclClassIdNet.SCL_CLASS_SUBFUNCTION:
+                case SclClassIdNet.SubFunction:
                     return (MessageTable.GetText ("DefaultNameBase.SubFunction"));
-                case SclClassIdNet.SCL_CLASS_POWERTRANSFORMER:
+                case SclClassIdNet.PowerTransformer:
                     return (MessageTable.GetText ("DefaultNameBase.PowerTransformer"));
-                case SclClassIdNet.SCL_CLASS_TRANSFORMERWINDING:
+                case SclClassIdNet.TransformerWinding:
                     return (MessageTable.GetText ("DefaultNameBase.TransformerWinding"));
-                case SclClassIdNet.SCL_CLASS_TAPCHANGER:
+                case SclClassIdNet.TapChanger:
                     return (MessageTable.GetText ("DefaultNameBase.TapChanger"));
-                case SclClassIdNet.SCL_CLASS_GENERALEQUIPMENT:
+                case SclClassIdNet.GeneralEquipment:
                     return (MessageTable.GetText ("DefaultNameBase.GeneralEquipment"));
                 default:
                     break;

@@ -6,7 +6,6 @@ using Siemens.EVDAVIO;
 using Siemens.Fenbelia.IEC61850Logic.Commands;
 using Siemens.Fenbelia.IEC61850Logic.Control;
 using Siemens.Fenbelia.IEC61850Logic.ProjectFile;
-using Siemens.Fenbelia.IEC61850Logic.ScdxMerge;
 using Siemens.Fenbelia.IEC61850Logic.SclCheck;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
 
@@ -48,7 +47,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 
 				// The first failed delete stops the loop and returns false; elements already
 				// deleted stay deleted.
-				if (invalid.Parent.DeleteChild(invalid) != SclErrorNet.NoError)
+				if (invalid.Parent.DeleteChild(invalid) != SclErrorNet.Ok)
 				{
 					Trace.WriteLineIf(s_TraceSwitch.TraceError, "Error deleting invalid SclElement: " + invalidTxt,
 						"EliminateSclElements");
@@ -82,7 +81,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 			}
 			string invalidTxt = invalidElement.IdNamePath;
 
-			if (invalidElement.Parent.DeleteChild(invalidElement) != SclErrorNet.NoError)
+			if (invalidElement.Parent.DeleteChild(invalidElement) != SclErrorNet.Ok)
 			{
 				Trace.WriteLineIf(s_TraceSwitch.TraceError, "Error deleting invalid SclElement: " + invalidTxt,
 					"EliminateSclElements");

@@ -67,11 +67,11 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                 {
                 return null;
                 }
-            if (anyContainer.ClassId == SclClassIdNet.SclClassDO)
+            if (anyContainer.ClassId == SclClassIdNet.DO)
                 {
                 return anyContainer as SclDO;
                 }
-            else if (anyContainer.ClassId == SclClassIdNet.SclClassDOI)
+            else if (anyContainer.ClassId == SclClassIdNet.DOI)
                 {
                 return (anyContainer as SclDOI).DO;
                 }
@@ -173,7 +173,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                 }
             // A one-element path naming the root class returns the root directly, because the
             // parent lookup would not yield it.
-            if (targetPath.Length == 1 && targetPath[0].ClassId == SclClassIdNet.SclClassSCL)
+            if (targetPath.Length == 1 && targetPath[0].ClassId == SclClassIdNet.SCL)
                 {
                 return ScdScl; // Stamm selbst gesucht
                 }
@@ -213,12 +213,12 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
             // through that LN type.
             if (fcda == null || fcda.RefLNBase == null || fcda.RefLNBase.RefLNodeType == null)
                 {
-                return SclValueIdNet.SCL_VALUE_DEF;
+                return SclValueIdNet.NONE;
                 }
             AllocObject allocObj = GetSourceAllocObject(fcda);
             if (allocObj == null)
                 { // Fehlerfall!
-                return SclValueIdNet.SCL_VALUE_DEF;
+                return SclValueIdNet.NONE;
                 }
             // If the DO has no DO type, the empty string goes to GetValueId.
             string cdcString = GetCDC(allocObj.DO);
@@ -629,7 +629,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
             {
             // Only ExtRef and Private containers carry the internal address used here. Any other
             // class gives null before parsing.
-            if (extRefOrPrivate.IsClass(SclClassIdNet.SclClassExtRef) == false && extRefOrPrivate.IsClass(SclClassIdNet.SclClassPrivate) == false)
+            if (extRefOrPrivate.IsClass(SclClassIdNet.ExtRef) == false && extRefOrPrivate.IsClass(SclClassIdNet.Private) == false)
                 {
                 return null;
                 }
@@ -642,18 +642,18 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 
             // The LDevice named in the address is searched only in the server of the access point
             // enclosing the container.
-            SclAccessPoint server = extRefOrPrivate.get_Parent(SclClassIdNet.SclClassAccessPoint) as SclAccessPoint;
+            SclAccessPoint server = extRefOrPrivate.get_Parent(SclClassIdNet.AccessPoint) as SclAccessPoint;
             if (server == null || server.Server == null)
                 {
                 return null;
                 }
 
-            SclLDevice lDevice = server.Server.get_ChildById(SclClassIdNet.SclClassLDevice, intAdr.LDevice) as SclLDevice;
+            SclLDevice lDevice = server.Server.get_ChildById(SclClassIdNet.LDevice, intAdr.LDevice) as SclLDevice;
             if (lDevice == null)
                 {
                 return null;
                 }
-            SclLNBase lnBase = lDevice.get_ChildById(SclClassIdNet.SclClassBaseLN, intAdr.LN) as SclLNBase;
+            SclLNBase lnBase = lDevice.get_ChildById(SclClassIdNet.LNBase, intAdr.LN) as SclLNBase;
             if (lnBase == null || lnBase.RefLNodeType == null)
                 {
                 return null;
@@ -743,7 +743,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                 {
                 return null;
                 }
-            SclAccessPoint accessPoint = lnBase.get_Parent(SclClassIdNet.SclClassAccessPoint) as SclAccessPoint;
+            SclAccessPoint accessPoint = lnBase.get_Parent(SclClassIdNet.AccessPoint) as SclAccessPoint;
             if (accessPoint == null)
                 { // Ausstieg
                 return null;
@@ -753,7 +753,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                 {
                 // When several ConnectedAPs reference the access point, the last one found in
                 // RefList is returned. Null means the access point is not connected.
-                if (_ref.ClassId == SclClassIdNet.SclClassConnAp)
+                if (_ref.ClassId == SclClassIdNet.APRef)
                  {
                  connectedAP = _ref.Parent as SclConnectedAP;
                  }
@@ -808,7 +808,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 
             foreach (SclRef _ref in fcda.RefLNBase.RefList)
                 {
-                if (_ref.ClassId == SclClassIdNet.SclClassRefExtRef)
+                if (_ref.ClassId == SclClassIdNet.LNRef)
                     {
                     SclExtRef extRef = _ref.Parent as SclExtRef;
                     if (extRef != null)
@@ -850,7 +850,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                             continue; // An nächsten ExtRef: Kein Abbruch, da Suchergebnisverfeinung durch die Namensteile erforderlich!
                             }
 
-                        SclLNBase dstLnBase = extRef.get_Parent(SclClassIdNet.SclClassBaseLN) as SclLNBase;
+                        SclLNBase dstLnBase = extRef.get_Parent(SclClassIdNet.LNBase) as SclLNBase;
                         string ldName = dstLnBase == null ? string.Empty : dstLnBase.IdNamePath;
                         string extRefName = GetExtRefIdentString(extRef); // Ident-String des ExtRef
 
@@ -1072,7 +1072,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
             ArrayList gocbs = new ArrayList();
             foreach (SclDataSet dataSet in dataSets)
                 {
-                gocbs.AddRange(GetReferencingContainersByType(dataSet, SclClassIdNet.SclClassGOCBControl));
+                gocbs.AddRange(GetReferencingContainersByType(dataSet, SclClassIdNet.GSEControl));
                 }
             // One referencing GOOSE control block on any matching data set is enough for true. An
             // ExtRef with no matching FCDA gives false.
@@ -1100,7 +1100,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                 if (lnClassFCDA == string.Empty && prefixFCDA == string.Empty && lnInstFCDA == string.Empty)
                     { // ein LN0-Fcda, diese müssen sicherheitshalber absolut ausgefüllt sein ('API Basic Communication Structure for Substation and Feeder Equipment-Abstract data model specification' Ch.3 pg 15 ETC)
                     // diese Information aus dem parent-logischen Knoten nachtragen..
-                    SclLNBase logNode = fcda.get_Parent(SclClassIdNet.SclClassBaseLN) as SclLNBase;
+                    SclLNBase logNode = fcda.get_Parent(SclClassIdNet.LNBase) as SclLNBase;
                     if (logNode != null)
                         {
                         lnClassFCDA = logNode.lnClass;
@@ -1116,7 +1116,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                 // with the ExtRef's ldInst.
                 if (ldInstFCDA == string.Empty)
                     { // LDevice referenziert
-                    SclLDevice logDev = fcda.get_Parent(SclClassIdNet.SclClassLDevice) as SclLDevice;
+                    SclLDevice logDev = fcda.get_Parent(SclClassIdNet.LDevice) as SclLDevice;
                     if (logDev != null)
                         {
                         ldInstFCDA = logDev.inst;
@@ -1336,11 +1336,11 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
             // empty one, maps to "ST".
             switch (id)
                 {
-                case SclValueIdNet.SCL_VALUE_ENC:
-                case SclValueIdNet.SCL_VALUE_INC:
-                case SclValueIdNet.SCL_VALUE_SEC:
-                case SclValueIdNet.SCL_VALUE_CMV:
-                case SclValueIdNet.SCL_VALUE_WYE:
+                case SclValueIdNet.ENC:
+                case SclValueIdNet.INC:
+                case SclValueIdNet.SEC:
+                case SclValueIdNet.CMV:
+                case SclValueIdNet.WYE:
                     return "MX";
 
                 default:
@@ -1407,7 +1407,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                 return null;
                 }
 
-            SclLNBase dstLnBase = destination.get_Parent(SclClassIdNet.SclClassBaseLN) as SclLNBase;
+            SclLNBase dstLnBase = destination.get_Parent(SclClassIdNet.LNBase) as SclLNBase;
             if (dstLnBase == null)
                 {
                 return null;
@@ -1416,7 +1416,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
             // The internal address is read from the destination container itself. The LDevice and
             // LN it names are looked up in the enclosing server.
             IntAdr intAdr = new IntAdr(destination);
-            SclServer server = destination.get_Parent(SclClassIdNet.SclClassServer) as SclServer;
+            SclServer server = destination.get_Parent(SclClassIdNet.Server) as SclServer;
             if (server == null)
                 {
                 return allocObj;
@@ -1486,10 +1486,10 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                 {
                 // Without an internal address the destination LN is the enclosing one, not an
                 // addressed one.
-                return destinationElement.get_Parent(SclClassIdNet.SclClassBaseLN) as SclLNBase;
+                return destinationElement.get_Parent(SclClassIdNet.LNBase) as SclLNBase;
                 }
 
-            SclServer server = destinationElement.get_Parent(SclClassIdNet.SclClassServer) as SclServer;
+            SclServer server = destinationElement.get_Parent(SclClassIdNet.Server) as SclServer;
             if (server == null)
                 {
                 return null;

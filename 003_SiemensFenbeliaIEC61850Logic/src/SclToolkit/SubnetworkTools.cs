@@ -502,11 +502,11 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
             }
             SclConnectedAP connAP = null;
             // The connected access point is found through the back-reference from the access
-            // point. The first reference whose class id is Server is taken, and its parent is cast
+            // point. The first reference whose class id is APRef is taken, and its parent is cast
             // to a ConnectedAP.
             foreach (SclRef refx in accPoint.RefList)
             {
-                if (refx.ClassId == SclClassIdNet.Server)
+                if (refx.ClassId == SclClassIdNet.APRef)
                 {
                     connAP = (SclConnectedAP)refx.Parent;
                     break;
@@ -851,7 +851,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                 return false;
             }
             vlanId.type = "VLAN-ID";
-            vlanId.set_Value(SclNameIdNet.True_type, "tP_VLAN-ID");
+            vlanId.set_Value(SclNameIdNet.Xsi_type, "tP_VLAN-ID");
             vlanId.Content = VLANId;
             SclP vlanPrio = gseAddress.CreateP(-1);
             if (vlanPrio == null)
@@ -859,7 +859,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                 return false;
             }
             vlanPrio.type = "VLAN-PRIORITY";
-            vlanPrio.set_Value(SclNameIdNet.True_type, "tP_VLAN-PRIORITY");
+            vlanPrio.set_Value(SclNameIdNet.Xsi_type, "tP_VLAN-PRIORITY");
             vlanPrio.Content = VLANPriority;
 
             SclP macAddress = gseAddress.CreateP(-1);
@@ -868,7 +868,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                 return false;
             }
             macAddress.type = "MAC-Address";
-            macAddress.set_Value(SclNameIdNet.True_type, "tP_MAC-Address");
+            macAddress.set_Value(SclNameIdNet.Xsi_type, "tP_MAC-Address");
             // An empty multicast address means no unique address was available for this AppId. The
             // out flag lets the caller tell this case apart from other failures.
             macAddress.Content = MulticastAddrTools.CreateUniqueMultiCastAdr(gse, appId);
@@ -884,7 +884,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                 return false;
             }
             appID.type = "APPID";
-            appID.set_Value(SclNameIdNet.True_type, "tP_APPID");
+            appID.set_Value(SclNameIdNet.Xsi_type, "tP_APPID");
             appID.Content = appId.GSEAppIdAsHexadecimalString;
             if (appID.Content == string.Empty)
             {   // Fehler

@@ -25,7 +25,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 				return true; // no error, but nothing to do!
 
 			SclFile file = new SclFile();
-			file.ReadFromString(priv.Content, FileFormatNet.L1);
+			file.ReadFromString(priv.Content, FileFormatNet.Ansi);
 
 			// The private is removed from the IED right after its content is parsed, so a second
 			// call finds nothing and returns true.
@@ -79,7 +79,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 							voltageScd = subSationScd.CreateVoltageLevel(-1);
 							if(voltageScd == null)
 								return false;
-							if(voltageScd.Copy(voltage) != SclErrorNet.NoError)
+							if(voltageScd.Copy(voltage) != SclErrorNet.Ok)
 								return false;
 							// A copied name of "TEMPLATE" is swapped for a name unique among the
 							// substation's voltage levels.
@@ -98,7 +98,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 									bayScd = voltageScd.CreateBay(-1);
 									if(bayScd == null)
 										return false;
-									if(bayScd.Copy(subSetion) != SclErrorNet.NoError)
+									if(bayScd.Copy(subSetion) != SclErrorNet.Ok)
 										return false;
 									if(bayScd.name == "TEMPLATE")
 										bayScd.name = SclNaming.CreateUniqueChildName(voltageScd, SclClassIdNet.Bay);

@@ -94,7 +94,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 				{
 					// Returns at the first Siemens destination, so the list is only fully walked
 					// when none is found.
-					SclIED destinationIED = lcon.Destination.get_Parent(SclClassIdNet.SCL_IED) as SclIED;
+					SclIED destinationIED = lcon.Destination.get_Parent(SclClassIdNet.IED) as SclIED;
 					if (IEDTools.IsSiemensDevice(destinationIED))
 					{
 						return true;
@@ -852,7 +852,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 			// Deletion continues after a failure, so one bad entry does not stop the others.
 			foreach(SclPrivate priv in identString2ExtRef.Values)
 			{
-				if (priv.Parent.DeleteChild(priv) != SclErrorNet.OK)
+				if (priv.Parent.DeleteChild(priv) != SclErrorNet.Ok)
 				{
 					success = false;
 				}

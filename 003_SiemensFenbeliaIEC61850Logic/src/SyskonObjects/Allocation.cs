@@ -1,12 +1,10 @@
 using System;
 using System.Collections;
 using Siemens.Garlalin.SclNET;
-using Siemens.Garlalin.DataPolicy;
 using Siemens.EVDAVIO;
 using Siemens.Fenbelia.IEC61850Logic.Helpers;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using System.Collections.Specialized;
-using Siemens.Fenbelia.IEC61850ProvisioningProxy.Syskon;
 using Siemens.Fenbelia.IEC61850Logic.Commands;
 
 namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
@@ -292,7 +290,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 						
 						break;
 					
-					case (SclClassIdNet)(SclClassIdNet.LDEVICE):
+					case (SclClassIdNet)(SclClassIdNet.LDevice):
 						
 						break;
 					

@@ -256,7 +256,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 					{
 						// Only destinations that are ExtRefs are handled, because only those have
 						// a corresponding private to rewrite.
-						if (conn.Destination == null || conn.Destination.ClassId != SclClassIdNet.SclExtRef)
+						if (conn.Destination == null || conn.Destination.ClassId != SclClassIdNet.ExtRef)
 						{
 							continue;
 						}
@@ -388,7 +388,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 			}
 			foreach (Scl scl in cont.Children)
 			{
-				if (scl.ClassId == SclClassIdNet.SclPrivate && ((SclPrivate) scl).type == "Siemens-Application")
+				if (scl.ClassId == SclClassIdNet.Private && ((SclPrivate) scl).type == "Siemens-Application")
 				{
 					SclPrivate priv = (SclPrivate) scl;
 					string[] splitted = PrivateTools.Parse(priv, 5);
@@ -578,17 +578,17 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 			{
 				throw new ArgumentNullException("All parameters must be non-null!");
 			}
-			SclLNBase ln = dataSet.get_Parent(SclClassIdNet.SclLNBase) as SclLNBase;
+			SclLNBase ln = dataSet.get_Parent(SclClassIdNet.LNBase) as SclLNBase;
 			if (ln == null)
 			{
 				throw new InvalidOperationException("LNBase not found!");
 			}
-			SclLDevice ld = dataSet.get_Parent(SclClassIdNet.SclLDevice) as SclLDevice;
+			SclLDevice ld = dataSet.get_Parent(SclClassIdNet.LDevice) as SclLDevice;
 			if (ld == null)
 			{
 				throw new InvalidOperationException("LDevice not found!");
 			}
-			SclAccessPoint ap = ld.get_Parent(SclClassIdNet.SclAccessPoint) as SclAccessPoint;
+			SclAccessPoint ap = ld.get_Parent(SclClassIdNet.AccessPoint) as SclAccessPoint;
 			if (ap == null)
 			{
 				throw new InvalidOperationException("AccessPoint not found!");
@@ -626,15 +626,15 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 			}
 			// The overload is chosen by the runtime class because the caller gets a general
 			// container; any other class gives an empty list.
-			if (virtContainer.IsClass(SclClassIdNet.SclExtRef))
+			if (virtContainer.IsClass(SclClassIdNet.ExtRef))
 			{
 				return GetApplicationInfos(virtContainer as SclExtRef);
 			}
-			if (virtContainer.IsClass(SclClassIdNet.SclFCDA))
+			if (virtContainer.IsClass(SclClassIdNet.FCDA))
 			{
 				return GetApplicationInfos(virtContainer as SclFCDA);
 			}
-			if (virtContainer.IsClass(SclClassIdNet.SclPrivate) && (((SclPrivate) virtContainer).type == "Siemens-Application-IntAdr"))
+			if (virtContainer.IsClass(SclClassIdNet.Private) && (((SclPrivate) virtContainer).type == "Siemens-Application-IntAdr"))
 			{
 				return GetApplicationInfos(virtContainer as SclPrivate);
 			}
@@ -673,7 +673,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 			}
 			else
 			{
-				ArrayList alloc = SclObjectFinder.GetReferencingContainersByType(ln, SclClassIdNet.SclFCDA);
+				ArrayList alloc = SclObjectFinder.GetReferencingContainersByType(ln, SclClassIdNet.FCDA);
 				foreach (SclFCDA fcda in alloc)
 				{
 					// Only FCDAs with the same DO and DA names as the ExtRef count toward its
@@ -700,7 +700,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 			// holds the private, not from its content.
 			string[] splitted = PrivateTools.Parse(priv, 3);
 			string subnetName = string.Empty;
-			SclLNBase ln = priv.get_Parent(SclClassIdNet.SclLNBase) as SclLNBase;
+			SclLNBase ln = priv.get_Parent(SclClassIdNet.LNBase) as SclLNBase;
 			if (null != ln)
 			{
 				SclSubNetwork subnetwork = SubnetworkTools.GetSubnetworkOfLN(ln);
@@ -745,7 +745,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 			StringCollection infoString = new StringCollection();
 			StringCollection names = new StringCollection();
 
-			ArrayList gseControls = SclObjectFinder.GetReferencingContainersByType(dataSet, SclClassIdNet.SclGSEControl);
+			ArrayList gseControls = SclObjectFinder.GetReferencingContainersByType(dataSet, SclClassIdNet.GSEControl);
 			ArrayList privates = DataSetTools.FindMatchingPrivateGSEs(dataSet);
 			foreach (SclPrivate pri in privates)
 			{
@@ -759,7 +759,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 			foreach (SclGSEControl gseCtrl in gseControls)
 			{
 				string subnetName = string.Empty;
-				SclLNBase ln = gseCtrl.get_Parent(SclClassIdNet.SclLNBase) as SclLNBase;
+				SclLNBase ln = gseCtrl.get_Parent(SclClassIdNet.LNBase) as SclLNBase;
 				if (null != ln)
 				{
 					SclSubNetwork subnetwork = SubnetworkTools.GetSubnetworkOfLN(ln);
@@ -791,7 +791,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 			}
 			#endregion GOOSEs
 			#region Reports
-			ArrayList reportControls = SclObjectFinder.GetReferencingContainersByType(dataSet, SclClassIdNet.SclReportControl);
+			ArrayList reportControls = SclObjectFinder.GetReferencingContainersByType(dataSet, SclClassIdNet.ReportControl);
 			ArrayList rn_privates = DataSetTools.FindMatchingPrivateReportCtrls(dataSet);
 			StringCollection rn_infoString = new StringCollection();
 			StringCollection rn_names = new StringCollection();
@@ -828,7 +828,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 			#region DigSampVals
 			// Sampled value and log controls never have Siemens privates, so their names are
 			// always built from the 3rd party naming scheme.
-			ArrayList dsvCtrls = SclObjectFinder.GetReferencingContainersByType(dataSet,SclClassIdNet.SclSampledValueControl);
+			ArrayList dsvCtrls = SclObjectFinder.GetReferencingContainersByType(dataSet,SclClassIdNet.SampledValueControl);
 			foreach (SclSampledValueControl ctrl in dsvCtrls)
 			{
 				string applicationName = Create3rdPartyApplicationName(dataSet, ctrl.name);
@@ -837,7 +837,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 			}
 			#endregion DigSampVals
 			#region LogControls
-			ArrayList logCtrls = SclObjectFinder.GetReferencingContainersByType(dataSet, SclClassIdNet.SclLogControl);
+			ArrayList logCtrls = SclObjectFinder.GetReferencingContainersByType(dataSet, SclClassIdNet.LogControl);
 			foreach (SclLogControl ctrl in logCtrls)
 			{
 				string applicationName = Create3rdPartyApplicationName(dataSet, ctrl.name);

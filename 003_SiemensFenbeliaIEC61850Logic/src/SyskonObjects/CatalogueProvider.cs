@@ -304,7 +304,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
             {
                 SclValueIdNet cdc = SclLinkInfos.GetValueId(SclObjectFinder.GetCDC(dO));
                 // DOs whose CDC cannot be resolved are never offered as a source.
-                if (cdc == SclValueIdNet.Unknown)
+                if (cdc == SclValueIdNet.NONE)
                 {
                     continue;
                 }
@@ -417,7 +417,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
             foreach (SclValueIdNet groupId in groups)
             {
                 // A group is offered only when all its source DAs exist on this DO's type.
-                if ((groupId != SclValueIdNet.Unknown) && RequiredDAsExistAsSource(groupId, dO))
+                if ((groupId != SclValueIdNet.NONE) && RequiredDAsExistAsSource(groupId, dO))
                 {
                     // Items are group name strings, not SCL objects; IsAllocatable and
                     // GetName(string) rely on this.
@@ -610,7 +610,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
             SclDOI doi = lnBase.get_DOI(DO.name);
             // Only DOs of the CDC_SBOSUB class carry a direction restriction; all others are
             // allowed in both directions.
-            bool checkTx = SclObjectFinder.GetCDC(DO) == SclLinkInfos.GetValue(SclValueIdNet.CDC_SBOSUB);   // object blocked for writing
+            bool checkTx = SclObjectFinder.GetCDC(DO) == SclLinkInfos.GetValue(SclValueIdNet.SBOSUB);   // object blocked for writing
             if (!checkTx)
                 return true;
             // Without a DOI there is no direction Private, so a restricted DO defaults to transmit
@@ -1006,7 +1006,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
         {
             // checks if CDC includes interpolateable DA. SclCDCRepository does not support interpolation of src DA into dest DA.
             // if did, each CDC value that contains same named SclDA loses its sense for possible linking
-            if (currentDoCdc == SclValueIdNet.Unknown)
+            if (currentDoCdc == SclValueIdNet.NONE)
             {
                 // A destination with an unresolved CDC is treated as a mismatch.
                 return true;
@@ -1295,7 +1295,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 
             // no restrictions if selection does not exist.
             SclValueIdNet alcObjCdc = checkSourceOfList ? alloc.DestinationCdcVal : alloc.SourceCdcVal;
-            if (alcObjCdc == SclValueIdNet.Unknown)
+            if (alcObjCdc == SclValueIdNet.NONE)
             {
                 return AllocState.FitToSelection;
             }

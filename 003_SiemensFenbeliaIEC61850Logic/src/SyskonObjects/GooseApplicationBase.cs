@@ -29,6 +29,20 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 		public abstract string VLANPriority{get;}
 		#endregion
 		/// <summary>
+		/// Position des Subnetznamens im Inhalt der Ziel-Privates (Anwendung;IntAdr;Anwendungstyp;Subnetz)
+		/// </summary>
+		public enum DestinationTypePrivateIndexes
+		{
+			SubnetDestinationType = 3
+		}
+		/// <summary>
+		/// Position des Subnetznamens im Inhalt der ExtRef-Privates (Kennung;Anwendung;Subnetz;Anwendungstyp)
+		/// </summary>
+		public enum ExtRefTypePrivateIndexes
+		{
+			SubnetExtRefType = 2
+		}
+		/// <summary>
 		/// Applications without a Private element (third-party ones) use this constructor.
 		/// </summary>
 		protected GooseApplicationBase() : base(null)

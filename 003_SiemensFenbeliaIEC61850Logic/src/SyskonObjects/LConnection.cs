@@ -1,10 +1,7 @@
 using System;
 using System.Text;
 using Siemens.Garlalin.SclNET;
-using Siemens.EVDAVIO.Tools;
-using Siemens.Garlalin.SclNET.Collections;
 using System.Collections.Specialized;
-using Siemens.Fenbelia.IEC61850Logic.Collections;
 using Siemens.Fenbelia.IEC61850Logic.Helpers;
 using Siemens.Fenbelia.IEC61850Logic.Merging;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
@@ -57,8 +54,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
             {
                 switch (destination.ClassId)
                 {
-                    case SclClassIdNet.SCL_EXTREF:
-                    case SclClassIdNet.SCL_PRIVATE:
+                    case SclClassIdNet.ExtRef:
+                    case SclClassIdNet.Private:
                         m_Destination = destination;
                         break;
                     default:
@@ -88,7 +85,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
                 {
                     return string.Empty;
                 }
-                SclIED iedSrc = m_FCDA.get_Parent(SclClassIdNet.SCL_IED) as SclIED;
+                SclIED iedSrc = m_FCDA.get_Parent(SclClassIdNet.IED) as SclIED;
                 if (iedSrc != null)
                 {
                     return iedSrc.name;
@@ -105,7 +102,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
                 {
                     return string.Empty;
                 }
-                SclIED iedDst = m_Destination.get_Parent(SclClassIdNet.SCL_IED) as SclIED;
+                SclIED iedDst = m_Destination.get_Parent(SclClassIdNet.IED) as SclIED;
                 if (iedDst != null)
                 {
                     return iedDst.name;
@@ -234,7 +231,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 
             // Looks up the LN0 parent as SclLNBase; if there is none, lnClass is null and the
             // result depends on GetSubnetworkOfLN.
-            SclLNBase lnClass = m_FCDA.get_Parent(SclClassIdNet.SCL_LN0) as SclLNBase;
+            SclLNBase lnClass = m_FCDA.get_Parent(SclClassIdNet.LN0) as SclLNBase;
             SclSubNetwork subNet = SubnetworkTools.GetSubnetworkOfLN(lnClass);
             if (subNet == null)
             {
@@ -249,7 +246,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
                 return string.Empty;
             }
 
-            SclLNBase lnClass = m_Destination.get_Parent(SclClassIdNet.SCL_LN0) as SclLNBase;
+            SclLNBase lnClass = m_Destination.get_Parent(SclClassIdNet.LN0) as SclLNBase;
             SclSubNetwork subNet = SubnetworkTools.GetSubnetworkOfLN(lnClass);
             if (subNet == null)
             {
@@ -290,7 +287,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
                 return TextRef.Empty;
             }
 
-            SclAccessPoint ap = destination.get_Parent(SclClassIdNet.SCL_ACCESS_POINT) as SclAccessPoint;
+            SclAccessPoint ap = destination.get_Parent(SclClassIdNet.AccessPoint) as SclAccessPoint;
             if (ap == null)
             {
                 return TextRef.Empty;
@@ -313,7 +310,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
                 return result;
             }
 
-            SclLNBase lnClassDestination = destination.get_Parent(SclClassIdNet.SCL_LN0) as SclLNBase;
+            SclLNBase lnClassDestination = destination.get_Parent(SclClassIdNet.LN0) as SclLNBase;
             // lnClassDestination is dereferenced without a check, so a destination outside any LN0
             // throws here.
             SclLDevice ldDest = lnClassDestination.Parent as SclLDevice;

@@ -152,8 +152,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 			{
 				return false;
 			}
-			SclLDevice sourceObjectLDevice = sourceObjectLnBase.get_Parent( SclClassIdNet.SclLDeviceIdClass ) as SclLDevice;
-			SclLDevice dataSetLDevice = dataSet.get_Parent( SclClassIdNet.SclLDeviceIdClass ) as SclLDevice;
+			SclLDevice sourceObjectLDevice = sourceObjectLnBase.get_Parent( SclClassIdNet.LDevice ) as SclLDevice;
+			SclLDevice dataSetLDevice = dataSet.get_Parent( SclClassIdNet.LDevice ) as SclLDevice;
 			// Data set and source LN must lie in the same logical device. If neither has an
 			// LDevice ancestor, both are null and the check passes.
 			return sourceObjectLDevice == dataSetLDevice;

@@ -124,7 +124,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 			if( null == sourceLn )
 				return PublishResultCode.InvalidArguments;
 
-			SclIED ied = sourceLn.get_Parent( SclClassIdNet.SclIEDIdClass ) as SclIED;
+			SclIED ied = sourceLn.get_Parent( SclClassIdNet.IED ) as SclIED;
 			if( !IEDTools.IsReportCapable( ied, true ) )
 				return PublishResultCode.ReportConfigurationNotAllowed;
 			int maxRCBs = IEDTools.GetMaxReportControlBlockCount( ied );

@@ -386,6 +386,9 @@ namespace Siemens.Garlalin.SclNET {
         WYE = 3,
         ACD = 2,
         ACT = 1,
+        ENC = 126,
+        SEC = 127,
+        SBOSUB = 128,
 
     }
 }

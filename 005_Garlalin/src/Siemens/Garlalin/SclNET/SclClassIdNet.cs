@@ -145,6 +145,9 @@ namespace Siemens.Garlalin.SclNET
 		LNRef					=121,	//Scl LNRef
 		LNodeTypeRef			=122,	//Scl LNodeTypeRef
 		SampledValueControlRef	=123,	//Scl SampledValueControlRef
+		NeutralPoint			=124,	//Scl NeutralPoint
+		PowerSystemResource		=125,	//Scl PowerSystemResource
+		IedManufacturers		=126,	//IedManufacturers
 	}
 
 	/// <exclude />
