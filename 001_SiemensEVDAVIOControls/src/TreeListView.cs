@@ -359,7 +359,7 @@ namespace Siemens.EVDAVIO.Controls
 		/// descendant rows are dropped and, if it is expanded, its visible descendants are inserted
 		/// again after it. Selection, anchor and range end stay on their nodes.
 		/// </summary>
-		public void Refresh(TreeListViewNode node)
+		private void Refresh(TreeListViewNode node)
 		{
 			ArrayList oldRows = new ArrayList(m_Rows);
 			if (node != null && m_Rows.Contains(node)) RemoveSubRows(node);

@@ -172,6 +172,7 @@ namespace Siemens.Garlalin.Scl
 		/// <summary>Sets (or with null removes) an attribute without reference bookkeeping.</summary>
 		static void SetAttr(SclNode n, int nameId, string value)
 		{
+			if (nameId == NONE) return;
 			SclNode v = ValueNode(n, nameId);
 			if (value == null)
 			{
@@ -212,9 +213,13 @@ namespace Siemens.Garlalin.Scl
 				if (e != null) e.Value = value;
 				return;
 			}
-			SetAttr(n, nameId, value);
 			int refCls = RefClassOf(n);
-			if (refCls != NONE && Array.IndexOf(KeysOf(refCls), nameId) >= 0)
+			bool key = refCls != NONE && Array.IndexOf(KeysOf(refCls), nameId) >= 0;
+			SclNode r = key ? RefChild(n) : null;
+			if (r != null && r.Target != null)
+				WriteKeys(n, r);
+			SetAttr(n, nameId, value);
+			if (key)
 				Resolve(n);
 		}
 
@@ -311,8 +316,14 @@ namespace Siemens.Garlalin.Scl
 		{
 			int rc = ErrOk;
 			foreach (SclNode e in Subtree(n))
-				if (e.IsElement && RefClassOf(e) != NONE && Resolve(e) == null)
+			{
+				if (!e.IsElement || RefClassOf(e) == NONE) continue;
+				SclNode r = RefChild(e);
+				if (r != null && r.Target != null)
+					WriteKeys(e, r);	// linked already: the link stays, its keys are brought up to date
+				else if (Resolve(e) == null)
 					rc = ErrIdRef;
+			}
 			return rc;
 		}
 

@@ -134,21 +134,18 @@ namespace Siemens.Garlalin.Scl
 			return NONE;
 		}
 
-		static readonly int[] s_NoKeys = new int[0];
+		static readonly int[][] s_Keys =
+		{
+			new[] { iedName, apName }, new[] { connectivityNode, substationName, voltageLevelName, bayName, cNodeName },
+			new[] { type, bType }, new[] { type, bType }, new[] { datSet }, new[] { type, bType },
+			new[] { ldInst, prefix, lnClass, lnInst }, new[] { ldInst, cbName }, new int[0],
+			new[] { iedName, ldInst, prefix, lnClass, lnInst }, new[] { lnType }, new[] { ldInst, cbName },
+		};
+
+		/// <summary>Key attributes of a reference class (APRef .. SampledValueControlRef).</summary>
 		static int[] KeysOf(int refCls)
 		{
-			switch (refCls)
-			{
-				case APRef: return new[] { iedName, apName };
-				case LNRef: return new[] { iedName, ldInst, prefix, lnClass, lnInst };
-				case FCDA_LNRef: return new[] { ldInst, prefix, lnClass, lnInst };
-				case DataSetRef: return new[] { datSet };
-				case GSEControlRef: case SampledValueControlRef: return new[] { ldInst, cbName };
-				case LNodeTypeRef: return new[] { lnType };
-				case DOTypeRef: case DATypeRef: case EnumTypeRef: return new[] { type, bType };
-				case ConNodeRef: return new[] { connectivityNode, substationName, voltageLevelName, bayName, cNodeName };
-			}
-			return s_NoKeys;
+			return refCls >= FirstRef && refCls <= LastRef ? s_Keys[refCls - FirstRef] : s_Keys[8];
 		}
 
 		static string N(string s) { return s ?? string.Empty; }
@@ -413,7 +410,6 @@ namespace Siemens.Garlalin.Scl
 		{
 			if (c.ClassId == VALUE) return -3;
 			if (c.IsRef) return -2;
-			if (c.ClassId == CONTAINER) return -1;	// elements of other namespaces come first
 			if (c.ClassId == Text) return 0;
 			if (c.ClassId == Private) return 1;
 			int[][] ranks;
@@ -428,10 +424,19 @@ namespace Siemens.Garlalin.Scl
 		{
 			if (n.ClassId != FILE)
 			{
+				// an element unknown to the schema stays behind the element before it
 				var keys = new int[n.Children.Count];
+				int prev = -1;
+				for (int i = 0; i < keys.Length; i++)
+				{
+					int cls = n.Children[i].ClassId;
+					if (cls != REMARK)
+						keys[i] = prev = cls == CONTAINER ? Math.Max(prev, -1) : Rank(n, n.Children[i]);
+				}
 				int next = int.MaxValue;
-				for (int i = n.Children.Count - 1; i >= 0; i--)
-					keys[i] = n.Children[i].ClassId == REMARK ? next : (next = Rank(n, n.Children[i]));
+				for (int i = keys.Length - 1; i >= 0; i--)
+					if (n.Children[i].ClassId == REMARK) keys[i] = next;
+					else next = keys[i];
 				var order = new List<int>();
 				for (int i = 0; i < keys.Length; i++) order.Add(i);
 				order.Sort((a, b) => keys[a] != keys[b] ? keys[a].CompareTo(keys[b]) : a.CompareTo(b));

@@ -12,6 +12,7 @@ namespace Siemens.Garlalin.Scl
 	{
 		public const string SclNamespace = "http://www.iec.ch/61850/2003/SCL";
 		public const int Ansi = 1, Utf8 = 2, Utf16 = 3;
+		const int XsiSchemaLocation = 229;
 
 		#region read
 		static XmlReaderSettings ReaderSettings()
@@ -105,7 +106,7 @@ namespace Siemens.Garlalin.Scl
 							ReadAttributes(r, decl);
 							break;
 						case XmlNodeType.Element:
-							int cls = r.Prefix.Length == 0 ? ElementId(r.LocalName) : CONTAINER;
+							int cls = r.Prefix.Length == 0 && (r.NamespaceURI.Length == 0 || r.NamespaceURI == SclNamespace) ? ElementId(r.LocalName) : CONTAINER;
 							SclNode e = NewNode(cls, cls == CONTAINER ? NONE : cls, r.Name);
 							if (cur == into) added.Add(e);
 							Insert(cur, e, -1);
@@ -262,14 +263,16 @@ namespace Siemens.Garlalin.Scl
 			if (!n.IsElement || n.ClassId == XML) return;
 			Indent(sb, formatted, level);
 			sb.Append('<').Append(n.Name);
-			// several values of one name (xsi:schemaLocation) form one space separated attribute
+			// several xsi:schemaLocation values form one space separated attribute; of other
+			// names given twice the first is written
 			var done = new HashSet<string>();
 			foreach (SclNode v in n.Children)
 			{
 				if (v.ClassId != VALUE || v.Value == null || !done.Add(v.Name)) continue;
 				string value = v.Value;
 				foreach (SclNode o in n.Children)
-					if (o != v && o.ClassId == VALUE && o.Name == v.Name && o.Value != null) value += " " + o.Value;
+					if (o != v && o.ClassId == VALUE && o.NameId == XsiSchemaLocation && o.Name == v.Name && o.Value != null)
+						value += " " + o.Value;
 				sb.Append(' ').Append(v.Name).Append("=\"").Append(Escape(value, true)).Append('"');
 			}
 			List<SclNode> content = depth == 0 ? new List<SclNode>() : n.Children.FindAll(c => c.ClassId == REMARK || (c.IsElement && c.ClassId != XML));

@@ -92,7 +92,17 @@ namespace IEC61850.Tests.Garlalin
 			dst.Complete();
 			Assert.Same(dst.DataTypeTemplates.LNodeTypes[0], ln.RefLNodeType);
 			Assert.Equal("Mod", ln.RefLNodeType.DOs[0].name);
-			Assert.Same(ln.RefLNodeType, src.DataTypeTemplates.LNodeTypes[0].RefList.Length == 1 ? ln.RefLNodeType : null);
+			Assert.Single(src.DataTypeTemplates.LNodeTypes[0].RefList);	// references stay within their file
+
+			// a second copy of a type under a new id, as the ICD import makes them, is packed away
+			SclLNodeType dup = dst.DataTypeTemplates.CreateSclContainer(SclClassIdNet.LNodeType) as SclLNodeType;
+			dup.Copy(src.DataTypeTemplates.LNodeTypes[0]);
+			dup.set_Value(SclNameIdNet.id, "LLN0_T_1");
+			ln.RefLNodeType = dup;
+			Assert.Equal("LLN0_T_1", ln.get_Value(SclNameIdNet.lnType));
+			scd.PackDataTypeTemplates();
+			Assert.True(dup.IsDeleted);
+			Assert.Equal("LLN0_T", ln.get_Value(SclNameIdNet.lnType));
 		}
 
 		[Fact]
