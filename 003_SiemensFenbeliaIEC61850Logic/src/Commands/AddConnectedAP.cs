@@ -64,6 +64,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             }
             #endregion
 
+			// remember previous update states to recover them at undo
+			m_previousUpdateFlags = new Hashtable();
+
 			// Retrieves  the ConnectedAPs of the Clockmaster
 			SclConnectedAP previousPrimaryClockmaster = ClockmasterTools.GetPrimaryGARLALINClockmasterConnAP();
 			SclConnectedAP previousSecondaryClockmaster = ClockmasterTools.GetSecondaryGARLALINClockmasterConnAP();
@@ -132,8 +135,6 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 				return false;
 			}
 			
-			// remember previous update states to recover them at undo
-			m_previousUpdateFlags = new Hashtable();
 			AccessPointTools.SetUpdate (newConnectedAP, ref m_previousUpdateFlags);
 			// fire event for Undo/Redo means
 			BasicTools.RaiseChildCountChangedEvent(
@@ -152,6 +153,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 						
 		public override bool Undo()
 		{
+			// recover previous update states (before the sub-commands restore theirs)
+			AccessPointTools.RestorePreviousUpdateState (m_previousUpdateFlags);
+
 			// Sub-commands are undone through the base class before the ConnectedAP itself is
 			// deleted.
 			base.Undo();
@@ -186,9 +190,6 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 					SclClassIdNet.ConnectedAP, 
 					null));
 
-			// recover previous update states
-			AccessPointTools.RestorePreviousUpdateState (m_previousUpdateFlags);
-			
 			m_IsExecuted = false;
 
 			Trace.WriteLineIf(s_traceSwitch.TraceVerbose, "Rückgängig erfolgreich von -> Erzeugung eines ConnectedAP unterhalb von " + parent.NameId, "AddConnectedAP");
@@ -205,11 +206,11 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 		#region private methods
 
         /// <summary>
-        /// tries to set Slave (SProfile=1) when accPointToConnect is no clock
+        /// tries to set Slave (SProfile=1) when accPointToConnect is a clock
         /// </summary>
         private bool SetSProfileIfClock(SclConnectedAP newConnectedAP, SclAccessPoint accPointToConnect)
         {
-            if (accPointToConnect.clock != null && accPointToConnect.clock.ToUpper() == bool.TrueString.ToUpper())
+            if (accPointToConnect.clock == null || accPointToConnect.clock.ToUpper() != bool.TrueString.ToUpper())
             {
                 return true; // ok- nothing to do here
             }

@@ -89,7 +89,6 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             {
                 if (counter++ == 0 && null != selection && null != selection.Application)
                 {
-                    allocations.AddRange(selection.Application.Allocations);
                     if (selection.Application is GooseApplicationBase)
                     {
                         if (((GooseApplicationBase)selection.Application).Subnetwork == null) return false;
@@ -97,8 +96,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                     }
                     m_applicationName = selection.Application.Name;
                 }
-                // The list grows with every entry. For the first entry, its application's
-                // allocations are added twice (once above and once here).
+                // The list grows with every entry.
                 allocations.AddRange(selection.Application.Allocations);
                 // Matching uses the flags (true, false), unlike the (true, true) used for
                 // deletion.

@@ -50,8 +50,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 				return false;
 			}
 			m_parentPath = parent.IdStructArray;
-			// parent was already checked above, so this second check never triggers.
-			if (parent == null)
+			if (m_parentPath == null)
 			{
 				return false;
 			}

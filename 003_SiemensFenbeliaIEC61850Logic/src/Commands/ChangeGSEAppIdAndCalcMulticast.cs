@@ -38,6 +38,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
         SclIdStructNet[] m_SubnetPath;
         string m_ApplicationName;
         Hashtable m_previousUpdateFlags;
+        bool m_recalcMulticast;
 
 
         /// <summary>
@@ -60,6 +61,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             m_ApplicationName = app.Name;
             m_oldGSEAppId = app.GSEAppId;
             m_newGSEAppId = gseAppId;
+            m_recalcMulticast = recalcMulticast;
 
             // Nothing is queued here; the subcommands are created and run in Execute against the
             // current model and pushed onto the command stack.
@@ -198,6 +200,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                     }
                     // Speichern für Rückgängig
                     m_commandStack.Push(changeAppIdCmd);
+                    if (!m_recalcMulticast)
+                        continue;
                     	
                     // MAC-ADR vorübergehend ungültig setzen
                     changeMulticastCmd = new ChangeNetworkPs();
@@ -221,6 +225,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                 // (SclDataSets -> SclGSE anhand DataSet-Namen):  
                 foreach (SclGSE gse in gseList)
                 {
+                    if (!m_recalcMulticast)
+                        break;
                     changeMulticastCmd = new ChangeNetworkPs();
 
                     // The address is computed per GSE after all of the data set's GSEs hold the

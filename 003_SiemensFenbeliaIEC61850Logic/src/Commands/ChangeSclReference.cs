@@ -96,6 +96,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                         break;
                     }
             }
+            // an LNode is identified by its reference attributes, so its path changes with the reference
+            m_itemPath = ((Garlalin.SclNET.Scl)sclContainer).IdStructArray;
             m_IsExecuted = true;
 
             // Raised after m_IsExecuted is set, so listeners already see the command as executed.
@@ -158,6 +160,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                         break;
                     }
             }
+            m_itemPath = ((Garlalin.SclNET.Scl)sclContainer).IdStructArray;
             m_IsExecuted = false;
 
             BasicTools.RaiseItemChangedEvent(sclContainer);

@@ -175,7 +175,10 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             ArrayList destinationMutationCommands = CreateDestinationMutationCommands(privateDestinationEntryList,
                                                                                       sourceAllocObjectList, DAGroupName, alloc);
             if (destinationMutationCommands == null)
+            {
+                UndoCreateDataSet();
                 return false;
+            }
             m_commands.AddRange(destinationMutationCommands);
 
             // erzeuge ggf. einen oder mehrere FCDA je Quellobjekt

@@ -222,10 +222,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 
             foreach (string iedName in m_IEDs2Update)
             {
-                // Hashtable.Add throws on a key that is already present. Each name appears only
-                // once in m_IEDs2Update, but a second Execute on the same instance would repeat a
-                // name, because this table is never cleared.
-                m_PreviousUpdateFlags.Add(iedName, SclFileManager.Instance.ProjectFile.GetIedNeedUpdateFlag(iedName));
+                // A second Execute on the same instance (redo) stores the flag again.
+                m_PreviousUpdateFlags[iedName] = SclFileManager.Instance.ProjectFile.GetIedNeedUpdateFlag(iedName);
                 SclFileManager.Instance.ProjectFile.SetIedNeedUpdateFlag(iedName, true);
             }
 	

@@ -180,6 +180,12 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 			SclFileManager.Instance.UnloadIcd(iedInIcdFile.name);
 			Trace.WriteLineIf(s_traceSwitch.TraceVerbose, "Der IED-Abschnitt für aus der Datei: " + m_icdPath + " wurde aus der Projektdatei mit dem Namen " + m_iedName + " versehen", "Commands.ImportIcd.Execute");
 
+			// Only user actions register the device in the project file, before its IED-Id is
+			// read. Automatic calls expect the entry to exist already.
+			if (m_userAction) {
+				SclFileManager.Instance.ProjectFile.AddIedToCurrentProject(m_iedName,m_iedName, m_icdPath);
+			}
+
 			// Each failing step from here on returns false while the copied IED stays in the SCD,
 			// because earlier steps are not rolled back.
 			if (!this.SetIedIdPrivate(importedIED)) {
@@ -195,12 +201,6 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 			}
 			
 			m_newIEDSection = importedIED;
-
-			// Only user actions register the device in the project file. Automatic calls expect
-			// the entry to exist already.
-			if (m_userAction) {
-				SclFileManager.Instance.ProjectFile.AddIedToCurrentProject(m_iedName,m_iedName, m_icdPath);
-			}
 
 			Trace.WriteLineIf(s_traceSwitch.TraceVerbose, "Rest der Methode ausgeführt in: " + (dtNow - DateTime.Now));
 
@@ -741,8 +741,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 			}
 
 			// Get all namespace dictionarys from the icd file and the scd file.
-			StringDictionary scdNamespaceDefinitions = GetAllNamespaceDefinitions(SclObjectFinder.ScdScl);
-			StringDictionary icdNamespaceDefinitions = GetAllNamespaceDefinitions(icdRoot);
+			Dictionary<string, string> scdNamespaceDefinitions = GetAllNamespaceDefinitions(SclObjectFinder.ScdScl);
+			Dictionary<string, string> icdNamespaceDefinitions = GetAllNamespaceDefinitions(icdRoot);
 
 			// check all namespaces form the icd file and compare them with the imported scd file
 			foreach (string xmlNsPrefix in icdNamespaceDefinitions.Keys)
@@ -809,11 +809,10 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 		/// </summary>
 		/// <param name="fileRoot">root of the file</param>
 		/// <returns>prefix definitions with their namespace values</returns>
-		private StringDictionary GetAllNamespaceDefinitions(SclSCL fileRoot)
+		private Dictionary<string, string> GetAllNamespaceDefinitions(SclSCL fileRoot)
 		{
-			// StringDictionary stores keys in lower case, so prefixes that differ only by case are
-			// treated as one.
-			StringDictionary namespaceDefinitions = new StringDictionary();
+			// Prefixes are case-sensitive and are written back as they stand.
+			Dictionary<string, string> namespaceDefinitions = new Dictionary<string, string>();
 			if (fileRoot == null) {
 				return namespaceDefinitions;
 			}

@@ -59,9 +59,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 
             // Substraion-Section anlegen
             AddSclItem cmdAddSubstraion = new AddSclItem();
-            // Substations[0] is read immediately after the Communication step, so this expects the
-            // root to already hold at least one substation at that point.
-            cmdAddSubstraion.Initialize(SclObjectFinder.ScdScl.Substations[0], SclClassIdNet.Substation);
+            cmdAddSubstraion.Initialize(SclObjectFinder.ScdScl, SclClassIdNet.Substation);
             if (!cmdAddSubstraion.Execute())
             {
                 return false;
@@ -74,8 +72,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 
             // Kindelemente von SubStation anlegen
             AddSclItem cmdAddVoltageLevel = new AddSclItem();
-            // VoltageLevels[0] of the first substation must likewise already exist.
-            cmdAddVoltageLevel.Initialize(SclObjectFinder.ScdScl.Substations[0].VoltageLevels[0], SclClassIdNet.VoltageLevel);
+            cmdAddVoltageLevel.Initialize(SclObjectFinder.ScdScl.Substations[0], SclClassIdNet.VoltageLevel);
             if (!cmdAddVoltageLevel.Execute())
             {
                 return false;

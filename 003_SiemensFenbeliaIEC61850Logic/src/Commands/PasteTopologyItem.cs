@@ -82,7 +82,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 
             // raise events
             BasicTools.RaiseChildCountChangedEvent(
-                new ChildCountChangedEventArgs(parentCont, nameIdChild.ClassId, nameIdChild));
+                new ChildCountChangedEventArgs(parentCont, newContainer.ClassId, newContainer));
 
             m_IsExecuted = true;
             return true;

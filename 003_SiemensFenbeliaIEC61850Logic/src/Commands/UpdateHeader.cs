@@ -46,11 +46,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             // get old values for undo
             foreach (Scl sclChild in HeaderTools.Header.Children)
             {
-                // Add throws on a duplicate key. If Execute runs again without a new instance, an
-                // id already stored would throw.
                 if (sclChild.IsClass(SclClassIdNet.VALUE))
                 {
-                    m_valueChilds.Add(sclChild.NameId, sclChild.Value);
+                    m_valueChilds[sclChild.NameId] = sclChild.Value;
                 }
             }
 

@@ -89,13 +89,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 
 			importCommand.Initialize(m_path, newName, true, true, false);
 			m_success = CommandManager.Instance.Execute(importCommand);
-            if (m_success)
-            {
-                // Datenstruktur einpflegen
-                // ICD wurde schon bestätigt darf dann zur Projektdatei zugewiesen werden.
-                SclFileManager.Instance.ProjectFile.AddIedToCurrentProject(newName, newName, m_path);
-            }
-            else
+            // the user import has added the device to the project file
+            if (!m_success)
             {
                 //Fehlermeldung wird übergeben
                 m_errormsgs = SclFileManager.Instance.ErrorMessage;
@@ -127,6 +122,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
             string theTitle = IEC61850Msg.MessageTable.GetTitle("ThreadedIcdImport");
 
             Progress_Bar pb = new Progress_Bar(theTitle, this);
+            pb.OnExceptionInThread += new ExceptionEventHandler(this.OnExceptionInThread);
             // Blocks until the worker finishes; Abort means the worker failed, Cancel means the
             // user cancelled.
             DialogResult dlgres = pb.ShowDialog(m_parentForm);

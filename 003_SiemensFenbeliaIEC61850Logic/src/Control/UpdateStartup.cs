@@ -167,14 +167,15 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 		/// </summary>
 		public void Run( Progress_Bar pb, System.Threading.ManualResetEvent stop)
 		{
-			m_stop = stop;
+			m_stop = (stop != null) ? stop : new System.Threading.ManualResetEvent(false);
 			m_pb = pb;
 			PrepareProgressBar();
 
 			//temporarily switch off the auto addressing when the system configurator is opened
 			SclFileManager.Instance.SupressScdRootChanged = true;
 			//the dialog shall be closable after preparation thing
-			m_pb.Invoke( m_pb.DisableCancel, new object[]{true});
+			if (m_pb != null)
+				m_pb.Invoke( m_pb.DisableCancel, new object[]{true});
 
 			//recover?
 			if (m_restore)
@@ -187,7 +188,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 			}
 
 			//prevent the dialog to be closed
-			m_pb.Invoke( m_pb.DisableCancel, new object[]{false});
+			if (m_pb != null)
+				m_pb.Invoke( m_pb.DisableCancel, new object[]{false});
 
 			// Set here so the later steps can clear it; m_success then ends up true only if every
 			// step returns without failing.
@@ -269,7 +271,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 			}
 
 			//This is the last step => allow the form to be closed
-			m_pb.Invoke( m_pb.DisableCancel, new object[]{true});
+			if (m_pb != null)
+				m_pb.Invoke( m_pb.DisableCancel, new object[]{true});
 			
 			//save the projectfile so that the changes are made persistently
 			if (!SclFileManager.Instance.ProjectFile.SaveProjectfile())
@@ -471,9 +474,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 			else
 				message = MessageTable.GetText("UpdateStartup.Restore");
 
-			// Restore is reached only from Run, but it dereferences m_pb here; InvokeIfWProgessBar
-			// then does nothing when m_pb is null.
-			InvokeIfWProgessBar( m_pb.NextStep, new object[]{message, true});
+			if (m_pb != null)
+				InvokeIfWProgessBar( m_pb.NextStep, new object[]{message, true});
 
 			string filename=SclFileManager.Instance.ProjectFile.IEC61850StationInfo.Path;
 			filename+=".kpc";
@@ -526,7 +528,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 						message = MessageTable.GetText("UpdateStartup.RemoveIed", deletedIED);
 
 					//update progressbar
-					InvokeIfWProgessBar(m_pb.NextStep, new object[]{message, true});
+					if (m_pb != null)
+						InvokeIfWProgessBar(m_pb.NextStep, new object[]{message, true});
 
 					System.Threading.ManualResetEvent[] handles = new System.Threading.ManualResetEvent[]{m_stop};
 					// WaitAll with a 100 ms timeout only checks whether the stop event was set; a
@@ -646,7 +649,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 				string newName = processedIedsRenamedIeds[iedScl] as string;
 
 				//update progressbar
-				InvokeIfWProgessBar( m_pb.NextStep, new object[]{MessageTable.GetText("UpdateStartup.RenameIED", iedScl.name), true});
+				if (m_pb != null)
+					InvokeIfWProgessBar( m_pb.NextStep, new object[]{MessageTable.GetText("UpdateStartup.RenameIED", iedScl.name), true});
 
 				System.Threading.ManualResetEvent[] handles = new System.Threading.ManualResetEvent[]{m_stop};
 				if (System.Threading.WaitHandle.WaitAll (handles, 100, true))
@@ -703,7 +707,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
 						message = MessageTable.GetText("UpdateStartup.ImportIed", newIed);
 
 					//update progressbar
-					InvokeIfWProgessBar(m_pb.NextStep, new object[]{message, true});
+					if (m_pb != null)
+						InvokeIfWProgessBar(m_pb.NextStep, new object[]{message, true});
 
 					System.Threading.ManualResetEvent[] handles = new System.Threading.ManualResetEvent[]{m_stop};
 					if (System.Threading.WaitHandle.WaitAll (handles, 100, true))

@@ -268,30 +268,23 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
 
 
         /// <summary>
-        /// Increments the IP-Adress by one (last part first, with carry).
+        /// Increments the last part of the IP-Adress by one. The last part is the host part of the
+        /// subnet, as in the rules above (0 and 255 are not allowed there).
         /// </summary>
         /// <param name="oldip">the parts of the IP-Adress, incremented in place</param>
         /// <param name="ip">the incremented IP-Adress</param>
         /// <returns>
         /// <see cref="Siemens.Fenbelia.IEC61850Logic.Helpers.IPErrorCode.None"/>
-        /// <see cref="Siemens.Fenbelia.IEC61850Logic.Helpers.IPErrorCode.IPNoMoreIPsInSubnet"/> after 255.255.255.255
+        /// <see cref="Siemens.Fenbelia.IEC61850Logic.Helpers.IPErrorCode.IPNoMoreIPsInSubnet"/> after x.x.x.255
         /// </returns>
         static private IPErrorCode IncrementIP(ref int[] oldip, out string ip)
         {
             ip = string.Empty;
-            if (oldip == null || oldip.Length != 4) return IPErrorCode.IPNoMoreIPsInSubnet;
+            if (oldip == null || oldip.Length != 4 || oldip[3] >= 255) return IPErrorCode.IPNoMoreIPsInSubnet;
 
-            for (int i = 3; i >= 0; i--)
-            {
-                if (oldip[i] < 255)
-                {
-                    oldip[i]++;
-                    ip = Join(oldip);
-                    return IPErrorCode.None;
-                }
-                oldip[i] = 0;
-            }
-            return IPErrorCode.IPNoMoreIPsInSubnet;
+            oldip[3]++;
+            ip = Join(oldip);
+            return IPErrorCode.None;
         }
 
         /// <summary>

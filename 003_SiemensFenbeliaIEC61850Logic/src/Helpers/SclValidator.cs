@@ -78,6 +78,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
     /// </summary>
     private static bool ValidateFile(string path, string schema) {
       s_lastErrorMessages.Clear();
+      s_validationErrs.Clear();
       // A generic "file invalid" message is queued up front, so callers see it unless a launch
       // failure replaces it below.
       s_lastErrorMessages.Add("\r\nDie Datei: " + path + " ist ungültig." + "\r\n" + "\r\nDetails siehe ValidationErrors.txt" + "\r\n");
@@ -178,8 +179,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
     }
 
     /// <summary>
-    /// Lines read from the error file are appended across runs and never cleared here, so this list
-    /// keeps growing with every failed validation.
+    /// Lines read from the error file of the last validation.
     /// </summary>
     private static StringCollection s_validationErrs = new System.Collections.Specialized.StringCollection();
     public static StringCollection ValidationErrs {

@@ -194,9 +194,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
             {
                 return FCDAState.FCDAInvalidDO;
             }
-            // Unlike ExtRef, only the empty string counts as missing here; a null daName goes on
-            // to the DA lookup.
-            if (realFCDA.daName == string.Empty)
+            // As for ExtRef, an absent (null) or empty daName means the whole DO.
+            if (realFCDA.daName == null || realFCDA.daName == string.Empty)
             {
                 return FCDAState.FCDAWithoutDA;
             }

@@ -30,6 +30,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
             if (m_privateContainer == null || SclObjectFinder.ScdScl == null)
                 return false;
 
+            // the Privates of an earlier update are dropped
+            m_privateContainer.Clear();
+            m_noIdElems.Clear();
             // fill all Privates with IdStructs to re-identify them
             AddPrivatesRecursive(SclObjectFinder.ScdScl);
             return true;

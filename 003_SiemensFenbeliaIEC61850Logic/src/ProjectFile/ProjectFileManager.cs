@@ -239,19 +239,19 @@ namespace Siemens.Fenbelia.IEC61850Logic.ProjectFile
             ied.Name = name;
             ied.HierName = hierName;
             ied.Path = path;
-
-            // Both flag setters look the device up by name in the loaded project, so their result
-            // depends on whether an entry with this name is already present.
-            SetIedImportDateToCurrentLastWriteTime(name);
-
-
-            SetIedExplicitUserImportFlag(name,true);
+            ied.IedId = System.Guid.NewGuid().ToString();
 
             IedInfoCollection iedInfos = new IedInfoCollection(m_currentProjectFile.IED);
             iedInfos.Add(ied);
             // The IED array is replaced as a whole, because the serialised project holds a plain
             // array that cannot grow in place.
             m_currentProjectFile.IED = (IedInfo[])iedInfos.ToArray(typeof(IedInfo));
+
+            // Both flag setters look the device up by name, so they run once the entry exists.
+            SetIedImportDateToCurrentLastWriteTime(name);
+
+
+            SetIedExplicitUserImportFlag(name,true);
 
             return true;
         }

@@ -61,15 +61,15 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclCheck
 
 			// Four NextStep calls match the 4 returned by GetSteps; adding or removing a step
 			// needs both changed together.
-			InvokeIfWProgessBar(new Delegate_NextStep(m_progressBar.NextStep), new object[]{progressText, true});
+			InvokeIfWProgessBar(new object[]{progressText, true});
 			// The &= keeps running every check even after one fails, so all findings are collected
 			// before returning.
 			returnValue &= AreIpAddressesCorrect();
 
-			InvokeIfWProgessBar(new Delegate_NextStep(m_progressBar.NextStep), new object[]{progressText, true});
+			InvokeIfWProgessBar(new object[]{progressText, true});
 			returnValue &= AreAllAllocationsComplete();
 
-			InvokeIfWProgessBar(new Delegate_NextStep(m_progressBar.NextStep), new object[]{progressText, true});
+			InvokeIfWProgessBar(new object[]{progressText, true});
 			// The cleanup results are ignored and never affect the return value, which reflects
 			// only the two checks above.
 			CleanupEmptySubnetworks();
@@ -80,7 +80,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclCheck
 			RemoveEmptyGatewayPs();
 			UpdateStation();
 
-			InvokeIfWProgessBar(new Delegate_NextStep(m_progressBar.NextStep), new object[]{progressText, true});
+			InvokeIfWProgessBar(new object[]{progressText, true});
 			// Runs last so revisions are raised only for data sets still flagged after all
 			// cleanup.
 			IncrementConfigRevs();
@@ -135,7 +135,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclCheck
 		/// Progress calls are marshalled to the UI thread; with no bar, as when CheckStation is
 		/// called outside Run, they are skipped.
 		/// </summary>
-		private void InvokeIfWProgessBar(Delegate method, Object[] args)
+		private void InvokeIfWProgessBar(Object[] args)
 		{
 			if (null == m_progressBar)
 			{
@@ -143,7 +143,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclCheck
 			}
 			else
 			{
-				m_progressBar.Invoke(method, args);
+				m_progressBar.Invoke(new Delegate_NextStep(m_progressBar.NextStep), args);
 			}
 		}
 		/// <summary>

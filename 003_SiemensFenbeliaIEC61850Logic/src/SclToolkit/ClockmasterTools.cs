@@ -69,7 +69,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                 {
                     // Case-insensitive compare against "True", so "true" and "TRUE" both count as
                     // clock masters.
-                    if (ap.clock.ToUpper() == bool.TrueString.ToUpper())
+                    if (ap.clock != null && ap.clock.ToUpper() == bool.TrueString.ToUpper())
                         accessPoints.Add(ap);
                 }
             }

@@ -171,11 +171,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
             // Sorting groups identical addresses next to each other, so one pass over neighbours
             // finds duplicates. Empty strings sort first, so access points without an IP entry are
             // checked before any real address.
+            emptyAddressExists = lstIpAddress.Count > 0 && lstIpAddress[0].Equals(string.Empty);
             for (int i = 0; i < lstIpAddress.Count - 1; i++)
             {
-                // The last element is only ever the right-hand neighbour and is never tested on
-                // its own. A single empty entry that ends up last is therefore not reported as
-                // empty.
                 if (lstIpAddress[i].Equals(string.Empty))
                 {
                     emptyAddressExists = true;

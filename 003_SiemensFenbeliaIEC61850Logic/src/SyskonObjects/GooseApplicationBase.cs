@@ -183,10 +183,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 					this.Description = newValue;
 					break;
 				case 2:
-					// GSEAppId is a property, so for a subclass that returns a new instance each
-					// time, the setter on the result does not write back.
 					oldValue = this.GSEAppId.GSEAppIdAsHexadecimalString;
-					this.GSEAppId.GSEAppIdAsHexadecimalString = newValue;
+					this.GSEAppId = new GSEAppId(newValue);
 					break;
 				case 3:
 					oldValue = this.Text;
@@ -212,7 +210,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 			// Both parents are cast to SclLDevice, so if both are something else they are both
 			// null and the check passes.
 			SclLDevice lDeviceWithCB = sourceObjectLnBase.Parent as SclLDevice;
-			SclLDevice lDeviceWithDS = dataSet.Parent as SclLDevice;
+			SclLDevice lDeviceWithDS = dataSet.get_Parent(SclClassIdNet.LDevice) as SclLDevice;
 
 			//not valid if DataSet is not in the same LDevice as this ControlBlock is
 			if(lDeviceWithCB != lDeviceWithDS)

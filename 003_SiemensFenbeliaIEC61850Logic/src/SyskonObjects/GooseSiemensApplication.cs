@@ -441,9 +441,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 		{
 			if (sourceLn == null)
 				return PublishResultCode.InvalidArguments;
-			// The source LN's parent is cast to SclIED. If the parent is of another type, ied is
-			// null and the IEDTools calls receive null.
-			SclIED ied = sourceLn.Parent as SclIED;
+			SclIED ied = sourceLn.get_Parent(SclClassIdNet.IED) as SclIED;
 			if (!IEDTools.IsGooseCapable(ied, true))
 				return PublishResultCode.GooseConfigurationNotAllowed;
 			int numberOfGSEControlBlocks = IEDTools.GetMaxGooseControlBlockCount(ied);

@@ -246,7 +246,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
                 return string.Empty;
             }
 
-            SclLNBase lnClass = m_Destination.get_Parent(SclClassIdNet.LN0) as SclLNBase;
+            SclLNBase lnClass = m_Destination.get_Parent(SclClassIdNet.LNBase) as SclLNBase;
             SclSubNetwork subNet = SubnetworkTools.GetSubnetworkOfLN(lnClass);
             if (subNet == null)
             {

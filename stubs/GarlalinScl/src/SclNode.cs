@@ -16,8 +16,27 @@ namespace Siemens.Garlalin.Scl
 		public int NameId;
 		/// <summary>Tag or attribute name as written; the path for a file.</summary>
 		public string Name;
-		/// <summary>Attribute value, remark text or the text content of an element.</summary>
-		public string Value;
+		/// <summary>
+		/// Attribute value, remark text or the text content of an element. An SCL element keeps its
+		/// text as a value child named after the element, so that it is listed among its children
+		/// (as the values are) and set_Value with the element's own NameId writes it.
+		/// </summary>
+		public string Value
+		{
+			get
+			{
+				if (!HoldsText) return m_Value;
+				SclNode t = SclCore.TextNode(this);
+				return t == null ? null : t.m_Value;
+			}
+			set
+			{
+				if (HoldsText) SclCore.SetText(this, value);
+				else m_Value = value;
+			}
+		}
+		string m_Value;
+		bool HoldsText { get { return ClassId >= SclCore.FirstContainer && ClassId <= SclCore.LastContainer; } }
 		public SclNode Parent;
 		public readonly List<SclNode> Children = new List<SclNode>();
 		/// <summary>Reference node: the element it links to (null = unresolved).</summary>
@@ -45,7 +64,7 @@ namespace Siemens.Garlalin.Scl
 	public static partial class SclCore
 	{
 		public const int NONE = 0, CONTAINER = 1, FILE = 2, REMARK = 3, VALUE = 4, REF = 6, XML = 7;
-		public const int FirstContainer = 8, LastContainer = 111, FirstRef = 112, LastRef = 123;
+		public const int FirstContainer = 8, LastContainer = 111, FirstRef = 112, LastRef = 123, IedManufacturers = 126;
 
 		// error codes (same numbers as the wrapper's SclErrorNet)
 		public const int ErrOk = 0, ErrIO = 1, ErrXmlParser = 2, ErrIdRef = 3, ErrOperationNotAllowed = 8,
@@ -110,6 +129,13 @@ namespace Siemens.Garlalin.Scl
 				Insert(parent, r, pos);
 				return r;
 			}
+			if (cls == IedManufacturers && parent.ClassId == SCL)
+			{
+				// the core's in-memory cache of IED manufacturers below SCL; not part of the file
+				SclNode m = NewNode(cls, NONE, "IedManufacturers");
+				Insert(parent, m, pos);
+				return m;
+			}
 			if (cls != XML && (cls < FirstContainer || cls > LastContainer))
 				return null;
 			SclNode n = NewNode(cls, cls, cls == XML ? "xml" : Names[cls]);
@@ -160,6 +186,28 @@ namespace Siemens.Garlalin.Scl
 			foreach (SclNode c in n.Children)
 				if (c.ClassId == VALUE && c.NameId == nameId) return c;
 			return null;
+		}
+
+		/// <summary>The value child that holds an SCL element's text (null without text).</summary>
+		internal static SclNode TextNode(SclNode n)
+		{
+			return n.ClassId >= FirstContainer && n.ClassId <= LastContainer ? ValueNode(n, n.ClassId) : null;
+		}
+
+		internal static void SetText(SclNode n, string value)
+		{
+			SclNode t = TextNode(n);
+			if (value == null)
+			{
+				if (t != null) { n.Children.Remove(t); Free(t); }
+				return;
+			}
+			if (t == null)
+			{
+				t = NewNode(VALUE, n.ClassId, n.Name);
+				Insert(n, t, -1);
+			}
+			t.Value = value;
 		}
 
 		/// <summary>Attribute value without reference bookkeeping (null when absent).</summary>

@@ -268,7 +268,7 @@ namespace Siemens.Garlalin.Scl
 			var done = new HashSet<string>();
 			foreach (SclNode v in n.Children)
 			{
-				if (v.ClassId != VALUE || v.Value == null || !done.Add(v.Name)) continue;
+				if (v.ClassId != VALUE || v.Value == null || v == TextNode(n) || !done.Add(v.Name)) continue;
 				string value = v.Value;
 				foreach (SclNode o in n.Children)
 					if (o != v && o.ClassId == VALUE && o.NameId == XsiSchemaLocation && o.Name == v.Name && o.Value != null)

@@ -1,0 +1,88 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using Siemens.EVDAVIO.CommandHandling;
+using Siemens.Fenbelia.IEC61850Logic.Commands;
+using Siemens.Fenbelia.IEC61850Logic.ConfPresets;
+using Siemens.Fenbelia.IEC61850Logic.Merging;
+using Siemens.Fenbelia.IEC61850Logic.ProjectFile;
+using Siemens.Garlalin.SclNET;
+using Xunit;
+
+namespace IEC61850.Tests.Editing
+{
+	public class MergingTests
+	{
+		/// <summary>Update of IED E2 from a changed ICD as UpdateStartup runs it: SaveData, remove, import, RestoreData.</summary>
+		[Fact]
+		public void UpdatedIedKeepsStationSettings()
+		{
+			SclSCL scl = EditingStation.Load("true");
+			Assert.Equal("E2", ProjectFileManager.Instance.UpdatedIedNames[0]);
+			IUpdate[] updaters = new IUpdate[] { new UpdaterIEDs(), new UpdaterTopologie(), new UpdaterNetwork() };
+			foreach (IUpdate u in updaters)
+				Assert.True(u.SaveData());
+			RemoveIed remove = new RemoveIed();
+			Assert.True(remove.Initialize(scl.IEDs[1]) && CommandManager.Instance.Execute(remove));
+			ImportIcd import = new ImportIcd();
+			Assert.True(import.Initialize(Path.Combine(EditingStation.Dir, "E2.icd"), "E2", false, false, true), import.ErrorMessage);
+			Assert.True(CommandManager.Instance.Execute(import), import.ErrorMessage);
+			Array.Reverse(updaters);
+			foreach (IUpdate u in updaters)
+				Assert.True(u.RestoreData());
+
+			SclIED e2 = scl.IEDs[1];
+			Assert.Equal("changed", e2.desc);
+			SclLDevice ld = e2.AccessPoints[0].Server.get_LDevice("CTRL");
+			Assert.Equal("1|Pos", ld.LN0.Privates[0].Content);
+			Assert.Equal("GC1", ld.LN0.GSEControls[0].name);
+			Assert.Equal(1, ld.LN0.GSEControls[0].RefDataSet.FCDACount);
+			SclConnectedAP cap = scl.Communication.SubNetworks[0].ConnectedAPs[1];
+			Assert.Same(e2.AccessPoints[0], cap.RefAccessPoint);
+			Assert.Equal("10.0.0.2", cap.Address.Ps[0].Content);
+			Assert.Same(ld.LN0.GSEControls[0], cap.GSEs[0].RefGSEControl);
+			SclLNode lnode = EditingStation.Child(scl.Substations[0].VoltageLevels[0].Bays[1], SclClassIdNet.LNode, 0) as SclLNode;
+			Assert.Same(ld.LNs[0], lnode.RefLNBase);
+		}
+
+		[Fact]
+		public void PrivateGuardianRestoresOnlyPrivatesOfTheLastSave()
+		{
+			EditingStation.Load();
+			Assert.True(PrivateGuardian.Instance.SavePrivates());
+			SclSCL scl = EditingStation.Load();
+			SclSubNetwork subnet = scl.Communication.SubNetworks[0];
+			subnet.DeleteChild(subnet.Privates[0]);
+			Assert.True(PrivateGuardian.Instance.SavePrivates() && PrivateGuardian.Instance.RestorePrivates());
+			Assert.Equal(0, subnet.PrivateCount);
+		}
+
+		[Fact]
+		public void ConfPresetsXmlNextToExeOrBuiltInDefaults()
+		{
+			Assert.NotNull(ConfPresetManager.Instance.Preset);
+			string file = Application.StartupPath + "\\ConfPresets.xml";
+			Func<ConfPreset> read = delegate { return ((ConfPresetManager)Activator.CreateInstance(typeof(ConfPresetManager), true)).Preset; };
+			try
+			{
+				File.WriteAllText(file, "<cp:ConfPreset xmlns:cp=\"Siemens.Fenbelia.Syskon.ConfPresets\"><CommunicationPresets><SubnetworkPreset>"
+					+ "<Bitrate>10</Bitrate><AutoAddressStartAddress>10.0.0</AutoAddressStartAddress></SubnetworkPreset></CommunicationPresets>"
+					+ "<ValidationPreset><ValidationScdImport>false</ValidationScdImport></ValidationPreset></cp:ConfPreset>");
+				ConfPreset preset = read();
+				Assert.Equal(10, preset.CommunicationPresets.SubnetworkPreset.Bitrate);
+				Assert.False(preset.ValidationPreset.ValidationScdImport);
+				Assert.Equal("172.16.0.1", preset.CommunicationPresets.SubnetworkPreset.AutoAddressStartAddress);
+				Assert.Equal("255.255.255.0", preset.CommunicationPresets.SubnetworkPreset.SubnetworkMask);
+
+				File.WriteAllText(file, "<ConfPreset>");
+				preset = read();
+				Assert.Equal(100, preset.CommunicationPresets.SubnetworkPreset.Bitrate);
+				Assert.True(preset.ValidationPreset.ValidationScdImport);
+			}
+			finally
+			{
+				File.Delete(file);
+			}
+		}
+	}
+}
