@@ -93,6 +93,7 @@ namespace IEC61850.Tests.Allocations
 		public void DeleteRemovesBothSidesAndTheEmptyDataSet()
 		{
 			Destination(Source().NewAllocation, "E2");
+			string created = Text();
 			DeleteAllocation del = new DeleteAllocation();
 			Assert.True(del.Initialize(App().Allocations.Single(), App(), true, true, false));
 			Run(del);
@@ -101,8 +102,7 @@ namespace IEC61850.Tests.Allocations
 			Assert.Null(Ln("E2").Inputs);
 			Assert.Empty(App().Allocations);
 			Undo();
-			Assert.Equal(3, Ln0("E1").DataSets.Single().FCDAs.Length);
-			Assert.Equal(3, Ln("E2").Inputs.ExtRefs.Length);
+			Assert.Equal(created, Text());
 			// a second run of the same command (redo) deletes again
 			Assert.True(CommandManager.Instance.Redo());
 			Assert.Empty(Ln0("E1").DataSets);
@@ -112,6 +112,7 @@ namespace IEC61850.Tests.Allocations
 		public void DeleteAllocationsRemovesTheDestinationOnly()
 		{
 			Destination(Source().NewAllocation, "E2");
+			string created = Text();
 			DeleteAllocations del = new DeleteAllocations();
 			Assert.True(del.Initialize(App().Allocations, App(), false, true));
 			Run(del);
@@ -119,7 +120,7 @@ namespace IEC61850.Tests.Allocations
 			Assert.Null(Ln("E2").Inputs);
 			Assert.True(App().Allocations.Single().HasSourceOnly);
 			Undo();
-			Assert.Equal("E2", App().Allocations.Single().DestinationIEDName);
+			Assert.Equal(created, Text());
 		}
 
 		[Fact]
@@ -153,6 +154,7 @@ namespace IEC61850.Tests.Allocations
 		{
 			Destination(Source().NewAllocation, "E2");
 			Destination(null, "E3");
+			string created = Text();
 			MoveAllocations move = new MoveAllocations();
 			Assert.True(move.Initialize(new[] { Single(a => a.HasSource) }, App(), new[] { Single(a => a.HasDestinationOnly) }, App(), MoveAllocations.AllocMoveType.MoveToSource, false));
 			Run(move);
@@ -161,34 +163,35 @@ namespace IEC61850.Tests.Allocations
 			Assert.Null(Ln("E2").Inputs);
 			Assert.Equal(3, Ln("E2").Privates.Count(p => p.type == "Siemens-Application-IntAdr"));
 			Undo();
-			Assert.Equal(3, Ln("E2").Inputs.ExtRefs.Length);
+			Assert.Equal(created, Text());
 		}
 
 		[Fact]
 		public void ChangeAllocationsMovesTheDestination()
 		{
 			Destination(Source().NewAllocation, "E2");
+			string created = Text();
 			ChangeAllocations change = new ChangeAllocations();
 			Assert.True(change.Initialize(new ArrayList { new ChangeAllocations.InitializerSet(App(), App().Allocations.Single(), Ln("E3"), Do("E3", "SPCSO1")) }));
 			Run(change);
 			Assert.Equal("E3", App().Allocations.Single().DestinationIEDName);
 			Assert.Null(Ln("E2").Inputs);
 			Undo();
-			Assert.Equal(3, Ln("E2").Inputs.ExtRefs.Length);
-			Assert.Null(Ln("E3").Inputs);
+			Assert.Equal(created, Text());
 		}
 
 		[Fact]
 		public void ChangeAllocationsSourceGivesTheDestinationAnotherSource()
 		{
 			Destination(Source().NewAllocation, "E2");
+			string created = Text();
 			ChangeAllocationsSource change = new ChangeAllocationsSource();
 			Assert.True(change.Initialize(new ArrayList { new CreateAllocationSources.InitializerSet(App(), App().Allocations.Single(), Ln("E1"), Do("E1", "Ind2"), "") }));
 			Run(change);
 			Assert.Equal(new[] { "Ind2" }, Ln("E2").Inputs.ExtRefs.Select(e => e.doName).Distinct());
 			Assert.Equal(new[] { "Ind2" }, Ln0("E1").DataSets.Single().FCDAs.Select(f => f.doName).Distinct());
 			Undo();
-			Assert.Equal(new[] { "Ind1" }, Ln("E2").Inputs.ExtRefs.Select(e => e.doName).Distinct());
+			Assert.Equal(created, Text());
 		}
 
 		[Fact]
@@ -196,6 +199,7 @@ namespace IEC61850.Tests.Allocations
 		{
 			Destination(Source().NewAllocation, "E2");
 			Destination(null, "E3");
+			string created = Text();
 			ChangeAllocationsDestination change = new ChangeAllocationsDestination();
 			Assert.True(change.Initialize(new ArrayList { Single(a => a.HasDestinationOnly) },
 				new ArrayList { new CreateAllocationDestinations.InitializerSet(App(), Single(a => a.HasSource), Ln("E3"), Do("E3", "SPCSO1")) }));
@@ -203,8 +207,7 @@ namespace IEC61850.Tests.Allocations
 			Assert.Equal(new[] { "E2", "E3" }, App().Allocations.Select(a => a.DestinationIEDName).OrderBy(n => n));
 			Assert.Empty(Ln("E3").Privates);
 			Undo();
-			Assert.Null(Ln("E3").Inputs);
-			Assert.Equal(3, Ln("E3").Privates.Length);
+			Assert.Equal(created, Text());
 		}
 
 		[Fact]
@@ -213,6 +216,7 @@ namespace IEC61850.Tests.Allocations
 			Allocation source = Source().NewAllocation;
 			Destination(source, "E2");
 			Destination(source, "E4");
+			string created = Text();
 			SplitInvalidLConnections split = new SplitInvalidLConnections();
 			Assert.True(split.Initialize());
 			Run(split);
@@ -220,16 +224,15 @@ namespace IEC61850.Tests.Allocations
 			// a destination of another maker keeps one placeholder for the DO
 			Assert.Empty(Ln("E4").Inputs.ExtRefs);
 			Assert.Single(Ln("E4").Privates, p => p.type == "Siemens-Application-IntAdr");
+			Undo();
+			Assert.Equal(created, Text());
 
 			// the application privates of the removed ExtRefs are left until AllocTools clears them
+			Assert.True(CommandManager.Instance.Redo());
 			Assert.Equal(2, Ln("E4").Inputs.Privates.Length);
 			Assert.True(AllocTools.RemoveInvalidExtRefPrivates());
 			Assert.Empty(Ln("E4").Inputs.Privates);
 			Assert.Equal(3, Ln("E2").Inputs.Privates.Length);
-
-			Undo();
-			Assert.Equal(3, Ln("E4").Inputs.ExtRefs.Length);
-			Assert.Empty(Ln("E4").Privates);
 		}
 
 		[Fact]

@@ -90,6 +90,10 @@ namespace IEC61850.Tests.Applications
 				CreateGooseApplication third = new CreateGooseApplication();
 				Assert.True(third.Initialize(Subnet));
 				Assert.False(CommandManager.Instance.Execute(third));
+				// without Siemens-AppId-Range the preset range (0..63 by default) applies
+				Root.Communication.DeleteChild(Root.Communication.Privates[0]);
+				Assert.True(CommandManager.Instance.Execute(third));
+				Assert.Equal("GOOSE3||0000||", Subnet.Privates[2].Content);
 			}
 			finally
 			{

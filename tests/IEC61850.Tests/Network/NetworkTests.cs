@@ -126,8 +126,8 @@ namespace IEC61850.Tests.Network
 		{
 			Load();
 			DeleteSubnets cmd = new DeleteSubnets();
-			Assert.True(cmd.Initialize(new[] { Subnet("W2") }));
-			RunAndUndo(cmd, () => Assert.Equal(1, s_scl.Communication.SubNetworkCount));
+			Assert.True(cmd.Initialize(new[] { Subnet("W1"), Subnet("W2") }));
+			RunAndUndo(cmd, () => Assert.Equal(0, s_scl.Communication.SubNetworkCount));
 		}
 
 		[Fact]
@@ -153,9 +153,11 @@ namespace IEC61850.Tests.Network
 			Load();
 			AddConnectedAP cmd = new AddConnectedAP();
 			Assert.True(cmd.Initialize(Subnet("W2"), AP("E3")));
-			Assert.True(CommandManager.Instance.Execute(cmd));
-			Assert.Equal("00000001", AccessPointTools.FindP(ConnAP("E3"), "OSI-PSEL").Content);
-			Assert.Null(PrivateTools.GetPrivateByType(s_scl.IEDs.First(i => i.name == "E3").Privates, "Siemens-IED-Communication"));
+			RunAndUndo(cmd, () =>
+			{
+				Assert.Equal("00000001", AccessPointTools.FindP(ConnAP("E3"), "OSI-PSEL").Content);
+				Assert.Null(PrivateTools.GetPrivateByType(s_scl.IEDs.First(i => i.name == "E3").Privates, "Siemens-IED-Communication"));
+			});
 		}
 
 		[Fact]
@@ -285,10 +287,12 @@ namespace IEC61850.Tests.Network
 			Load();
 			ChangeClockmaster cmd = new ChangeClockmaster();
 			Assert.True(cmd.Initialize(ConnAP("C1"), ChangeClockmaster.ServiceId.Delete));
-			Assert.True(CommandManager.Instance.Execute(cmd));
-			Assert.Equal(-1, ClockmasterTools.HasSiemensSNTPPrivate(ConnAP("C1")));
-			Assert.Equal(0, ClockmasterTools.HasSiemensSNTPPrivate(ConnAP("C2")));
-			Assert.Equal("C2", cmd.ReplacementClockIED);
+			RunAndUndo(cmd, () =>
+			{
+				Assert.Equal(-1, ClockmasterTools.HasSiemensSNTPPrivate(ConnAP("C1")));
+				Assert.Equal(0, ClockmasterTools.HasSiemensSNTPPrivate(ConnAP("C2")));
+				Assert.Equal("C2", cmd.ReplacementClockIED);
+			});
 		}
 
 		[Fact]
