@@ -273,6 +273,9 @@ namespace Siemens.Garlalin.Scl
 				foreach (SclNode o in n.Children)
 					if (o != v && o.ClassId == VALUE && o.NameId == XsiSchemaLocation && o.Name == v.Name && o.Value != null)
 						value += " " + o.Value;
+				// an xsi attribute where no written element above declares the prefix declares it here
+				if (v.Name.StartsWith("xsi:") && !DeclaresXsi(n, level))
+					sb.Append(" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"");
 				sb.Append(' ').Append(v.Name).Append("=\"").Append(Escape(value, true)).Append('"');
 			}
 			List<SclNode> content = depth == 0 ? new List<SclNode>() : n.Children.FindAll(c => c.ClassId == REMARK || (c.IsElement && c.ClassId != XML));
@@ -287,6 +290,14 @@ namespace Siemens.Garlalin.Scl
 				WriteNode(sb, c, formatted, level + 1, depth - 1);
 			if (content.Count > 0) Indent(sb, formatted, level);
 			sb.Append("</").Append(n.Name).Append('>');
+		}
+
+		static bool DeclaresXsi(SclNode n, int levels)
+		{
+			for (; n != null && levels >= 0; n = n.Parent, levels--)
+				if (n.Children.Exists(v => v.ClassId == VALUE && v.Name == "xmlns:xsi"))
+					return true;
+			return false;
 		}
 
 		static string Escape(string s, bool attribute)
