@@ -33,12 +33,6 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
         {
         }
 
-        // Execute holds all the work (no queued sub-commands), so a redo runs it again.
-        public override bool Redo()
-        {
-            return Execute();
-        }
-
         #region public string CreateUniqueDataSetName(SclLNBase lnBase)
         public string CreateUniqueDataSetName(SclLNBase lnBase)
         {

@@ -95,7 +95,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
 		}
 
 		/// <summary>
-		/// IEDName der aktuellen SCD, der unter dem entsprechenden Element auf das entsprechende IED verweist, oder null
+		/// IEDName der aktuellen SCD mit demselben Inhalt (IED-Namen) unter dem entsprechenden Element, oder null.
+		/// Verglichen wird der Inhalt, weil die Referenz eines IEDName auf ein neu importiertes IED erst nach
+		/// Complete wieder aufgelöst ist.
 		/// </summary>
 		public SclIEDName FindEquivalentIEDNameInOrigScd(SclIEDName virt)
 		{
@@ -109,7 +111,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
 			foreach (Scl child in origParent.Children)
 			{
 				SclIEDName origIEDName = child as SclIEDName;
-				if (origIEDName != null && IsSame(origIEDName.RefIED, origIED))
+				if (origIEDName != null && origIEDName.Value == virt.Value)
 					return origIEDName;
 			}
 			return null;
@@ -292,13 +294,6 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
 					return extRef;
 			}
 			return null;
-		}
-
-		private static bool IsSame(Scl a, Scl b)
-		{
-			if (a == null || b == null)
-				return false;
-			return a == b || a.IdNamePath == b.IdNamePath;
 		}
 		#endregion
 

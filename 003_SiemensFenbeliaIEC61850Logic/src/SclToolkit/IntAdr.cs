@@ -70,9 +70,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 
 		public bool SetTo(string intAdr)
 		{
-			// An empty string is a valid way to clear the address and returns true. Null is not
-			// handled here.
-			if (intAdr == string.Empty)
+			// An empty string, or none (an ExtRef without intAddr), clears the address and returns true.
+			if (intAdr == null || intAdr == string.Empty)
 			{
 				this.SetEmpty();
 				return true;

@@ -6,7 +6,7 @@ namespace Siemens.EVDAVIO.CommandHandling
 	/// <summary>
 	///   A command made of other commands: m_commands holds them in the order they run,
 	///   m_commandStack the ones that have run, so that Undo unwinds them in reverse order,
-	///   each once.
+	///   each once. Redo runs Execute again.
 	/// </summary>
 	[Serializable]
 	public class CompositeCommand : Command
@@ -46,22 +46,6 @@ namespace Siemens.EVDAVIO.CommandHandling
 			if (!UndoStack())
 				return false;
 			m_IsExecuted = false;
-			return true;
-		}
-
-		public override bool Redo()
-		{
-			m_commandStack.Clear();
-			foreach (Command command in m_commands)
-			{
-				if (!command.Redo())
-				{
-					UndoStack();
-					return false;
-				}
-				m_commandStack.Push(command);
-			}
-			m_IsExecuted = true;
 			return true;
 		}
 

@@ -77,11 +77,11 @@ namespace IEC61850.Tests.Editing
 		{
 			EditingStation.Load();
 			string dir = TestStation.CopyToTemp("Editing/Station.scd");
+			// the errors file goes next to the station (a Windows path as in the project file; needs MONO_IOMAP=all on Mono)
+			ProjectFileManager.Instance.IEC61850StationInfo.Path = dir + "\\Station.scd";
 			string valid = Path.Combine(dir, "Station.scd");
 			string invalid = Path.Combine(dir, "Invalid.scd");
 			File.WriteAllText(invalid, File.ReadAllText(valid).Replace("<Header id=\"Station\"", "<Header"));
-			// the errors file goes next to the station (a Windows path, as the project file holds it)
-			ProjectFileManager.Instance.IEC61850StationInfo.Path = dir + "\\Station.scd";
 
 			Assert.True(SclValidator.IsValidScd(valid));
 			Assert.False(SclValidator.IsValidScd(invalid));

@@ -43,6 +43,11 @@ namespace IEC61850.Tests.Editing
 			Assert.Same(ld.LN0.GSEControls[0], cap.GSEs[0].RefGSEControl);
 			SclLNode lnode = EditingStation.Child(scl.Substations[0].VoltageLevels[0].Bays[1], SclClassIdNet.LNode, 0) as SclLNode;
 			Assert.Same(ld.LNs[0], lnode.RefLNBase);
+			SclExtRef extRef = ld.LNs[0].Inputs.ExtRefs[0];
+			Assert.Same(scl.IEDs[0].AccessPoints[0].Server.get_LDevice("CTRL").LNs[0], extRef.RefLNBase);
+			SclGSEControl e1Control = scl.IEDs[0].AccessPoints[0].Server.get_LDevice("CTRL").LN0.GSEControls[0];
+			Assert.Same(e2, (EditingStation.Child(e1Control, SclClassIdNet.IEDName, 0) as SclIEDName).RefIED);
+			Assert.Null(EditingStation.Child(e1Control, SclClassIdNet.IEDName, 1));
 		}
 
 		[Fact]
