@@ -160,7 +160,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                 return false;
 
             string newValue = m_oldName;
-            if (newValue == null)
+            // a ConnectedAP has no name and is not renamed
+            if (newValue == null && containerToRecreate.ClassId != SclClassIdNet.ConnectedAP)
                 return false;
 
             // wieder reinkopieren.

@@ -176,16 +176,17 @@ namespace IEC61850.Tests.Network
 			Assert.False(NeedUpdate("C3"));
 		}
 
-		// Undo of both moves is left out: MoveSclItem.Undo gives up on an element without a name attribute.
 		[Fact]
 		public void MoveConnectedAP()
 		{
 			Load();
 			MoveConnectedAP cmd = new MoveConnectedAP();
 			Assert.True(cmd.Initialize(ConnAP("E1"), Subnet("W2")));
-			Assert.True(CommandManager.Instance.Execute(cmd));
-			Assert.Equal("W2", ((SclSubNetwork)ConnAP("E1").Parent).name);
-			Assert.Equal("10.0.0.1", AccessPointTools.GetIPAddress(ConnAP("E1")));
+			RunAndUndo(cmd, () =>
+			{
+				Assert.Equal("W2", ((SclSubNetwork)ConnAP("E1").Parent).name);
+				Assert.Equal("10.0.0.1", AccessPointTools.GetIPAddress(ConnAP("E1")));
+			});
 		}
 
 		[Fact]
