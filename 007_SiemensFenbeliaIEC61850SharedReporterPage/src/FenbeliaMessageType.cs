@@ -13,7 +13,6 @@ namespace Siemens.Fenbelia.IEC61850SharedReporterPage
 		Message,
 		Information,
 		ImportantInformation,
-		Success,
 		Warning,
 		Error,
 		ListItem,

@@ -103,8 +103,6 @@ namespace Siemens.Fenbelia.IEC61850SharedReporterPage
 					return "[Info]";
 				case FenbeliaMessageType.ImportantInformation:
 					return "[Important]";
-				case FenbeliaMessageType.Success:
-					return "[OK]";
 				case FenbeliaMessageType.ListItem:
 					return "*";
 				default:

@@ -179,18 +179,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
 		/// </summary>
 		public SclPrivate FindEquivalentPrivateInOrigScl(SclPrivate virt)
 		{
-			if (virt == null)
-				return null;
-			SclContainer origParent = FindEquivalentInOrigScd(virt.Parent);
-			if (origParent == null)
-				return null;
-
-			foreach (SclPrivate origPrivate in origParent.Privates)
-			{
-				if (origPrivate.type == virt.type && origPrivate.Content == virt.Content)
-					return origPrivate;
-			}
-			return null;
+			return PrivateTools.GetEquivalentPrivate(FindEquivalentInOrigScd(virt.Parent), virt);
 		}
 
 		/// <summary>

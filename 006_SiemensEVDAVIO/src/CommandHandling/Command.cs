@@ -64,11 +64,6 @@ namespace Siemens.EVDAVIO.CommandHandling
 			get { return m_IsUndoable; }
 		}
 
-		public bool IsExecuted
-		{
-			get { return m_IsExecuted; }
-		}
-
 		#endregion
 
 		#region Virtual methods

@@ -67,8 +67,8 @@ namespace Siemens.Garlalin.Scl
 		public const int FirstContainer = 8, LastContainer = 111, FirstRef = 112, LastRef = 123, IedManufacturers = 126;
 
 		// error codes (same numbers as the wrapper's SclErrorNet)
-		public const int ErrOk = 0, ErrIO = 1, ErrXmlParser = 2, ErrIdRef = 3, ErrOperationNotAllowed = 8,
-			ErrWrongClassMode = 10, ErrDataNotFound = 11, ErrOther = 14;
+		public const int ErrOk = 0, ErrIO = 1, ErrXmlParser = 2, ErrIdRef = 3,
+			ErrWrongClassMode = 10, ErrDataNotFound = 11;
 
 		static readonly Dictionary<int, SclNode> s_Nodes = new Dictionary<int, SclNode>();
 		static int s_NextHandle;

@@ -32,7 +32,6 @@ namespace Syncfusion.Windows.Forms.Grid
 
 	public enum GridShowButtons
 	{
-		Hide,
 		Show
 	}
 

@@ -37,11 +37,6 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 			foreach (BarItem item in items)
 				List.Add(item);
 		}
-
-		public BarItem this[int index]
-		{
-			get { return (BarItem)List[index]; }
-		}
 	}
 
 	public class ParentBarItem : BarItem

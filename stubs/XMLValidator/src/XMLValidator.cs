@@ -5,8 +5,8 @@
 // The file is validated with System.Xml.Schema; each error goes into the errors file as one block:
 // the message, a line with file, line and column, then an empty line (SclValidator reads the file back
 // line by line and the import reports each block). The errors file is always written, empty when valid.
-// Exit code: 0 = valid, 1 = invalid, 2 = the check could not run (arguments, schema); the reason is
-// written to the errors file as well.
+// Exit code: 0 = valid, 1 = invalid or not checked (schema or file unreadable; the reason is in the
+// errors file).
 using System;
 using System.Collections;
 using System.Globalization;
@@ -20,9 +20,8 @@ namespace XMLValidator
 {
 	public static class Program
 	{
-		public const int Valid = 0;
-		public const int Invalid = 1;
-		public const int NotRun = 2;
+		const int Valid = 0;
+		const int Invalid = 1;
 
 		public static int Main(string[] args)
 		{
@@ -39,22 +38,11 @@ namespace XMLValidator
 					errorFile = arg.Substring(3);
 				else if (arg.StartsWith("-l="))
 					SetCulture(arg.Substring(3));
-				else if (arg.StartsWith("-v=") || arg == "-n" || arg == "-s" || arg == "-f")
-					continue;
-				else if (!arg.StartsWith("-") && file == null)
+				else if (!arg.StartsWith("-"))
 					file = arg;
-				else
-					errors.Add(new string[] { "Unknown argument: " + arg });
 			}
-			if (schema == null || schema.Length == 0)
-				errors.Add(new string[] { "No schema given (-x=<schema.xsd>)" });
-			if (file == null)
-				errors.Add(new string[] { "No file to validate given" });
 
-			int result = NotRun;
-			if (errors.Count == 0)
-				result = Validate(file, schema, errors);
-
+			int result = Validate(file, schema, errors);
 			WriteErrors(errorFile, errors);
 			return result;
 		}
@@ -73,7 +61,7 @@ namespace XMLValidator
 			catch (Exception e)
 			{
 				errors.Add(new string[] { "The schema " + schema + " could not be read: " + e.Message });
-				return NotRun;
+				return Invalid;
 			}
 
 			XmlReaderSettings settings = new XmlReaderSettings();
@@ -114,7 +102,6 @@ namespace XMLValidator
 			catch (Exception e)
 			{
 				errors.Add(new string[] { "The file " + file + " could not be read: " + e.Message });
-				return NotRun;
 			}
 
 			return errors.Count == 0 ? Valid : Invalid;
@@ -139,8 +126,7 @@ namespace XMLValidator
 		}
 
 		/// <summary>
-		/// Writes the error blocks to the errors file (its folder is created when missing), or to stderr
-		/// when no errors file was given.
+		/// Writes the error blocks to the errors file (its folder is created when missing)
 		/// </summary>
 		private static void WriteErrors(string errorFile, ArrayList errors)
 		{
@@ -152,23 +138,10 @@ namespace XMLValidator
 				text.AppendLine();
 			}
 
-			if (errorFile == null || errorFile.Length == 0)
-			{
-				Console.Error.Write(text.ToString());
-				return;
-			}
-			try
-			{
-				string folder = Path.GetDirectoryName(Path.GetFullPath(errorFile));
-				if (!Directory.Exists(folder))
-					Directory.CreateDirectory(folder);
-				File.WriteAllText(errorFile, text.ToString(), Encoding.UTF8);
-			}
-			catch (Exception e)
-			{
-				Console.Error.WriteLine("The errors file " + errorFile + " could not be written: " + e.Message);
-				Console.Error.Write(text.ToString());
-			}
+			string folder = Path.GetDirectoryName(Path.GetFullPath(errorFile));
+			if (!Directory.Exists(folder))
+				Directory.CreateDirectory(folder);
+			File.WriteAllText(errorFile, text.ToString(), Encoding.UTF8);
 		}
 	}
 }

@@ -187,7 +187,7 @@ namespace Siemens.Garlalin.SclNET
 		public static SclDALinkNet[] GetDALinks(SclValueIdNet cdcOrGroup)
 		{
 			SclDALinkNet[] links = s_Links[cdcOrGroup] as SclDALinkNet[];
-			return links == null ? new SclDALinkNet[0] : (SclDALinkNet[])links.Clone();
+			return links == null ? new SclDALinkNet[0] : links;
 		}
 
 		/// <summary>
@@ -196,7 +196,7 @@ namespace Siemens.Garlalin.SclNET
 		public static SclValueIdNet[] GetDAGroups(SclValueIdNet cdc)
 		{
 			V[] groups = s_Groups[cdc] as V[];
-			return groups == null ? new V[0] : (V[])groups.Clone();
+			return groups == null ? new V[0] : groups;
 		}
 
 		public static bool HasDAGroups(SclValueIdNet cdc)
@@ -221,7 +221,7 @@ namespace Siemens.Garlalin.SclNET
 		public static SclFCDANet[] GetMaxTargetFCDA(SclValueIdNet targetCdc)
 		{
 			SclFCDANet[] fcdas = s_MaxTargetFCDAs[targetCdc] as SclFCDANet[];
-			return fcdas == null ? new SclFCDANet[0] : (SclFCDANet[])fcdas.Clone();
+			return fcdas == null ? new SclFCDANet[0] : fcdas;
 		}
 	}
 
@@ -232,10 +232,6 @@ namespace Siemens.Garlalin.SclNET
 	public partial class SclSipText
 	{
 		private Hashtable m_DAGroupTexts = new Hashtable();
-
-		public SclSipText()
-		{
-		}
 
 		/// <summary>
 		/// Reads the texts; false if the file is missing or no XML.
