@@ -1001,7 +1001,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                 {
                 return false;
                 }
-            if (daName == string.Empty || extRef.daName == string.Empty)
+            if (string.IsNullOrEmpty(daName) || string.IsNullOrEmpty(extRef.daName))
                 {
                 return true;
                 }
@@ -1125,7 +1125,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                 // A DO-level FCDA (empty daName) also matches an ExtRef that names a DA under that
                 // DO. The daName inequality keeps it from matching again in the next test when
                 // both DA names are empty.
-                if (fcda.daName == string.Empty && fcda.daName != extRef.daName && fcda.doName == extRef.doName && lnClassFCDA == extRef.lnClass && prefixFCDA == extRef.prefix && lnInstFCDA == extRef.lnInst && ldInstFCDA == extRef.ldInst)
+                if (string.IsNullOrEmpty(fcda.daName) && fcda.daName != extRef.daName && fcda.doName == extRef.doName && lnClassFCDA == extRef.lnClass && prefixFCDA == extRef.prefix && lnInstFCDA == extRef.lnInst && ldInstFCDA == extRef.ldInst)
                     { // generischer Verweis for all childs of the DO: ignored in case of an extRef-.daName-Part defined scenario, because it refers to other things than specifico FCDAs e.g. some DA of site :-[]
                     fcdaList.Add(fcda);
                     }
@@ -1302,13 +1302,13 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
             string daName = extRef.daName;
             // Empty DA and empty internal address parts are left out, so their separators are not
             // written either.
-            if (daName != string.Empty)
+            if (!string.IsNullOrEmpty(daName))
                 {
                 retval.Append(IdentStringSeparator);
                 retval.Append(daName);
                 }
             string intAdr = extRef.intAddr;
-            if (intAdr != string.Empty)
+            if (!string.IsNullOrEmpty(intAdr))
                 {
                 retval.Append(IdentStringSeparator);
                 retval.Append(intAdr);
@@ -1375,7 +1375,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
             if (fcda.doName != string.Empty)
                 {
                 string name = fcda.doName;
-                if (fcda.daName != string.Empty)
+                if (!string.IsNullOrEmpty(fcda.daName))
                     {
                     name = name + "." + fcda.daName;
                     }

@@ -272,6 +272,28 @@ namespace IEC61850.Tests.Allocations
 		}
 
 		[Fact]
+		public void WholeDoSourceGoesIntoOneFcdaWithoutDaName()
+		{
+			string before = Text();
+			CreateAllocationSource cs = new CreateAllocationSource();
+			Assert.True(cs.Initialize(App(), null, Ln("E1"), Do("E1", "Ind1"), "", true), cs.ErrorMessage);
+			Run(cs);
+			SclFCDA fcda = Ln0("E1").DataSets.Single().FCDAs.Single();
+			Assert.Equal("Ind1", fcda.doName);
+			Assert.Null(fcda.daName);
+			// the destination gets one ExtRef per DA, all of them read back as one allocation
+			Destination(cs.NewAllocation, "E2");
+			Assert.Equal(new[] { "Ind1.q", "Ind1.stVal", "Ind1.t" }, Ln("E2").Inputs.ExtRefs.Select(e => e.doName + "." + e.daName).OrderBy(x => x));
+			Allocation alloc = App().Allocations.Single();
+			Assert.Equal("E2", alloc.DestinationIEDName);
+			Assert.Equal(3, alloc.LConnections.Length);
+			Assert.True(alloc.SourceWithoutDAName);
+			Undo();
+			Undo();
+			Assert.Equal(before, Text());
+		}
+
+		[Fact]
 		public void DaGroupOfAnActGoesIntoAnSpc()
 		{
 			string before = Text();
