@@ -464,15 +464,14 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             
             ArrayList privateList = new ArrayList();
             ArrayList allocObjList = new ArrayList();
-            // With no DA name but a DA group, each DA link of the group is resolved on its own
-            // clone of the source object and needs its own placeholder. One miss fails the whole
-            // call.
-            if (sourceObj.DaName == string.Empty && DAGroupName != string.Empty)
+            // With no DA name but a DA group, or a whole DO onto several placeholders, each DA link
+            // of the group (else of the CDC) is resolved on its own clone of the source object and
+            // needs its own placeholder. One miss fails the whole call.
+            if (sourceObj.DaName == string.Empty && (DAGroupName != string.Empty || privates.Count > 1))
             {
                 // iterate DALinks of DAGroup and find privates
                 // Hole DAGroup aus DAGroupName
-                SclValueIdNet valueId = SclLinkInfos.GetValueId(DAGroupName);
-                SclDALinkNet[] linkList = SclLinkInfos.GetDALinks(valueId);
+                SclDALinkNet[] linkList = AllocTools.GetSourceDALinks(sourceObj.DO, DAGroupName);
 
                 // Ermittle die privates je Linkeintrag
                 foreach (SclDALinkNet link in linkList)

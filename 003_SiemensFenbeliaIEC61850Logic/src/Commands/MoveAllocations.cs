@@ -530,6 +530,10 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                     break;
             }
 
+            // A failed move is not put on the undo stack, so the steps already run are undone here.
+            if (!bDone)
+                Undo();
+
             DeleteAllocation.RaiseEventAllowed = true;
             CreateAllocationSource.RaiseEventAllowed = true;
             CreateAllocationDestination.RaiseEventAllowed = true;

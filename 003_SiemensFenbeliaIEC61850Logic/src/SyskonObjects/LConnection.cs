@@ -310,9 +310,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
                 return result;
             }
 
-            SclLNBase lnClassDestination = destination.get_Parent(SclClassIdNet.LN0) as SclLNBase;
-            // lnClassDestination is dereferenced without a check, so a destination outside any LN0
-            // throws here.
+            SclLNBase lnClassDestination = destination.get_Parent(SclClassIdNet.LNBase) as SclLNBase;
             SclLDevice ldDest = lnClassDestination.Parent as SclLDevice;
             if (ldDest != null)
             {

@@ -309,5 +309,54 @@ namespace IEC61850.Tests.Allocations
 			Undo();
 			Assert.Equal(before, Text());
 		}
+
+		[Fact]
+		public void MoveToSourcePutsAWholeDoSourceOnThePlaceholdersOfEachDa()
+		{
+			CreateAllocationSource cs = new CreateAllocationSource();
+			Assert.True(cs.Initialize(App(), null, Ln("E1"), Do("E1", "Ind1"), "", true), cs.ErrorMessage);
+			Run(cs);
+			Destination(cs.NewAllocation, "E2");
+			Destination(null, "E3");
+			string created = Text();
+			MoveAllocations move = new MoveAllocations();
+			Assert.True(move.Initialize(new[] { Single(a => a.HasSource) }, App(), new[] { Single(a => a.HasDestinationOnly) }, App(), MoveAllocations.AllocMoveType.MoveToSource, false));
+			Run(move);
+			// one ExtRef per DA placeholder, all of them on the one FCDA without daName
+			Assert.Equal(new[] { "Ind1.q", "Ind1.stVal", "Ind1.t" }, Ln("E3").Inputs.ExtRefs.Select(e => e.doName + "." + e.daName).OrderBy(x => x));
+			Assert.Empty(Ln("E3").Privates);
+			Assert.Equal(3, Single(a => a.HasSource).LConnections.Length);
+			Assert.Equal("E3", Single(a => a.HasSource).DestinationIEDName);
+			Undo();
+			Assert.Equal(created, Text());
+		}
+
+		[Fact]
+		public void LnOnlyDestinationOnAnLnOtherThanLln0()
+		{
+			Allocation source = Source().NewAllocation;
+			string before = Text();
+			CreateAllocationDestination cd = new CreateAllocationDestination();
+			// no DO: the whole LN of a device of another maker receives
+			Assert.True(cd.Initialize(App(), source, Ln("E2"), null));
+			Run(cd);
+			Assert.Equal(3, Ln("E2").Inputs.ExtRefs.Length);
+			Assert.Equal("E2/C1/GGIO1", Single(a => a.HasSource).DestinationName);
+			Undo();
+			Assert.Equal(before, Text());
+		}
+
+		[Fact]
+		public void MoveToSourceThatFailsLeavesTheStationAsItWas()
+		{
+			Destination(Source().NewAllocation, "E2");
+			Destination(null, "E3", "AnIn1");
+			string created = Text();
+			MoveAllocations move = new MoveAllocations();
+			Assert.True(move.Initialize(new[] { Single(a => a.HasSource) }, App(), new[] { Single(a => a.HasDestinationOnly) }, App(), MoveAllocations.AllocMoveType.MoveToSource, false));
+			// the stVal of the SPS fits no placeholder of the MV: the source deleted first comes back
+			Assert.False(CommandManager.Instance.Execute(move));
+			Assert.Equal(created, Text());
+		}
 	}
 }
