@@ -9,7 +9,8 @@ namespace Siemens.EVDAVIO.CommandHandling
 	/// <summary>
 	///   Runs the commands and keeps their undo and redo stacks. While serializing, the data
 	///   state is saved to "&lt;log&gt;.kpd" and every command that runs is appended to the log
-	///   file, so that after a crash the state can be loaded and the log replayed.
+	///   file (not those a running command runs itself), so that after a crash the state can be
+	///   loaded and the log replayed.
 	/// </summary>
 	public sealed class CommandManager
 	{
@@ -25,6 +26,7 @@ namespace Siemens.EVDAVIO.CommandHandling
 		private Stack m_redoStack = new Stack();
 		private string m_serializationFile = null;
 		private bool m_replaying = false;
+		private int m_running = 0;
 
 		#endregion
 
@@ -48,8 +50,19 @@ namespace Siemens.EVDAVIO.CommandHandling
 			if (command == null)
 				return false;
 
-			byte[] entry = Serialize(command);
-			if (!command.Execute())
+			// a command run by a running command is not logged: the outer one runs it again on replay
+			byte[] entry = m_running == 0 ? Serialize(command) : null;
+			bool success;
+			m_running++;
+			try
+			{
+				success = command.Execute();
+			}
+			finally
+			{
+				m_running--;
+			}
+			if (!success)
 			{
 				Trace.WriteLineIf(s_traceSwitch.TraceWarning, "Kommando fehlgeschlagen: " + command.NameStringId, "CommandManager.Execute");
 				return false;

@@ -296,5 +296,27 @@ namespace IEC61850.Tests.Station
 			Assert.Contains("iedName=\"E1\"", text);
 			Assert.Equal(2, Scd.Substations[0].VoltageLevels.Length);
 		}
+
+		[Fact]
+		public void ReplayedIcdImportBuildsItsSubnetworkAsTheLoggedRunDid()
+		{
+			// a user import into a station without subnetwork adds one with a GOOSE application
+			string kpf = Open();
+			string scd = Project.IEC61850StationInfo.Path;
+			QuickRemoveSclItem quick = new QuickRemoveSclItem();
+			Assert.True(quick.Initialize(Scd.Communication.SubNetworks[0]) && quick.Execute());
+			CommandManager.Instance.StartSerializing(SclFileManager.Instance, scd + ".kpc");
+			ImportIcd import = new ImportIcd();
+			Assert.True(import.Initialize(Path.Combine(Path.GetDirectoryName(kpf), "Device.icd"), "E3", true, true, false));
+			Assert.True(CommandManager.Instance.Execute(import));
+			File.WriteAllText(kpf, File.ReadAllText(kpf).Replace(">true</Graceful", ">false</Graceful"));
+			File.Copy(kpf, kpf + ".kpb");
+			SclFileManager.Instance.Close();
+
+			Assert.True(Update(kpf, false), Dialogs);
+			string text = File.ReadAllText(scd);
+			Assert.Equal(1, Count(text, "<SubNetwork"));
+			Assert.Contains("Siemens-Application", text);
+		}
 	}
 }
