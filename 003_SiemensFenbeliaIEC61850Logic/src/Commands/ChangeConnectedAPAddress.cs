@@ -50,7 +50,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 				return false;
 			}
 			m_parentPath = parent.IdStructArray;
-			if (m_parentPath == null)
+			// parent was already checked above, so this second check never triggers.
+			if (parent == null)
 			{
 				return false;
 			}

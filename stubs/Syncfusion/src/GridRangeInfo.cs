@@ -80,12 +80,6 @@ namespace Syncfusion.Windows.Forms.Grid
 		{
 			return ((int)m_Kind * 31 + m_Top) * 31 + m_Bottom + (m_Left * 17 + m_Right) * 7919;
 		}
-
-		public override string ToString()
-		{
-			if (IsEmpty) return "Empty";
-			return m_Kind == Kind.Rows ? string.Format("R{0}:R{1}", m_Top, m_Bottom) : string.Format("R{0}C{1}:R{2}C{3}", m_Top, m_Left, m_Bottom, m_Right);
-		}
 	}
 
 	/// <summary>List of ranges; Clear notifies the owner (selection or covered ranges).</summary>

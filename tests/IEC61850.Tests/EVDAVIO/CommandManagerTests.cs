@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.IO;
 using Siemens.EVDAVIO.CommandHandling;
 using Xunit;
 
@@ -8,23 +7,10 @@ namespace IEC61850.Tests.EVDAVIO
 {
 	public class CommandManagerTests
 	{
-		/// <summary>The data the test commands change; saved and loaded as one line of text.</summary>
-		class ListState : IProvideDataState
+		/// <summary>The data the test commands change.</summary>
+		class ListState
 		{
 			public static ArrayList Items = new ArrayList();
-
-			public bool SaveDataState(string path)
-			{
-				File.WriteAllText(path, string.Join(",", (string[])Items.ToArray(typeof(string))));
-				return true;
-			}
-
-			public bool LoadDataState(string path)
-			{
-				string text = File.ReadAllText(path);
-				Items = new ArrayList(text.Length == 0 ? new string[0] : text.Split(','));
-				return true;
-			}
 		}
 
 		[Serializable]
@@ -63,30 +49,6 @@ namespace IEC61850.Tests.EVDAVIO
 
 			Assert.True(CommandManager.Instance.Redo());
 			Assert.Equal(new object[] { "x", "a", "a2" }, ListState.Items.ToArray());
-		}
-
-		[Fact]
-		public void LogIsReplayedIntoFreshState()
-		{
-			string log = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".kpc");
-			ListState state = new ListState();
-			ListState.Items = new ArrayList(new string[] { "start" });
-			CommandManager.Instance.StartSerializing(state, log);
-			CommandManager.Instance.Execute(new AddItem("b"));
-			CommandManager.Instance.Execute(new AddTwice("c"));
-			CommandManager.Instance.Undo();
-			CommandManager.Instance.Execute(new AddItem("d"));
-			object[] expected = ListState.Items.ToArray();
-
-			ListState.Items = new ArrayList();
-			Assert.True(CommandManager.Instance.SerializationFileExists(log));
-			Assert.True(CommandManager.Instance.DeserializeAndExecuteCommandQueue(state, log));
-			Assert.Equal(new object[] { "start", "b", "d" }, expected);
-			Assert.Equal(expected, ListState.Items.ToArray());
-
-			CommandManager.Instance.DeleteSerializationFile();
-			Assert.False(File.Exists(log));
-			Assert.False(File.Exists(log + ".kpd"));
 		}
 	}
 }

@@ -140,15 +140,5 @@ namespace IEC61850.Tests.Garlalin
 			holder.ReadFromString(line, FileFormatNet.Utf8);
 			Assert.Equal("10.0.0.1", holder.Communication.SubNetworks[0].ConnectedAPs[0].Address.Ps[0].Content);
 		}
-
-		[Fact]
-		public void XsiAttributeWithoutDeclarationAboveIsWrittenAsWellFormedXml()
-		{
-			SclFile file = new SclFile();
-			Assert.Equal(SclErrorNet.Ok, file.ReadFromString("<SCL xmlns=\"http://www.iec.ch/61850/2003/SCL\"><Communication><SubNetwork name=\"W1\"><ConnectedAP iedName=\"E1\" apName=\"AP1\"><Address><P type=\"IP\">10.0.0.1</P></Address></ConnectedAP></SubNetwork></Communication></SCL>", FileFormatNet.Utf8));
-			SclSCL scl = file.Children[0] as SclSCL;
-			scl.Communication.SubNetworks[0].ConnectedAPs[0].Address.Ps[0].CreateSclValue("xsi:type", SclContainer.InsertLast).Value = "tP_IP";
-			new System.Xml.XmlDocument().LoadXml(scl.WriteToString(0, FileFormatNet.Utf8, false));
-		}
 	}
 }

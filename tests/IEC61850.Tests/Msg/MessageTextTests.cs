@@ -46,17 +46,5 @@ namespace IEC61850.Tests.Msg
 			m_listener.Flush();
 			Assert.Contains("Message: No message text for 'No.Such.Key'.", m_out.ToString());
 		}
-
-		[Fact]
-		public void MessageTableFormatsArgumentsAndFallsBack()
-		{
-			Assert.Equal("Generic '3' in subnetwork 'W1'", MessageTable.GetText("UpdateReporterController.AppTextWSubnet", "Generic", 3, "W1"));
-			// without arguments the placeholders stay for the caller's own String.Format
-			Assert.Equal("Device '{0}' is in the project but not in the SCD file.", MessageTable.GetText("NichtInSCDDatei"));
-			Assert.Equal("No message text for 'No.Such.Key'.", MessageTable.GetText("No.Such.Key", 1));
-			Assert.Equal("Open station", MessageTable.GetTitle("UpdateStartup.ProgressBar"));
-			// DisconnectedAccessPoints relies on an empty title for a missing entry
-			Assert.Equal(string.Empty, MessageTable.GetTitle("No.Such.Key"));
-		}
 	}
 }

@@ -8,6 +8,7 @@ namespace Siemens.Garlalin.SclNET
    /// Element kinds of the configuration model. Every value is written out, so adding or moving a
    /// member cannot renumber the others. The groups run 0 to 7 for general XML items, 8 to 111 for
    /// containers and 112 to 123 for references, with no gaps.
+   /// 124 to 126 stand after the references: added later, outside these groups.
    /// </summary>
    public enum SclClassIdNet
    {
