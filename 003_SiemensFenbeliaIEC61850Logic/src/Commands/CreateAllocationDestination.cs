@@ -194,7 +194,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             {
                 // Comparing by reference: any connection pointing to another FCDA object ends the
                 // DO-only case.
-                if (lConn.FCDA != firstFCDA || (lConn.FCDA != null && !string.IsNullOrEmpty(lConn.FCDA.daName)))
+                if (lConn.FCDA != firstFCDA || (lConn.FCDA != null && lConn.FCDA.daName != string.Empty))
                     return false;
             }
             return true;

@@ -194,8 +194,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
             {
                 return FCDAState.FCDAInvalidDO;
             }
-            // As for ExtRef, an absent (null) or empty daName means the whole DO.
-            if (realFCDA.daName == null || realFCDA.daName == string.Empty)
+            // Unlike ExtRef, only the empty string counts as missing here; a null daName goes on
+            // to the DA lookup.
+            if (realFCDA.daName == string.Empty)
             {
                 return FCDAState.FCDAWithoutDA;
             }

@@ -313,7 +313,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 			}
 			// An FCDA without a DA name selects the whole DO; for example, doName "Pos" matches
 			// "Pos.stVal" but not "PosA.stVal".
-			if (string.IsNullOrEmpty(fcda.daName))
+			if (fcda.daName == string.Empty)
 			{
 				return FullDoDaName.StartsWith(fcda.doName + Separator);
 			}

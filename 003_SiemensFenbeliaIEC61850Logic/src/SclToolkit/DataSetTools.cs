@@ -68,7 +68,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 			{
 				// Only an FCDA naming a whole data object (DO set, DA empty) is expanded into its
 				// DA groups; every other FCDA becomes one plain connection.
-				if (expandVirtDAGroups && fcda.doName != string.Empty && string.IsNullOrEmpty(fcda.daName))
+				if (expandVirtDAGroups && fcda.doName != string.Empty && fcda.daName == string.Empty)
 				{
 					AllocObject srcObject = SclObjectFinder.GetSourceAllocObject(fcda);
 					if (srcObject != null && srcObject.DO != null && srcObject.DO.RefDOType != null)

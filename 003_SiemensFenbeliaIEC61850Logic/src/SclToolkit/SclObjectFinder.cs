@@ -1001,7 +1001,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                 {
                 return false;
                 }
-            if (string.IsNullOrEmpty(daName) || string.IsNullOrEmpty(extRef.daName))
+            if (daName == string.Empty || extRef.daName == string.Empty)
                 {
                 return true;
                 }
@@ -1125,7 +1125,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                 // A DO-level FCDA (empty daName) also matches an ExtRef that names a DA under that
                 // DO. The daName inequality keeps it from matching again in the next test when
                 // both DA names are empty.
-                if (string.IsNullOrEmpty(fcda.daName) && fcda.daName != extRef.daName && fcda.doName == extRef.doName && lnClassFCDA == extRef.lnClass && prefixFCDA == extRef.prefix && lnInstFCDA == extRef.lnInst && ldInstFCDA == extRef.ldInst)
+                if (fcda.daName == string.Empty && fcda.daName != extRef.daName && fcda.doName == extRef.doName && lnClassFCDA == extRef.lnClass && prefixFCDA == extRef.prefix && lnInstFCDA == extRef.lnInst && ldInstFCDA == extRef.ldInst)
                     { // generischer Verweis for all childs of the DO: ignored in case of an extRef-.daName-Part defined scenario, because it refers to other things than specifico FCDAs e.g. some DA of site :-[]
                     fcdaList.Add(fcda);
                     }
@@ -1302,13 +1302,13 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
             string daName = extRef.daName;
             // Empty DA and empty internal address parts are left out, so their separators are not
             // written either.
-            if (!string.IsNullOrEmpty(daName))
+            if (daName != string.Empty)
                 {
                 retval.Append(IdentStringSeparator);
                 retval.Append(daName);
                 }
             string intAdr = extRef.intAddr;
-            if (!string.IsNullOrEmpty(intAdr))
+            if (intAdr != string.Empty)
                 {
                 retval.Append(IdentStringSeparator);
                 retval.Append(intAdr);
@@ -1375,7 +1375,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
             if (fcda.doName != string.Empty)
                 {
                 string name = fcda.doName;
-                if (!string.IsNullOrEmpty(fcda.daName))
+                if (fcda.daName != string.Empty)
                     {
                     name = name + "." + fcda.daName;
                     }

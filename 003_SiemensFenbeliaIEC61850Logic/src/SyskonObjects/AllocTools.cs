@@ -592,7 +592,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 			lConns.Add(new LConnection(fcda, firstExtRef, daGroupName));
 
 			// dupliecate allocation for the list
-			if (primaryExtRefs.Count > 1 && string.IsNullOrEmpty(fcda.daName))
+			if (primaryExtRefs.Count > 1 && fcda.daName == string.Empty)
 			{
 				foreach(SclExtRef primaryExtRef in primaryExtRefs)
 				{

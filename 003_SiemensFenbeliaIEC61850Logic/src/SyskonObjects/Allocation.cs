@@ -569,7 +569,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 				if (LConnections[0].FCDA == null)
 					return false;
 
-				return string.IsNullOrEmpty(LConnections[0].FCDA.daName);
+				return (LConnections[0].FCDA.daName == string.Empty);
 			}
 		}
 

@@ -232,8 +232,9 @@ namespace Siemens.Garlalin.Scl
 		}
 
 		/// <summary>
-		/// Value of an attribute; an element NameId gives that child element's text, the node's own
-		/// NameId its own text. Key attributes of a linked reference are taken from the target.
+		/// Value of an attribute (absent: its schema default, else string.Empty); an element NameId
+		/// gives that child element's text, the node's own NameId its own text. Key attributes of a
+		/// linked reference are taken from the target.
 		/// </summary>
 		public static string GetValue(SclNode n, int nameId)
 		{
@@ -245,7 +246,7 @@ namespace Siemens.Garlalin.Scl
 			SclNode r = RefChild(n);
 			if (r != null && r.Target != null && Array.IndexOf(KeysOf(r.ClassId), nameId) >= 0)
 				WriteKeys(n, r);
-			return Attr(n, nameId);
+			return Attr(n, nameId) ?? DefaultOf(n, nameId);
 		}
 
 		/// <summary>

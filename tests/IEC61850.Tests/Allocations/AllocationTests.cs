@@ -280,7 +280,7 @@ namespace IEC61850.Tests.Allocations
 			Run(cs);
 			SclFCDA fcda = Ln0("E1").DataSets.Single().FCDAs.Single();
 			Assert.Equal("Ind1", fcda.doName);
-			Assert.Null(fcda.daName);
+			Assert.Equal(string.Empty, fcda.daName);
 			// the destination gets one ExtRef per DA, all of them read back as one allocation
 			Destination(cs.NewAllocation, "E2");
 			Assert.Equal(new[] { "Ind1.q", "Ind1.stVal", "Ind1.t" }, Ln("E2").Inputs.ExtRefs.Select(e => e.doName + "." + e.daName).OrderBy(x => x));
