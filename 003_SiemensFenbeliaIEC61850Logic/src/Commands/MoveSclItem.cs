@@ -160,8 +160,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                 return false;
 
             string newValue = m_oldName;
-            // a ConnectedAP has no name and is not renamed
-            if (newValue == null && containerToRecreate.ClassId != SclClassIdNet.ConnectedAP)
+            if (newValue == null)
                 return false;
 
             // wieder reinkopieren.

@@ -307,8 +307,8 @@ namespace Siemens.Garlalin.Scl
 		}
 
 		/// <summary>
-		/// Deep copy of src's values, text and children into dst (also across files). References in
-		/// the copy stay unresolved until Complete.
+		/// Deep copy of src's values, text and children into dst (also across files). A copy inside
+		/// the same file links its references at once; in another file they resolve on Complete.
 		/// </summary>
 		public static int Copy(SclNode dst, SclNode src)
 		{
@@ -325,7 +325,15 @@ namespace Siemens.Garlalin.Scl
 				return ErrWrongClassMode;
 			SyncRefs(src);
 			CopyInto(dst, src);
+			if (Top(dst) == Top(src))
+				Complete(dst);
 			return ErrOk;
+		}
+
+		static SclNode Top(SclNode n)
+		{
+			while (n.Parent != null) n = n.Parent;
+			return n;
 		}
 
 		static void CopyInto(SclNode dst, SclNode src)

@@ -181,12 +181,18 @@ namespace IEC61850.Tests.Network
 		{
 			Load();
 			MoveConnectedAP cmd = new MoveConnectedAP();
-			Assert.True(cmd.Initialize(ConnAP("E1"), Subnet("W2")));
+			// C1, the primary clock master, is still found after the move, its undo and redo
+			Assert.True(cmd.Initialize(ConnAP("C1"), Subnet("W2")));
 			RunAndUndo(cmd, () =>
 			{
-				Assert.Equal("W2", ((SclSubNetwork)ConnAP("E1").Parent).name);
-				Assert.Equal("10.0.0.1", AccessPointTools.GetIPAddress(ConnAP("E1")));
+				Assert.Equal("W2", ((SclSubNetwork)ConnAP("C1").Parent).name);
+				Assert.Equal("10.0.0.7", AccessPointTools.GetIPAddress(ConnAP("C1")));
+				Assert.Equal("C1", ClockmasterTools.GetPrimaryGARLALINClockmasterConnAP().iedName);
 			});
+			Assert.Equal("C1", ClockmasterTools.GetPrimaryGARLALINClockmasterConnAP().iedName);
+			Assert.True(CommandManager.Instance.Redo());
+			Assert.Equal("W2", ((SclSubNetwork)ConnAP("C1").Parent).name);
+			Assert.True(new ChangeClockmaster().Initialize(ConnAP("C1"), ChangeClockmaster.ServiceId.Delete));
 		}
 
 		[Fact]

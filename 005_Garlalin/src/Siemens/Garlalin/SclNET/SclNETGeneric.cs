@@ -306,7 +306,7 @@ namespace Siemens.Garlalin.SclNET
 			return (SclErrorNet)SclCore.Delete(Node, c);
 		}
 
-		/// <summary>Deep copy of source's values and children into this element; references resolve on Complete.</summary>
+		/// <summary>Deep copy of source's values and children into this element; its references link at once in the same file, else on Complete.</summary>
 		public SclErrorNet Copy(Scl source)
 		{
 			SclNode src = source == null ? null : source.NodeOrNull;
