@@ -57,7 +57,6 @@ namespace Siemens.Garlalin.Scl
 			for (int i = LastRef + 1; i < Names.Length; i++)
 				s_AttrIds[XmlNames[i]] = i;
 			InitOrder();
-			InitDefaults();
 		}
 
 		public static int ElementId(string xmlName)
@@ -363,46 +362,15 @@ namespace Siemens.Garlalin.Scl
 		#endregion
 
 		#region defaults
-		/// <summary>Schema defaults of optional attributes, "Element.attribute" (SCL schema of IEC 61850-6).</summary>
-		static readonly Dictionary<string, string> s_Defaults = new Dictionary<string, string>();
-
-		static void Defaults(string value, string element, params string[] attrs)
+		/// <summary>Schema defaults (IEC 61850-6) of the optional attributes that the callers read, "Element.attribute".</summary>
+		static readonly Dictionary<string, string> s_Defaults = new Dictionary<string, string>
 		{
-			foreach (string a in attrs)
-				s_Defaults[element + "." + a] = value;
-		}
-
-		static void InitDefaults()
-		{
-			Defaults("false", "AccessPoint", "clock", "router");
-			Defaults("true", "ConfDataSet", "modify");
-			Defaults("false", "ReportControl", "buffered");
-			Defaults("0", "ReportControl", "bufTime", "intgPd");
-			Defaults("true", "LogControl", "logEna", "reasonCode");
-			Defaults("0", "LogControl", "bufTime", "intgPd");
-			Defaults("false", "TrgOps", "dchg", "qchg", "dupd", "period");
-			Defaults("false", "OptFields", "seqNum", "timeStamp", "dataSet", "reasonCode", "dataRef", "bufOvfl", "entryID",
-				"configRef", "segmentation");
-			Defaults("1", "RptEnabled", "max");
-			Defaults("GOOSE", "GSEControl", "type");
-			Defaults("true", "SampledValueControl", "multicast");
-			Defaults("false", "SmvOpts", "refreshTime", "sampleSynchronized", "sampleRate", "security", "dataRef");
-			Defaults("false", "DA", "dchg", "qchg", "dupd");
-			Defaults("0", "DA", "count");
-			Defaults("0", "BDA", "count");
-			Defaults("Set", "DA", "valKind");
-			Defaults("Set", "BDA", "valKind");
-			Defaults("Set", "DAI", "valKind");
-			Defaults("false", "DO", "transient");
-			Defaults("1", "SettingControl", "actSG");
-			Defaults("false", "ConfLNs", "fixPrefix", "fixLnInst");
-			foreach (string equipment in new[] { "ConductingEquipment", "GeneralEquipment", "PowerTransformer", "TransformerWinding",
-				"TapChanger", "SubEquipment" })
-				Defaults("false", equipment, "virtual");
-		}
+			{ "AccessPoint.clock", "false" }, { "AccessPoint.router", "false" }, { "ConfDataSet.modify", "true" },
+			{ "ReportControl.buffered", "false" },
+		};
 
 		/// <summary>What an absent attribute reads as: the schema's default, else the empty string.</summary>
-		public static string DefaultOf(SclNode n, int nameId)
+		static string DefaultOf(SclNode n, int nameId)
 		{
 			string value;
 			if (n.ClassId < Names.Length && nameId < XmlNames.Length
