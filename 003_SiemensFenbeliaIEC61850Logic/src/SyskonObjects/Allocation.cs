@@ -312,8 +312,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 				if (DestinationDaList == null)
 					return entries;
 			
-				foreach (AllocObject ao in DestinationDaList)
+				foreach (object o in DestinationDaList)
 				{
+					AllocObject ao = o as AllocObject;
 					if (ao == null)
 						continue;
 

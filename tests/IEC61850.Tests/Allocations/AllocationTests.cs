@@ -347,6 +347,27 @@ namespace IEC61850.Tests.Allocations
 		}
 
 		[Fact]
+		public void DeleteAndChangeOfAnLnOnlyDestination()
+		{
+			CreateAllocationDestination cd = new CreateAllocationDestination();
+			Assert.True(cd.Initialize(App(), Source().NewAllocation, Ln("E2"), null));
+			Run(cd);
+			string created = Text();
+			DeleteAllocations del = new DeleteAllocations();
+			Assert.True(del.Initialize(App().Allocations, App(), false, true));
+			Run(del);
+			Assert.Null(Ln("E2").Inputs);
+			Undo();
+			Assert.Equal(created, Text());
+			ChangeAllocations change = new ChangeAllocations();
+			Assert.True(change.Initialize(new ArrayList { new ChangeAllocations.InitializerSet(App(), App().Allocations.Single(), Ln("E3"), Do("E3", "SPCSO1")) }));
+			Run(change);
+			Assert.Equal("E3", App().Allocations.Single().DestinationIEDName);
+			Undo();
+			Assert.Equal(created, Text());
+		}
+
+		[Fact]
 		public void MoveToSourceThatFailsLeavesTheStationAsItWas()
 		{
 			Destination(Source().NewAllocation, "E2");
