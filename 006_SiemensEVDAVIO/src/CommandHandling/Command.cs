@@ -11,7 +11,7 @@ namespace Siemens.EVDAVIO.CommandHandling
 	{
 		#region Fields
 
-		protected bool m_IsUndoable = true;
+		protected bool m_IsUndoable = false;
 		protected bool m_IsExecuted = false;
 		private string m_NameStringId = string.Empty;
 		private string m_ErrorMessage = string.Empty;

@@ -17,7 +17,7 @@ namespace IEC61850.Tests.EVDAVIO
 		class AddItem : Command
 		{
 			string m_item;
-			public AddItem(string item) { m_item = item; }
+			public AddItem(string item) { m_item = item; m_IsUndoable = true; }
 			public override bool Execute() { ListState.Items.Add(m_item); return true; }
 			public override bool Undo() { ListState.Items.RemoveAt(ListState.Items.Count - 1); return true; }
 		}
@@ -27,6 +27,7 @@ namespace IEC61850.Tests.EVDAVIO
 		{
 			public AddTwice(string item)
 			{
+				m_IsUndoable = true;
 				AddItem add = new AddItem(item);
 				// the same sub-command on both, as DeleteApplication does
 				m_commands.Add(add);

@@ -172,6 +172,21 @@ namespace IEC61850.Tests.Station
 		}
 
 		[Fact]
+		public void RemoveIedStaysOffTheUndoStack()
+		{
+			Open();
+			RemoveSclItem remove = new RemoveSclItem();
+			Assert.True(remove.Initialize(Scd.Substations[0].VoltageLevels[0]));
+			Assert.True(CommandManager.Instance.Execute(remove));
+			RemoveIed cmd = new RemoveIed();
+			Assert.True(cmd.Initialize(Ied("E1")));
+			Assert.True(CommandManager.Instance.Execute(cmd));
+			// the removal before it can still be undone
+			Assert.True(CommandManager.Instance.Undo());
+			Assert.Single(Scd.Substations[0].VoltageLevels);
+		}
+
+		[Fact]
 		public void RemoveSclItemUndoRestoresAndRecursiveAndQuickRemove()
 		{
 			Open();
