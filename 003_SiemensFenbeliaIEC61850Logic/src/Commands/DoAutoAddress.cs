@@ -56,14 +56,14 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 			NameValueCollection ap2iptable = new NameValueCollection();
 			ArrayList sortHelper = new ArrayList();
 
-			// Keys have the form "iedName/apName" and start with the current IPs; they are sorted so
+			// Keys have the form "iedName/apName" and start with empty IPs; they are sorted so
 			// that addresses are handed out in name order.
 			foreach (SclConnectedAP ap in subnet.ConnectedAPs)
 			{
 				if (ap == null)
 					continue;
 
-				ap2iptable.Add(ap.iedName + "/" + ap.apName, AccessPointTools.GetIPAddress(ap));
+				ap2iptable.Add(ap.iedName + "/" + ap.apName, string.Empty);
 				sortHelper.Add(ap.iedName + "/" + ap.apName);
 			}
 

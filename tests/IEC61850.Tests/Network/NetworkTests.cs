@@ -248,16 +248,16 @@ namespace IEC61850.Tests.Network
 		}
 
 		[Fact]
-		public void DoAutoAddressKeepsValidAddresses()
+		public void DoAutoAddressReaddressesEveryAccessPointInNameOrder()
 		{
 			Load();
 			DoAutoAddress cmd = new DoAutoAddress();
 			Assert.True(cmd.Initialize(Subnet("W1")), cmd.ErrorMessage);
 			RunAndUndo(cmd, () =>
 			{
-				Assert.Equal("10.0.0.1", AccessPointTools.GetIPAddress(ConnAP("E1")));
-				Assert.Equal("10.0.0.7", AccessPointTools.GetIPAddress(ConnAP("C1")));
+				Assert.Equal("10.0.0.1", AccessPointTools.GetIPAddress(ConnAP("C1")));
 				Assert.Equal("10.0.0.2", AccessPointTools.GetIPAddress(ConnAP("C2")));
+				Assert.Equal("10.0.0.3", AccessPointTools.GetIPAddress(ConnAP("E1")));
 			});
 		}
 
