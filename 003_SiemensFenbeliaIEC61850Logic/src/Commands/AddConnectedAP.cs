@@ -299,7 +299,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 
 			// The preset mask is used unless every access point in the subnet already has the same
 			// mask, in which case that shared, non-empty value is taken.
-			if (SubnetworkTools.IsSubnetmaskEqualInAllAccessPoints (subnet))
+			if (SubnetworkTools.IsSubnetmaskEqualInAllAccessPoints (subnet, newConnectedAP))
 			{
 				string validSubnetmask = SubnetworkTools.GetFirstValidSubnetmask (subnet);
 				if (validSubnetmask != string.Empty && validSubnetmask != null)

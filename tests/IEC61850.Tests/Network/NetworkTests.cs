@@ -177,6 +177,18 @@ namespace IEC61850.Tests.Network
 		}
 
 		[Fact]
+		public void AddConnectedAPTakesTheSubnetsCommonMask()
+		{
+			Load();
+			ChangePForAllAccessPointsInSubnet mask = new ChangePForAllAccessPointsInSubnet();
+			Assert.True(mask.Initialize(Subnet("W1"), "255.255.0.0", "IP-SUBNET"));
+			Assert.True(CommandManager.Instance.Execute(mask));
+			AddConnectedAP cmd = new AddConnectedAP();
+			Assert.True(cmd.Initialize(Subnet("W1"), AP("E2")));
+			RunAndUndo(cmd, () => Assert.Equal("255.255.0.0", AccessPointTools.GetSubnetmask(ConnAP("E2"))));
+		}
+
+		[Fact]
 		public void MoveConnectedAP()
 		{
 			Load();
