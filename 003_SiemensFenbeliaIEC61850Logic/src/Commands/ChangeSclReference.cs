@@ -71,7 +71,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                     {
                         SclLNBase refLNBase = refTargetContainer as SclLNBase;
                         SclLNode lNode = sclContainer as SclLNode;
-                        if (lNode != null || refLNBase != null)
+                        if (lNode != null && refLNBase != null)
                         {
                             if (lNode.RefLNBase != null)
                             {

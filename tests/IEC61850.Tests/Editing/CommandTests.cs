@@ -175,6 +175,17 @@ namespace IEC61850.Tests.Editing
 		}
 
 		[Fact]
+		public void ChangeSclReferenceKeepsTheLNOfAnLNodeGivenABay()
+		{
+			SclSCL scl = EditingStation.Load();
+			SclBay bay = scl.Substations[0].VoltageLevels[0].Bays[0];
+			SclLNode lnode = EditingStation.Child(bay, SclClassIdNet.LNode, 0) as SclLNode;
+			ChangeSclReference cmd = new ChangeSclReference();
+			Assert.True(cmd.Initialize(lnode, bay, SclNameIdNet.LNRef) && Run(cmd));
+			Assert.Equal("CSWI", lnode.RefLNBase.lnClass);
+		}
+
+		[Fact]
 		public void ChangeSclItemPropertySetsValueAndUnit()
 		{
 			SclSCL scl = EditingStation.Load();
