@@ -1,13 +1,11 @@
 using System.Collections;
 using System.IO;
 using System.Linq;
-using System.Xml.Linq;
 using Siemens.EVDAVIO.CommandHandling;
 using Siemens.Fenbelia.IEC61850Logic.Commands;
 using Siemens.Fenbelia.IEC61850Logic.ProjectFile;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
 using Siemens.Garlalin.SclNET;
-using Siemens.Garlalin.XmlParserNET;
 using IEC61850.Tests.Logic;
 using Xunit;
 
@@ -25,14 +23,7 @@ namespace IEC61850.Tests.Allocations
 			m_scl = TestStation.Load("Allocations/Alloc.scd");
 		}
 
-		/// <summary>The SCL text, attributes sorted (undo may recreate them in another order).</summary>
-		string Text()
-		{
-			XDocument doc = XDocument.Parse(m_scl.WriteToString(0, FileFormatNet.Utf8, true));
-			foreach (XElement e in doc.Descendants())
-				e.ReplaceAttributes(e.Attributes().OrderBy(a => a.Name.ToString()).ToList());
-			return doc.ToString();
-		}
+		string Text() => TestStation.SortedXml(m_scl);
 
 		SclLDevice Ld(string ied) => m_scl.IEDs.First(i => i.name == ied).AccessPoints[0].Server.LDevices[0];
 		SclLN Ln(string ied) => Ld(ied).LNs[0];

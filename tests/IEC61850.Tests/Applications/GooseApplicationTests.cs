@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Xml;
 using Siemens.EVDAVIO.CommandHandling;
 using Siemens.Fenbelia.IEC61850Logic.Commands;
 using Siemens.Fenbelia.IEC61850Logic.ConfPresets;
@@ -8,7 +7,6 @@ using Siemens.Fenbelia.IEC61850Logic.ProjectFile;
 using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using Siemens.Fenbelia.IEC61850Logic.SyskonObjects;
 using Siemens.Garlalin.SclNET;
-using Siemens.Garlalin.XmlParserNET;
 using IEC61850.Tests.Logic;
 using Xunit;
 
@@ -27,21 +25,9 @@ namespace IEC61850.Tests.Applications
 			return Text();
 		}
 
-		/// <summary>The SCD as XML, attributes in name order (undo may recreate them in another order).</summary>
 		internal static string Text()
 		{
-			XmlDocument doc = new XmlDocument();
-			doc.LoadXml(Root.WriteToString(0, FileFormatNet.Utf8, false));
-			foreach (XmlElement e in doc.SelectNodes("//*"))
-			{
-				XmlAttribute[] attrs = new XmlAttribute[e.Attributes.Count];
-				e.Attributes.CopyTo(attrs, 0);
-				Array.Sort(attrs, (x, y) => string.CompareOrdinal(x.Name, y.Name));
-				e.Attributes.RemoveAll();
-				foreach (XmlAttribute a in attrs)
-					e.Attributes.Append(a);
-			}
-			return doc.OuterXml;
+			return TestStation.SortedXml(Root);
 		}
 
 		internal static SclSubNetwork Subnet

@@ -1,8 +1,12 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Xml;
+using System.Xml.Linq;
 using Siemens.EVDAVIO.CommandHandling;
 using Siemens.Fenbelia.IEC61850Logic.Control;
 using Siemens.Garlalin.SclNET;
+using Siemens.Garlalin.XmlParserNET;
 using Xunit;
 
 namespace IEC61850.Tests.Logic
@@ -38,6 +42,19 @@ namespace IEC61850.Tests.Logic
 			Assert.True(SclFileManager.Instance.LoadScd(Path.Combine(dir, Path.GetFileName(scd)), false), SclFileManager.Instance.ErrorMessage);
 			CommandManager.Instance.ClearCurrentStacks();
 			return SclFileManager.Instance.ScdRoot;
+		}
+
+		/// <summary>The SCL as XML, attributes in name order (undo may recreate them in another order).</summary>
+		public static string SortedXml(SclContainer scl)
+		{
+			XmlNamespaceManager ns = new XmlNamespaceManager(new NameTable());
+			ns.AddNamespace("xsi", "http://www.w3.org/2001/XMLSchema-instance");
+			XElement e;
+			using (XmlReader r = XmlReader.Create(new StringReader(scl.WriteToString(0, FileFormatNet.Utf8, false)), null, new XmlParserContext(null, ns, null, XmlSpace.None)))
+				e = XElement.Load(r);
+			foreach (XElement x in e.DescendantsAndSelf())
+				x.ReplaceAttributes(x.Attributes().OrderBy(a => a.Name.ToString()).ToArray());
+			return e.ToString();
 		}
 	}
 }

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
-using System.Xml;
-using System.Xml.Linq;
 using Siemens.EVDAVIO.CommandHandling;
 using Siemens.Fenbelia.IEC61850Logic.Commands;
 using Siemens.Fenbelia.IEC61850Logic.Control;
@@ -30,17 +28,9 @@ namespace IEC61850.Tests.Network
 			s_scl = TestStation.Load("Network/Net.scd");
 		}
 
-		/// <summary>The SCD as XML, attributes in name order (an undone removal recreates them in another order).</summary>
 		static string Xml()
 		{
-			XmlNamespaceManager ns = new XmlNamespaceManager(new NameTable());
-			ns.AddNamespace("xsi", "http://www.w3.org/2001/XMLSchema-instance");
-			XElement e;
-			using (XmlReader r = XmlReader.Create(new StringReader(s_scl.WriteToString(0, FileFormatNet.Utf8, false)), null, new XmlParserContext(null, ns, null, XmlSpace.None)))
-				e = XElement.Load(r);
-			foreach (XElement x in e.DescendantsAndSelf())
-				x.ReplaceAttributes(x.Attributes().OrderBy(a => a.Name.ToString()).ToArray());
-			return e.ToString();
+			return TestStation.SortedXml(s_scl);
 		}
 
 		static SclSubNetwork Subnet(string name)
