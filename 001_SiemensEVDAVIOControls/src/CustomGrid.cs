@@ -141,6 +141,7 @@ namespace Siemens.EVDAVIO.Controls
 
 				// The bitmap is drawn at the client origin with the clientrect size.
 				g.DrawImage(bmp,clientrect.X,clientrect.Y,inset.Width,inset.Height);	
+				bmp.Dispose();
 			}
 			catch{}
 		}
@@ -181,13 +182,15 @@ namespace Siemens.EVDAVIO.Controls
 			//Draw Background.
 			bmpGrap.FillRectangle(new SolidBrush(style.BackColor),0,0,bmp.Width,bmp.Height);
 				
+			Font effectFont = new Font(font, myStyle);
 			GridStaticCellRenderer.DrawText(bmpGrap, 
 				text, 
-				new Font(font, myStyle),
+				effectFont,
 				textrect, 
 				style, 
 				color, 
 				disable_draw);
+			effectFont.Dispose();
 
 			//end the Gdi+ coordination.
 			bmpGrap.Dispose();
@@ -200,6 +203,8 @@ namespace Siemens.EVDAVIO.Controls
 			{
 				graphics.DrawImage(bmp,textrect,textrect.X,textrect.Y, textrect.Width, textrect.Height, GraphicsUnit.Pixel);
 			}
+			bmp.Dispose();
+			imgAttr.Dispose();
 		}
 		protected override void OnDoubleClick(int rowIndex, int colIndex, MouseEventArgs e)
 		{
