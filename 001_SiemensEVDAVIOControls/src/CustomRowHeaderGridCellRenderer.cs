@@ -104,6 +104,7 @@ namespace Siemens.EVDAVIO.Controls
 			gra.Dispose();
 			
 			g.DrawImage(img,clientrect.X,clientrect.Y,clientrect.Width,clientrect.Height);
+			img.Dispose();
 		}
 
 		protected override void OnMouseDown(int row, int col, MouseEventArgs e)
