@@ -343,6 +343,7 @@ namespace Siemens.EVDAVIO.Controls
             buf.Dispose();
             // The buffered bitmap is copied at clientrect's origin with its own size.
             g.DrawImage(b, clientrect.X, clientrect.Y, rectCell.Width, rectCell.Height);
+            b.Dispose();
             }
             catch
             {
