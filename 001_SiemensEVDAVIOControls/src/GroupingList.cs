@@ -953,7 +953,7 @@ namespace Siemens.EVDAVIO.Controls
 		/// </summary>
 		internal ISupportGLContextMenu GetContextMenu(GroupingListNode[] nodes)
 		{
-			if (nodes == null)
+			if (nodes == null || nodes.Length == 0)
 				return (null);
 
 			if (nodes.Length == 1 && nodes[0] == null)
@@ -1824,7 +1824,7 @@ namespace Siemens.EVDAVIO.Controls
 				}
 				else
 				{
-					int min = m_ActiveRow < 1 ? m_ActiveRow : 1;
+					int min = 1;
 					int max = m_ActiveRow > 1 ? m_ActiveRow : 1;
 
 					for (int row = min; row <= max; row++)
@@ -2002,7 +2002,7 @@ namespace Siemens.EVDAVIO.Controls
 			}
 			else if (Control.ModifierKeys == Keys.Shift || Control.ModifierKeys == (Keys.Shift | Keys.Control))
 			{
-				if (m_ActiveRow <= m_VisibleRows.Count && !m_SelectedNodes.Contains(m_VisibleRows[m_ActiveRow - 1]))
+				if (m_ActiveRow > 0 && m_ActiveRow <= m_VisibleRows.Count && !m_SelectedNodes.Contains(m_VisibleRows[m_ActiveRow - 1]))
 					m_SelectedNodes.Clear();
 
 				int row = m_ActiveRow <= m_VisibleRows.Count ? GetNextPosDown(m_ActiveRow) : m_VisibleRows.Count + 1;
@@ -2031,7 +2031,7 @@ namespace Siemens.EVDAVIO.Controls
 				}
 				else
 				{
-					int min = m_ActiveRow < row ? m_ActiveRow : row;
+					int min = (m_ActiveRow > 0 && m_ActiveRow < row) ? m_ActiveRow : row;
 					int max = m_ActiveRow > row ? m_ActiveRow : row;
 
 					for (int r = min; r <= max; r++)
@@ -2080,7 +2080,7 @@ namespace Siemens.EVDAVIO.Controls
 			if (m_VisibleRows.Count <= 0)
 				return;
 
-			if (Control.ModifierKeys == Keys.Control)
+			if (Control.ModifierKeys == Keys.Control && m_ActiveRow > 0)
 			{
 				object node = m_ActiveRow <= m_VisibleRows.Count ? m_VisibleRows[m_ActiveRow - 1] : null;
 
@@ -2187,7 +2187,7 @@ namespace Siemens.EVDAVIO.Controls
 						}
 						while (col != string.Empty && group.Contains(col) && i >= 0);
 
-						index = i + 1;
+						index = group.Contains(col) ? 0 : i + 2;
 					}
 				}
 
@@ -2239,7 +2239,7 @@ namespace Siemens.EVDAVIO.Controls
 						}
 						while (col != string.Empty && group.Contains(col) && i <= end);
 
-						index = i - 1;
+						index = group.Contains(col) ? end : i - 2;
 					}
 				}
 
