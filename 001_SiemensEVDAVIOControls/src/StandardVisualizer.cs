@@ -41,9 +41,9 @@ namespace Siemens.EVDAVIO.Controls
 
 		public string GetCellValue(string colname)
 		{
-			// Throws when the node was null or had no Tag, because m_Object is then null.
+			// m_Object is null when the node was null or had no Tag.
 			return string.Format("Object of Type '{0}' not/only partly supported",
-				m_Object.GetType().Name);
+				m_Object != null ? m_Object.GetType().Name : "null");
 		}
 		/// <summary>
 		/// Deliberately does nothing, so effect changes do not alter this visualizer.
