@@ -232,6 +232,7 @@ namespace Siemens.EVDAVIO.Controls
 		{
 			if (!m_Cols.Contains(colkey)) return false;
 			m_Cols.Remove(colkey);
+			if (m_ClickedColumn > m_Cols.Count) m_ClickedColumn = Math.Max(1, m_Cols.Count);
 			if (m_GridControl != null && m_Updating == 0) GridRefresh();
 			return true;
 		}
@@ -853,7 +854,8 @@ namespace Siemens.EVDAVIO.Controls
 			else 
 			{
 				SaveOldSelections(false);
-				if (m_StartRow != 1) m_StartRow--; 
+				if (m_StartRow == -1) m_StartRow = 1;
+				else if (m_StartRow != 1) m_StartRow--; 
 				m_StopRow = -1;
 				DrawSelection(m_StartRow, m_StartRow);
 			}
@@ -1889,6 +1891,7 @@ namespace Siemens.EVDAVIO.Controls
 			if (!m_DragDropAllowed) return;
 			m_DragForRowPossible.Clear();
 			m_Timer.Stop();
+			bool begun = false;
 			try 
 			{
 
@@ -1907,10 +1910,10 @@ namespace Siemens.EVDAVIO.Controls
 						// nichts tun wenn nicht gesetzt
 						if (mouseOver != null) 
 						{
-							// The finally block always calls EndUpdate, even when no BeginUpdate
-							// was made here. On early paths it lowers m_Updating without a
-							// matching begin.
+							// The finally block calls EndUpdate only when BeginUpdate was made
+							// here.
 							BeginUpdate();
+							begun = true;
 							mouseOver.Expand();
 							eventArgs.IM_TargetContainer = mouseOver.TreeListView;
 							eventArgs.IM_TargetParent = mouseOver;
@@ -1935,7 +1938,7 @@ namespace Siemens.EVDAVIO.Controls
 			{
 				m_DragOverRow = -1;
 				m_DragDrop = false;
-				EndUpdate();
+				if (begun) EndUpdate();
 			}
 		}
 		/// <summary>
@@ -1946,7 +1949,11 @@ namespace Siemens.EVDAVIO.Controls
 		{
 			if (m_MouseOver != null)
 			{ 
-				if (!m_MouseOver.IsExpanded) m_MouseOver.Expand();
+				if (!m_MouseOver.IsExpanded)
+				{
+					m_MouseOver.Expand();
+					m_DragForRowPossible.Clear();
+				}
 				m_MouseOver = null;
 				m_Timer.Stop();
 			}
