@@ -135,8 +135,12 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             {
                 get
                 {
-                    // The subnet name is only set for GOOSE applications, so this getter returns
-                    // null for any other application.
+                    // The subnet name is only set for GOOSE applications; any other application is
+                    // looked up by name alone.
+                    if (m_subnetName == string.Empty)
+                    {
+                        return ApplicationBase.GetApplicationByName(null, m_applicationName);
+                    }
                     if (m_subnetName != string.Empty)
                     {
                         SclSubNetwork subnet = SubnetworkTools.GetSubnetByName(m_subnetName);
@@ -242,7 +246,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 
             // Only the one CreateAllocationDestination added by Initialize is executed.
             Command subCommand = m_commands[0] as Command;
-            if (subCommand.Execute())
+            if (result && subCommand.Execute())
             {
                 m_commandStack.Push(subCommand);
                 CreateAllocationDestination destination = subCommand as CreateAllocationDestination;
@@ -251,8 +255,16 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                     createdObjectNames.Add(destination.NewAllocation.DestinationName);
                 }
 
-                // A successful create sets result to true even if one of the deletes above failed.
                 result = true;
+            }
+            else
+            {
+                result = false;
+            }
+
+            if (!result)
+            {
+                Undo(); // Remove the partially executed commands
             }
 
             DeleteAllocation.RaiseEventAllowed = true;
