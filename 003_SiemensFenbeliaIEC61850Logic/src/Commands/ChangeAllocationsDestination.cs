@@ -158,7 +158,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             // loop.
             foreach (Command subCommand in m_commands)
             {
-                if (subCommand.Execute())
+                if (result && subCommand.Execute())
                 {
                     m_commandStack.Push(subCommand);
                     CreateAllocationDestination destination = subCommand as CreateAllocationDestination;
