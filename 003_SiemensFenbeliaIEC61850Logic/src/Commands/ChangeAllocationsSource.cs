@@ -268,7 +268,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                     return false;
                 }
 
-                // A failed Execute of a single source is skipped without making the result false.
+                // A failed Execute of a single source stops here with a false result.
                 if (createSource.Execute())
                 {
                     m_commandStack.Push(createSource);
@@ -278,6 +278,11 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                     {
                         m_createdObjectNames.Add(createSource.NewAllocation.SourceName);
                     }
+                }
+                else
+                {
+                    ErrorMessage = createSource.ErrorMessage;
+                    return false;
                 }
             }
             return true;
