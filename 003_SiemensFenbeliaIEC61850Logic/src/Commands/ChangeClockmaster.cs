@@ -151,7 +151,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 				{
 					// The primary role is being taken away from the old primary, so another
 					// candidate is given SetPrimary. Example: old primary A set to Delete leaves
-					// [B, C]; C is the last eligible entry and becomes primary.
+					// [B, C]; the first eligible entry becomes primary.
 					FindAndSetSuitableReplacement(connAP, oldPrimary, oldSecondary, ServiceId.SetPrimary, ref availableClockmasterConnectedAPs, ref connectedAPs2nominalSntpServiceIds);
 				}
 				else if (connAP == oldSecondary && service != ServiceId.SetSecondary)
@@ -165,10 +165,13 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 
 			// now build commands - well not really commands but a comment here to point out that above you will find that there actually are commands - we just 
 			// don't use (that many) 'commands' any more for this task
-			BuildCommands(currentSntpServiceIds, connectedAPs2nominalSntpServiceIds);
+			if (!BuildCommands(currentSntpServiceIds, connectedAPs2nominalSntpServiceIds))
+			{
+				EVDAVIO.Trace.WriteLineIf(s_traceSwitch.TraceError, "ChangeClockmaster: Could not build subcommands");
+				return false;
+			}
 
-			// Returns true even when no command was enqueued, or when BuildCommands stopped
-			// partway; its result is not checked here.
+			// Returns true even when no command was enqueued.
 			return true;
 		} // Initialize
 
@@ -486,9 +489,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 			}
 			else
 			{
-				// With several entries, every eligible one is given the role and the last one wins
-				// the candidate. Example: [B, C, D] with B as the old secondary assigns C and D,
-				// and D is recorded as the replacement.
+				// With several entries, the first eligible one is given the role and becomes
+				// the candidate. Example: [B, C, D] with B as the old secondary assigns C,
+				// and C is recorded as the replacement.
 				foreach (SclConnectedAP connAP in listOfAvailableReplacements)
 				{
 					// Even if a IED is not clocksource, we need to ensure that
@@ -497,6 +500,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 					{
 						connAPs2nominalClockmasterServiceIdsValues[connAP] = replacementFor;
 						newClockmasterCandidate = connAP;
+						break;
 					}
 
 				} // for each IED in Project

@@ -302,6 +302,22 @@ namespace IEC61850.Tests.Network
 				Assert.Equal(0, ClockmasterTools.HasSiemensSNTPPrivate(ConnAP("C2")));
 				Assert.Equal("C2", cmd.ReplacementClockIED);
 			});
+
+			// C3 comes in as secondary; with E2 as a further clock beside C2, one of them takes the role, not both
+			AP("E2").clock = "true";
+			foreach (string ied in new[] { "C3", "E2" })
+			{
+				AddConnectedAP add = new AddConnectedAP();
+				Assert.True(add.Initialize(Subnet("W1"), AP(ied)));
+				Assert.True(CommandManager.Instance.Execute(add));
+			}
+			cmd = new ChangeClockmaster();
+			Assert.True(cmd.Initialize(ConnAP("C1"), ChangeClockmaster.ServiceId.Delete));
+			RunAndUndo(cmd, () =>
+			{
+				Assert.Equal(1, new[] { "C2", "E2" }.Count(ied => ClockmasterTools.HasSiemensSNTPPrivate(ConnAP(ied)) == 0));
+				Assert.Equal(0, ClockmasterTools.HasSiemensSNTPPrivate(ConnAP(cmd.ReplacementClockIED)));
+			});
 		}
 
 		[Fact]
