@@ -42,8 +42,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
         SclIdStructNet[] m_changedItemPath = null;
 
         /// <summary>
-        /// Filled only by Execute, and only when an existing child element is found; if Execute
-        /// hits none, Undo writes back an empty string.
+        /// Filled only by Execute; for the typed properties only when an existing child element is
+        /// found, and if Execute hits none, Undo writes back an empty string.
         /// </summary>
         string m_oldValue = string.Empty;
         string m_newValue = string.Empty;
@@ -169,9 +169,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                 }
                 else
                 {
-                    // With no child value element the property is set directly; m_oldValue is not
-                    // filled here, and Undo has no matching branch, so this change is not
-                    // reverted.
+                    // With no child value element the property is set directly; the old value is
+                    // kept so Undo can set it back the same way.
+                    m_oldValue = sclContainer.get_Value(m_PropertyNameId);
                     sclContainer.set_Value(m_PropertyNameId, m_newValue);
                 }
             }
@@ -243,6 +243,10 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                 if (oldValueElement != null)
                 {
                     oldValueElement.Value = m_oldValue;
+                }
+                else
+                {
+                    sclContainer.set_Value(m_PropertyNameId, m_oldValue);
                 }
             }
             // Undo follows the same flag as Execute, so a suppressed change stays suppressed when
