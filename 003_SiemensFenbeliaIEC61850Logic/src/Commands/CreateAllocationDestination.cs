@@ -212,7 +212,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             // connection; elsewhere it holds exactly one per connection, in the same order as the
             // source list.
             if (IsDoOnlyGOOSEAllocation(app, sourceAlloc))
-                destAllocObjects = GetCorrespondingDestAllocObjects(sourceAlloc, destObjectDict, daGroup, out srcAllocObjects);
+                destAllocObjects = GetCorrespondingDestAllocObjects(sourceAlloc, destObjectDict, daGroup, out srcAllocObjects) ?? new ArrayList();
             else
             {
                 foreach (LConnection lConn in sourceAlloc.LConnections)
