@@ -176,7 +176,10 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             // Initialisiere und erzeuge alle Rangierobjekte
             StringCollection objectNames;
             if (!InitializeAndExecuteAllocationCreationCommands(m_initalizerList, allocCache, out objectNames))
+            {
+                CreateAllocationSource.RaiseEventAllowed = true;
                 return false;
+            }
 
             // jetzt erst das Event - kein Private darf mehr zur Verschaltung übergebenen werden! (C00046301)
             CreateAllocationSource.RaiseEventAllowed = true;
