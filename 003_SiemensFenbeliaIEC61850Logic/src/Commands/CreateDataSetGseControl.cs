@@ -126,6 +126,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             
             if (gse == null)
             {
+                gseControl.Parent.DeleteChild(gseControl);
+                dataSet.Parent.DeleteChild(dataSet);
                 return false;
             }
 
@@ -134,11 +136,14 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             SclPrivate privGSE = CreatePrivateGSE(ln0, m_ApplicationName, gse.cbName);
             if (privGSE == null)
             {
+                gse.Parent.DeleteChild(gse);
+                gseControl.Parent.DeleteChild(gseControl);
+                dataSet.Parent.DeleteChild(dataSet);
                 return false;
             }
 
-            // Paths are recorded only when every step succeeded. An earlier failure leaves the
-            // objects already created in place and keeps the old paths.
+            // Paths are recorded only when every step succeeded. An earlier failure keeps the
+            // old paths.
             m_DataSetPath    = dataSet.IdStructArray;
             m_GsePath        = gse.IdStructArray;
             m_GseControlPath = gseControl.IdStructArray;
