@@ -136,9 +136,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
         public override bool Undo()
         {
             SclDataSet dataSet = SclObjectFinder.ResolveIdStructArray(m_DataSetPath) as SclDataSet;
-            // The report control is found again through the data set, not through the stored path,
-            // and the first connected one is taken.
-            SclReportControl reportControl = DataSetTools.GetFirstConnectedReportControl(dataSet);
+            // The report control is found again through the stored path of the block that
+            // Execute connected.
+            SclReportControl reportControl = SclObjectFinder.ResolveIdStructArray(m_ReportControlPath) as SclReportControl;
 			SclPrivate priv = DeleteControlBlock.GetConnApPrivate(reportControl);
 
 			if (reportControl == null || priv == null || dataSet == null)
