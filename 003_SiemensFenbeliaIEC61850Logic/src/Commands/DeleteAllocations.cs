@@ -149,6 +149,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             DeleteAllocation.RaiseEventAllowed = false;
 
 			bool appReportStatus = true;
+			bool allSucceeded = true;
 
             // A working copy, so that each allocation already matched is taken out and cannot be
             // matched a second time.
@@ -181,9 +182,10 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                     deleteAllocationCommand.Initialize(alloc, application, m_deleteSource, 
                     m_deleteDestination, deleteSourceOverrideValue);
 
-                    // Only the result of the last allocation decides the return value. An earlier
-                    // failure is overwritten by a later success.
+                    // Any failed allocation makes the whole command fail; the deletions already
+                    // done are then undone.
                     appReportStatus = deleteAllocationCommand.Execute();
+                    if (!appReportStatus) allSucceeded = false;
                     if (appReportStatus)
                     {
                         m_commandStack.Push(deleteAllocationCommand);
@@ -196,11 +198,17 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                 }
             }
 
+			if (!allSucceeded)
+			{
+				while (m_commandStack.Count > 0)
+					((Command)m_commandStack.Pop()).Undo();
+			}
+
 			RaiseApplicationEvent();
             Allocation.RaiseAllocationsChanged(null, null);
             DeleteAllocation.RaiseEventAllowed = true;
-			m_IsExecuted = appReportStatus;
-			return appReportStatus;
+			m_IsExecuted = allSucceeded;
+			return allSucceeded;
 		}
 
 		public override bool Undo()
