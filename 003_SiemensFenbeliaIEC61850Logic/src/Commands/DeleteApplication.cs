@@ -169,9 +169,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 			if (base.Redo() == false) return false;
 
 			SclContainer parentElem = SclObjectFinder.ResolveIdStructArray(m_ParentElementPath);
-			// Raised with isDeleted false, the same as Undo.
+			// Raised with isDeleted true, the same as Execute.
 			if (parentElem != null)
-				RaiseEvent(parentElem, false);
+				RaiseEvent(parentElem, true);
 
 			m_IsExecuted = true;
 			return true;
