@@ -363,9 +363,12 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             ApplicationBase applicationDest = ApplicationBase.GetApplicationByName(subNetworkDest, m_applicationNameDest);
 
             // Either application may have been renamed or removed since Initialize. Nothing has
-            // been changed at this point, but the events are still switched off.
+            // been changed at this point, so the events are switched on again before returning.
             if (applicationDest == null || applicationSource == null)
             {
+                DeleteAllocation.RaiseEventAllowed = true;
+                CreateAllocationSource.RaiseEventAllowed = true;
+                CreateAllocationDestination.RaiseEventAllowed = true;
                 return false;
             }
             
@@ -428,8 +431,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                         if (bDone)
                         {
                             bDoneMove = true;
+                            bDone = DeleteData(applicationSource, subListSrcAllocs, true, false);
                         }
-                        bDone = DeleteData(applicationSource, subListSrcAllocs, true, false);
                     }
 
                     bDone = bDoneMove;
@@ -586,11 +589,11 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 
             SclSubNetwork subNetworkSource = SclObjectFinder.ResolveIdStructArray(m_subnetPathSource) as SclSubNetwork;
 
-            // applicationSource is resolved here without a null check, and the next step
-            // dereferences it.
+            // applicationSource is resolved here, and the next step uses it only when it was
+            // found.
             ApplicationBase applicationSource = ApplicationBase.GetApplicationByName(subNetworkSource, m_applicationNameSource);
 
-            if (DeleteLastSources)
+            if (DeleteLastSources && applicationSource != null)
             {
                 SclSubstation substation = SclObjectFinder.GetSubstation();
                 BasicTools.RaiseChildCountChangedEvent(new ChildCountChangedEventArgs(
