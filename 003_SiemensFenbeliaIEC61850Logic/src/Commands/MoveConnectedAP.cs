@@ -94,11 +94,11 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 
             // Inhaltsänderung der Gooseanwendungen im Zielsubnetz
             if (!RenameSubnetStringInDestinationPrivates(appNames, sourceSubnet, destSubnet))
-                return false;
+                return UndoExecutedSubCommands();
 
             // ExtRef Inhaltsänderung der IEDs im Subnetz
             if (!RenameExtRefPrivatesSubnetString(destConnAP, sourceSubnet.name, destSubnet.name))
-                return false;
+                return UndoExecutedSubCommands();
 
             // Commands erstellen, initialiseren und ausführen
             MoveSclItem cmd = new MoveSclItem();
@@ -108,7 +108,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             // The move itself comes last, so that all private renames above still find the
             // ConnectedAP under the source subnetwork.
             if (!cmd.Initialize(destConnAP, destSubnet) || !cmd.Execute())
-                return false;
+                return UndoExecutedSubCommands();
 
             // falls der execute geklappt hat, das Kommando auf den Stack legen.
             m_commandStack.Push(cmd);
@@ -129,6 +129,17 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             return Execute();
         }
         #endregion
+
+        // Summary:
+        //     Macht alle bereits ausgeführten Unterkommandos rückgängig und liefert false.
+        private bool UndoExecutedSubCommands()
+        {
+            m_IsExecuted = true;
+            Undo();
+            m_IsExecuted = false;
+            m_commandStack.Clear();
+            return false;
+        }
 
         /// <summary>
         /// Erstellt für alle benötigten Anwendungsnamen identische Anwendungen im Zielsubnetz,
@@ -237,6 +248,10 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                     {
                         // nur Private aus dem Zielprotokoll der Verbindung betrachten.
                         if (lConn.Destination == null || lConn.Destination.ClassId != SclClassIdNet.Private)
+                            continue;
+                        // nur Verbindungen des verschobenen IEDs betrachten.
+                        string iedName = (SclObjectFinder.ResolveIdStructArray(m_ConnectedAP) as SclConnectedAP).iedName;
+                        if (lConn.SourceIEDName != iedName && lConn.DestinationIEDName != iedName)
                             continue;
                         // Inhaltsänderung durchführen
                         ChangePrivateContent cmd = new ChangePrivateContent();
