@@ -111,13 +111,13 @@ namespace Siemens.Fenbelia.IEC61850Logic.ConfPresets
         /// Default maximum cyclic GOOSE publication time
         /// </summary>
         [XmlElement(Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
-        public int MaxTime = 1;
+        public int MaxTime = 10000;
 
         /// <summary>
         /// Default minimum change driven subsequent GOOSE publications
         /// </summary>
         [XmlElement(Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
-        public int MinTime = 10000;
+        public int MinTime = 1;
 
         /// <summary>
         /// Default profile related VLAN ID
