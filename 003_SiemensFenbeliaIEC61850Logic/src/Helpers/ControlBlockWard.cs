@@ -121,7 +121,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
 
             foreach (SclPrivate prison in lnBase.Privates)
                 if (prison.type == "Siemens-ControlBlockStorage" && prison.Content != string.Empty)
-                    if (!buffered || IsPrisonerBuffered(prison))
+                    if (buffered == IsPrisonerBuffered(prison) && HasUniqueIdentityWithinLnReptControls(prison))
                         return true;
             return false;
         }
@@ -235,7 +235,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
         {
             foreach (SclPrivate prison in lnBase.Privates)
             {
-                // The buffered kind must match exactly, unlike StillPrisonersLeft. An entry whose
+                // The buffered kind must match exactly, as in StillPrisonersLeft. An entry whose
                 // name matches a live report control is skipped, so no duplicate names are made.
                 if (prison.type == "Siemens-ControlBlockStorage" && prison.Content != string.Empty  
                     && HasUniqueIdentityWithinLnReptControls(prison) && (buffered == IsPrisonerBuffered(prison))) 
