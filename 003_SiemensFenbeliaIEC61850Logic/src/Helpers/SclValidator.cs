@@ -125,7 +125,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
       validatorProcess.StartInfo.CreateNoWindow = true;
 
       // set the arguments
-      validatorProcess.StartInfo.Arguments = "-v=always -n -s -f -x=" + schema + " -e=\"" + validatorOutPath + 
+      validatorProcess.StartInfo.Arguments = "-v=always -n -s -f -x=\"" + schema + "\" -e=\"" + validatorOutPath + 
         "\" -l=" + culture.Name + " \"" + path + "\"";
 
       int exitCode;
