@@ -13,7 +13,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
         /// <summary>
         /// The TimeStampFormat
         /// </summary>
-        private const string TimeStampFormat = "ddMMyyhhmmssfff";
+        private const string TimeStampFormat = "ddMMyyHHmmssfff";
 
 
         public TimeStamp()
@@ -22,14 +22,14 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
 
 
         /// <summary>
-        /// Returns a new Timestamp formatted as "ddMMyyhhmmssfff"
+        /// Returns a new Timestamp formatted as "ddMMyyHHmmssfff"
         /// </summary>
-        /// <returns>Returns a new Timestamp formatted as "ddMMyyhhmmssfff"</returns>
+        /// <returns>Returns a new Timestamp formatted as "ddMMyyHHmmssfff"</returns>
         public static string CreateTimestamp()
         {
             DateTime dt = DateTime.Now;
-            // The invariant culture keeps the digits independent of the user's locale. "hh" is the
-            // 12-hour clock with no AM/PM marker, so 14:05 and 02:05 give the same string.
+            // The invariant culture keeps the digits independent of the user's locale. "HH" is the
+            // 24-hour clock, so 14:05 and 02:05 give different strings.
             string time = dt.ToString(TimeStampFormat, DateTimeFormatInfo.InvariantInfo);
             return time;
         }
@@ -37,7 +37,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
         #region IComparer Members
 
         /// <summary>
-        /// compares two Timestamps in the format "ddMMyyhhmmssfff"
+        /// compares two Timestamps in the format "ddMMyyHHmmssfff"
         /// </summary>
         /// <param name="x"></param>
         /// <param name="y"></param>
