@@ -365,7 +365,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
 
 			// The DA name takes part in equality but not in the hash. This still holds the hash
 			// rule, because equal entries have equal base fields.
-			return ( base.Equals(obj) && m_daName == tmp.DaName);
+			return ( IedName == tmp.IedName && LdInst == tmp.LdInst && LnName == tmp.LnName && DoName == tmp.DoName && m_daName == tmp.DaName);
 		}
 
 		public override int GetHashCode()
