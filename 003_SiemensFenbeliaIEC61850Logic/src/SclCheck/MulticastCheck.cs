@@ -232,9 +232,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclCheck {
                     multicastGses.AddRange(addr2gseList[addr] as ArrayList);
                 }
             }
-            // Scans the tables of every subnet name gathered so far, not only those in the given
-            // list, so an earlier duplicate also makes this call return false.
-            foreach (Hashtable table in this.m_subnetNames2multicastTables.Values) {
+            // Scans only the tables of the subnet names in the given list.
+            foreach (SclSubNetwork subnet in subnets) {
+                Hashtable table = this.m_subnetNames2multicastTables[subnet.name] as Hashtable;
                 foreach (ArrayList gses in table.Values) {
                     // Two or more GSEs on one address is a duplicate, e.g. three GSEs on one MAC
                     // give a list of Count 3.
@@ -607,7 +607,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclCheck {
                     break;
                 }
             }
-            if ((theScl == null) || (theScl.Communication == null)) {
+            if ((theScl == null) || (theScl.Communication == null)
+                || (theScl.Communication.SubNetworks == null)) {
                 return subnetList;
             }
             subnetList.AddRange(theScl.Communication.SubNetworks);
