@@ -196,9 +196,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
             SclContainer childContainer = child as SclContainer;
             if(null != childContainer)
             {
-               // A child container contributes its own tripled estimate plus its name and 50
-               // characters of overhead.
-               bufferSize += EstimateXmlStringLength(childContainer);            //recursive call :-)
+               // A child container contributes its own untripled estimate, which includes its name
+               // and 50 characters of overhead.
+               bufferSize += EstimateXmlStringLength(childContainer) / 3;        //recursive call :-)
             }
             else
             {
@@ -208,8 +208,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                bufferSize += 10;                                    //"<="" />"=3+2; "="= 3+2;
             }
          }
-         // The total is tripled after the recursive children are summed, so each nesting level
-         // multiplies again; a container with one child container scales that child's size by 9.
+         // The total is tripled once after the untripled child estimates are summed, so nesting
+         // levels do not multiply again.
          return (bufferSize*3);    //UTF-8, one character should stand for 3 max. bytes (on unused chars, maybe 4), is weird, but 1 char need 3 bytes, or we are to low if some special characters are in some names. 
       }
       /// <summary>
