@@ -65,6 +65,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
             ArrayList accessPoints = new ArrayList();
             foreach (SclIED ied in SclObjectFinder.ScdScl.IEDs)
             {
+                if (ied.AccessPoints == null)
+                    continue;
                 foreach (SclAccessPoint ap in ied.AccessPoints)
                 {
                     // Case-insensitive compare against "True", so "true" and "TRUE" both count as
