@@ -270,6 +270,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 			}
 
 			// How many DataSets do we already have...?
+			// An IED without a ConfDataSet element may create none, as with a missing maximum below.
+			if (ied.Services.ConfDataSet == null)
+				return PublishResultCode.DataSetMaxNumberReached;
 			int maxNumberDS = Helpers.TextHelper.GetSafeIntFromString(ied.Services.ConfDataSet.max);
 			// A missing or unreadable maximum parses to 0 and is treated as "no data set may be
 			// created".
@@ -402,7 +405,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 					if (prvt.type != "Siemens-Application-ReportControl")
 						continue;
 					
-					returnList.Add(prvt);
+					string[] result = PrivateTools.Parse( prvt, 4);
+					if (result[3] == rptCtrl.name && !returnList.Contains(prvt))
+						returnList.Add(prvt);
 				}
 			}
 			return returnList;
