@@ -113,10 +113,10 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
         return false;
       }
       // The client check passes unless the attribute reads "false" in any letter case; a null
-      // client attribute throws here.
+      // client attribute passes.
       if (!isServer)
       {
-        if (ied.Services.GOOSE.client.ToUpper() == bool.FalseString.ToUpper())
+        if ((ied.Services.GOOSE.client != null) && (ied.Services.GOOSE.client.ToUpper() == bool.FalseString.ToUpper()))
         {
           return false;
         }
@@ -189,6 +189,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
       if (
         (ied.Services != null) &&
         (ied.Services.ConfDataSet != null) &&
+        (ied.Services.ConfDataSet.modify != null) &&
         (ied.Services.ConfDataSet.modify.ToUpper() == bool.FalseString.ToUpper()))
       {
         return false;
@@ -258,9 +259,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
           return 0;
         }
       }
-      // ConfDataSet itself is not null-checked, so an IED without a ConfDataSet element throws
-      // here.
-      if ((ied.Services.ConfDataSet.maxAttributes == null) || (ied.Services.ConfDataSet.maxAttributes == string.Empty))
+      // An IED without a ConfDataSet element gets the default count as well.
+      if ((ied.Services.ConfDataSet == null) || (ied.Services.ConfDataSet.maxAttributes == null) || (ied.Services.ConfDataSet.maxAttributes == string.Empty))
       {
         // A missing maxAttributes falls back to 60.
         return IEDTools.DefaultMaxFcdaCount;

@@ -78,6 +78,12 @@ namespace IEC61850.Tests.Allocations
 			Assert.True(CommandManager.Instance.Redo());
 			Assert.True(CommandManager.Instance.Redo());
 			Assert.Equal("E2", Single(a => a.HasSource).DestinationIEDName);
+
+			// without ConfDataSet the IED takes the default count of FCDAs, and Ind2 joins the data set
+			SclServices services = m_scl.IEDs.First(i => i.name == "E1").Services;
+			Assert.Equal(SclErrorNet.Ok, services.DeleteChild(services.ConfDataSet));
+			Source(null, "Ind2");
+			Assert.Equal(6, Ln0("E1").DataSets.Single().FCDAs.Length);
 		}
 
 		[Fact]
