@@ -332,7 +332,10 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 
             // Fall1: schon korrekt formatiert
             if (multicastAddress.IndexOf("-") != -1)
+            {
+                multicastAddress = multicastAddress.ToUpper();
                 return retVal; // true
+            }
 
             // Fall2: falsches Multicast-Format (Adresse ist ohne Trennung von HexZeichen)
             // Beispiel "12220a4712", korrekt wäre aber "12-22-0a-47-12-00"

@@ -110,6 +110,13 @@ namespace IEC61850.Tests.Applications
 			});
 			Assert.True(CommandManager.Instance.Redo());
 			Assert.Equal("Control_DataSet2", ln0.GSEControls[1].name);
+			// the MAC of Control_DataSet1 written in lowercase hex digits still counts as used
+			Assert.True(CommandManager.Instance.Undo());
+			ConnAP(0).GSEs[0].Address.Ps[2].Content = "01-0c-cd-01-00-3c";
+			cmd = app.GetCreateControlBlockAndDataSetCommand();
+			Assert.True(cmd.Initialize(app, ln0));
+			Assert.True(CommandManager.Instance.Execute(cmd), cmd.ErrorMessage);
+			Assert.Equal("01-0C-CD-01-00-7D", P(ConnAP(0).GSEs[1], "MAC-Address"));
 		}
 
 		[Fact]
