@@ -39,7 +39,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
         #region multipliers
 
         public const string MultiplierMilli = "m";
-        public const string MultiplierKilo = "K";
+        public const string MultiplierKilo = "k";
         public const string MultiplierMega = "M";
 
         #endregion
@@ -98,14 +98,14 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
         /// <returns>True if the name is unique; false otherwise.</returns>
         public static bool IsNameValid (SclContainer container, string name)
         {
-            // A container without a parent is rejected here, although IsChildNamePossible alone
-            // would accept it. The name is then checked against this container's own children.
+            // A container without a parent is rejected here. The name is then checked against the
+            // children of the parent, that is against the siblings.
             if (container == null || container.Parent == null)
             {
                 return false;
             }
 
-            return (IsChildNamePossible (container, name));
+            return (IsChildNamePossible (container.Parent as SclContainer, name));
         }
 
         /// <summary>
@@ -226,6 +226,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
             {
                 return string.Empty;
             }
+            StringCollection usedNames = new StringCollection ();
             // collect names
             foreach (Scl child in parent.Children)
             {
@@ -236,10 +237,15 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                     && container.HasId
                     && container.Id.EndsWith (orginal))
                 {
-                    // The prefix is added once for each matching child. With prefix P and children
-                    // "Q1" and "PQ1", the result for "Q1" is "PPQ1", which differs from both.
-                    baseName = prefix + baseName;
+                    // The prefix is added until the name differs from every matching child. With
+                    // prefix P and children "Q1" and "PQ1", the result for "Q1" is "PPQ1".
+                    usedNames.Add (container.Id);
                 }
+            }
+
+            while (prefix.Length > 0 && usedNames.Contains (baseName))
+            {
+                baseName = prefix + baseName;
             }
 
             return baseName;

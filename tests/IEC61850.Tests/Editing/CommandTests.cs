@@ -141,6 +141,13 @@ namespace IEC61850.Tests.Editing
 			Assert.Same(vl, raised.Parent);
 			Assert.Same(copy, raised.SclChild);
 			EditingStation.UndoRedo(scl, before);
+
+			// beside the original only a copy of a copy is left: the next copy takes the free name
+			vl.Bays[1].name = "Copy_Copy_B1";
+			cmd = new PasteTopologyItem();
+			Assert.True(cmd.Initialize(vl.Bays[0], vl));
+			Assert.True(Run(cmd));
+			Assert.Equal("Copy_B1", vl.Bays[2].name);
 		}
 
 		[Fact]
