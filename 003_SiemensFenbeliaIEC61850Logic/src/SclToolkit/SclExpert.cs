@@ -507,18 +507,18 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit {
       m_notRepairedProblems.Clear();
       bool success = true;
       string progressBarCaption = MessageTable.GetText ("SclExpert.CheckFile");
-      InvokeIfWProgessBar (new Delegate_NextStep (m_progressBar.NextStep), new object[] {progressBarCaption, true});
+      if (null != m_progressBar) InvokeIfWProgessBar (new Delegate_NextStep (m_progressBar.NextStep), new object[] {progressBarCaption, true});
 
       success &= AreIpAddressesCorrect();
-      InvokeIfWProgessBar (new Delegate_NextStep (m_progressBar.NextStep), new object[] {progressBarCaption, true});
+      if (null != m_progressBar) InvokeIfWProgessBar (new Delegate_NextStep (m_progressBar.NextStep), new object[] {progressBarCaption, true});
 
       success &= AreAllAllocationsComplete();
-      InvokeIfWProgessBar (new Delegate_NextStep (m_progressBar.NextStep), new object[] {progressBarCaption, true});
+      if (null != m_progressBar) InvokeIfWProgessBar (new Delegate_NextStep (m_progressBar.NextStep), new object[] {progressBarCaption, true});
 
       // The empty subnetworks and gateway entries are removed before IncrementConfigRevs runs.
       CleanupEmptySubnetworks();
       RemoveEmptyGatewayPs();
-      InvokeIfWProgessBar (new Delegate_NextStep (m_progressBar.NextStep), new object[] {progressBarCaption, true});
+      if (null != m_progressBar) InvokeIfWProgessBar (new Delegate_NextStep (m_progressBar.NextStep), new object[] {progressBarCaption, true});
       
       // This runs after all checks so it catches the modified flags set during this pass.
       IncrementConfigRevs();
