@@ -817,10 +817,10 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                         // PRÜFUNG DO UND DOI muss komkretisiert werden! Ausschliessen nur wenn erster DO-Teil alles ausser Zahlen (auf A-Z) ist bzw. identisch 
                         // *****************
                         bool doMatch = extRef.doName.IndexOf('.') != -1
-                            ? extRef.doName.StartsWith(fcdaDo) // mask multiple SDO and TOP DO (name must be an identical prefix, cause multiple SDO's are supported now!)
+                            ? (extRef.doName == fcdaDo || extRef.doName.StartsWith(fcdaDo + ".")) // mask multiple SDO and TOP DO (name must be an identical prefix, cause multiple SDO's are supported now!)
                             : extRef.doName == fcdaDo; // direkter unique Match, da keine SDO's
                         // The DO check above has two cases. If the ExtRef DO name contains a dot
-                        // (SDO path), the FCDA DO name need only be its prefix, so "Ind1.sub"
+                        // (SDO path), the FCDA DO name need only be its prefix up to a dot, so "Ind1.sub"
                         // matches FCDA DO "Ind1". Without a dot the names must be equal.
                         if (doMatch == false)
                             { // Keine Beeinträchtigung der Suchergebnisse, wenn do und doi bezeichnung verschieden, da SDO-Instanziierungen!
@@ -1433,7 +1433,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                 {
                 return allocObj;
                 }
-            SclLNBase lnBase = lDevice.get_LN(intAdr.LN);
+            SclLNBase lnBase = intAdr.LN == "LLN0" ? (SclLNBase)lDevice.LN0 : lDevice.get_LN(intAdr.LN);
             if (lnBase == null)
                 {
                 return allocObj;
