@@ -151,7 +151,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                         // "IP" entries are ignored by the break below.
                         if (subnet.ConnectedAPs[connAPCount].Address.Ps[pCount].type == "IP")
                         {
-                            lstIpAddress.Add(subnet.ConnectedAPs[connAPCount].Address.Ps[pCount].Content);
+                            lstIpAddress.Add(subnet.ConnectedAPs[connAPCount].Address.Ps[pCount].Content ?? string.Empty);
                             ipAdrExists = true;
                             break;
                         }
@@ -984,7 +984,12 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
         private static GOOSEProfile GetDefaultProfile()
         {
             // first profile is default
-            if (ConfPresetManager.Instance.Preset.CommunicationPresets.GOOSEPreset.GOOSEProfiles.Length >= 1)
+            if (ConfPresetManager.Instance != null &&
+                ConfPresetManager.Instance.Preset != null &&
+                ConfPresetManager.Instance.Preset.CommunicationPresets != null &&
+                ConfPresetManager.Instance.Preset.CommunicationPresets.GOOSEPreset != null &&
+                ConfPresetManager.Instance.Preset.CommunicationPresets.GOOSEPreset.GOOSEProfiles != null &&
+                ConfPresetManager.Instance.Preset.CommunicationPresets.GOOSEPreset.GOOSEProfiles.Length >= 1)
             {
                 return ConfPresetManager.Instance.Preset.CommunicationPresets.GOOSEPreset.GOOSEProfiles[0];
             }
