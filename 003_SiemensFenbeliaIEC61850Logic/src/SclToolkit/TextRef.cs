@@ -152,7 +152,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 		}
 
 
-		/// <returns>True if the IED, AP, LDevice, DO and DA of the instance and the given TextRef are equal.</returns>
+		/// <returns>True if the IED, AP, LDevice, LN, DO and DA of the instance and the given TextRef are equal.</returns>
 		public override bool Equals(object textRef)
 		{
 			TextRef tr = textRef as TextRef;
@@ -160,9 +160,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 			{
 				return false;
 			}
-			// The LN is not compared. Two references that differ only in LN are equal here, yet
-			// get different hash codes because ToString includes the LN.
-			bool areEqual = m_Ied == tr.IED && m_Ap == tr.AP && m_LDevice == tr.LDevice && m_Do == tr.DO && m_Da == tr.DA;
+			// All parts are compared, consistent with the hash code built from ToString.
+			bool areEqual = m_Ied == tr.IED && m_Ap == tr.AP && m_LDevice == tr.LDevice && m_Ln == tr.LN && m_Do == tr.DO && m_Da == tr.DA;
 			return areEqual;
 		}
 
@@ -193,7 +192,13 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 				return sign;
 			}
 
-			// The LN is skipped in the ordering as well, matching Equals.
+			// The LN is part of the ordering as well, matching Equals.
+			sign = String.Compare(m_Ln, tr.LN);
+			if (sign != 0)
+			{
+				return sign;
+			}
+
 			sign = String.Compare(m_Do, tr.DO);
 			if (sign != 0)
 			{
