@@ -183,7 +183,23 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 				{
 					// Passing true means incomplete groups are not emitted but are handed back
 					// into dicLList.
+					int firstNewAlloc = allocs.Count;
 					ParseDaGroups(dicLList, cdcVal, ref allocs, true);
+					// Connections not taken by any complete DA group become DO allocations.
+					ArrayList groupedLConns = new ArrayList();
+					for (int i = firstNewAlloc; i < allocs.Count; i++)
+					{
+						groupedLConns.AddRange(((Allocation)allocs[i]).LConnections);
+					}
+					ArrayList leftLConns = new ArrayList();
+					foreach (LConnection leftLConn in dicLList)
+					{
+						if (!groupedLConns.Contains(leftLConn) && !leftLConns.Contains(leftLConn))
+						{
+							leftLConns.Add(leftLConn);
+						}
+					}
+					ParseDOs(leftLConns, ref allocs);
 				}
 				else
 				{

@@ -305,6 +305,16 @@ namespace IEC61850.Tests.Allocations
 			Undo();
 			Undo();
 			Assert.Equal(before, Text());
+
+			// without t the DA group is incomplete: phsA and q are still read back, as one DO allocation
+			Assert.True(CommandManager.Instance.Redo());
+			Assert.True(CommandManager.Instance.Redo());
+			SclDataSet ds = Ln0("E1").DataSets.Single();
+			Assert.Equal(SclErrorNet.Ok, ds.DeleteChild(ds.FCDAs.Single(f => f.daName == "t")));
+			alloc = App().Allocations.Single();
+			Assert.Equal(new[] { "phsA", "q" }, alloc.LConnections.Select(l => l.FCDA.daName).OrderBy(x => x));
+			Assert.Equal("E2", alloc.DestinationIEDName);
+			Assert.Equal(string.Empty, alloc.DAGroupName);
 		}
 
 		[Fact]
