@@ -247,8 +247,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 
 				// One entry per connection; entries may be null and are skipped by the
 				// dictionary-entry properties.
-				foreach (LConnection lConn in LConnections)
-					theList.Add( SclObjectFinder.GetSourceAllocObject( lConn.FCDA));
+				if (LConnections != null)
+					foreach (LConnection lConn in LConnections)
+						theList.Add( SclObjectFinder.GetSourceAllocObject( lConn.FCDA));
 
 				return theList;
 			}
