@@ -85,13 +85,13 @@ namespace Siemens.Garlalin.SclNET
 		}
 
 		/// <summary>
-		/// Hash is taken from the native address so it agrees with Equals. ToInt32 throws
-		/// OverflowException in a 64-bit process when the address does not fit in 32 bits.
+		/// Hash is taken from the native address so it agrees with Equals. IntPtr.GetHashCode
+		/// folds the full address, so it works for addresses beyond 32 bits in a 64-bit process.
 		/// </summary>
 		unsafe public override int GetHashCode()
 		{
 			IntPtr pKey = new IntPtr(m_pScl);
-			return pKey.ToInt32();
+			return pKey.GetHashCode();
 		}
 
 		/// <summary>
