@@ -502,7 +502,7 @@ namespace Siemens.EVDAVIO.Controls
 			// be replaced through CreateColumnHeader.
 			if (e.RowIndex == 0 && e.ColIndex > 0 && m_Cols.Count > 0 && e.ColIndex <= m_Cols.Count)
 			{
-				string key = m_Cols[e.ColIndex-1] as string;
+				string key = m_Cols[e.ColIndex-1];
 				GetHeader(key, out key);
 				e.Style.CellValue = key;
 				e.Style.CellType = "HeaderCell";
@@ -525,7 +525,7 @@ namespace Siemens.EVDAVIO.Controls
 
 					if (visualizer != null) 
 					{
-						cellValue = visualizer.GetCellValue((string) m_Cols[e.ColIndex-1]);
+						cellValue = visualizer.GetCellValue(m_Cols[e.ColIndex-1]);
 
 						// Special handling for the first column
 						if (e.ColIndex == 1)
@@ -1461,8 +1461,8 @@ namespace Siemens.EVDAVIO.Controls
 			ITreeListViewVisualizer vx = GetVisualizer(tx);
 			ITreeListViewVisualizer vy = GetVisualizer(ty);
 			if (vx == null || vy == null) return 0;
-			string txt = vx.GetCellValue(m_Cols[m_ClickedColumn-1] as string);
-			string tyt = vy.GetCellValue(m_Cols[m_ClickedColumn-1] as string);
+			string txt = vx.GetCellValue(m_Cols[m_ClickedColumn-1]);
+			string tyt = vy.GetCellValue(m_Cols[m_ClickedColumn-1]);
 			int ret = txt.CompareTo(tyt);
 			if (ret != 0) 
 			{
@@ -1998,7 +1998,7 @@ namespace Siemens.EVDAVIO.Controls
 					}
 					if (visual != null) 
 					{
-						text = visual.GetCellValue(m_Cols[j-1] as string);
+						text = visual.GetCellValue(m_Cols[j-1]);
 						textWidth = (int) Math.Round(g.MeasureString(text, font).Width,0);
 						if (j == 1) 
 						{

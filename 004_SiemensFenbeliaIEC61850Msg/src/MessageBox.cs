@@ -173,17 +173,17 @@ namespace Siemens.Fenbelia.IEC61850Msg
 
 		public static System.Windows.Forms.DialogResult Show(string resKey)
 		{
-			return Show(resKey, (Object[])null);
+			return Show(resKey, null);
 		}
 
 		public static DialogResult Show(string resKey, System.Windows.Forms.MessageBoxButtons buttons)
 		{
-			return Show(resKey, buttons, (Object[])null);
+			return Show(resKey, buttons, null);
 		}
 
 		public static DialogResult Show(string resKey, System.Windows.Forms.MessageBoxButtons buttons, System.Windows.Forms.MessageBoxIcon icon)
 		{
-			return Show(resKey, buttons, icon, (Object[])null);
+			return Show(resKey, buttons, icon, null);
 		}
 
 		public static DialogResult Show(string resKey,
@@ -191,7 +191,7 @@ namespace Siemens.Fenbelia.IEC61850Msg
 			System.Windows.Forms.MessageBoxIcon icon,
 			DefaultButton defaultButton)
 		{
-			return Show(resKey, buttons, icon, defaultButton, (Object[])null);
+			return Show(resKey, buttons, icon, defaultButton, null);
 		}
 
 		/// <summary>

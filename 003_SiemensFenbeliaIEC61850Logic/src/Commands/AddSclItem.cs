@@ -64,7 +64,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             m_type = type;
 
             // Pfad zum Vaterknoten bestimmen
-            m_parentPath = ((Scl)parent).IdStructArray;
+            m_parentPath = parent.IdStructArray;
 
             // A parent without an id path cannot be resolved later, so the command is rejected at
             // initialization instead of failing in Execute.
@@ -175,7 +175,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             SclClassIdNet refChildType = newElement.ClassId;
 
             // neuen Knoten entfernen
-            SclErrorNet errorCode = parent.DeleteChild((SclContainer)newElement);
+            SclErrorNet errorCode = parent.DeleteChild(newElement);
             // On a delete error the command keeps its executed state and the reference remains
             // set.
             if (errorCode != SclErrorNet.Ok)

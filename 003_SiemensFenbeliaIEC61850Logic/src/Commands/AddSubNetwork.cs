@@ -153,7 +153,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             SclClassIdNet refChildType = newSubnet.ClassId;
 
             // Neues Subnetz entfernen
-            SclErrorNet errorCode = comm.DeleteChild((SclContainer)newSubnet);
+            SclErrorNet errorCode = comm.DeleteChild(newSubnet);
             // On failure the command stays executed and NewSubnet keeps its reference.
             if (errorCode != SclErrorNet.Ok)
             {

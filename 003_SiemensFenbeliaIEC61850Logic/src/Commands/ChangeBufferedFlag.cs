@@ -50,7 +50,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 
 					// The LN is read before the delete runs, because the sub-commands run only
 					// later in base.Execute.
-					SclLNBase lnBase = ((Scl)reportCtrl).Parent as SclLNBase;
+					SclLNBase lnBase = reportCtrl.Parent as SclLNBase;
 					CreateDataSetReportControl createRCB = new CreateDataSetReportControl();
 					if (!createRCB.Initialize(app, lnBase, reportCtrl.RefDataSet, buffered))
 					{

@@ -47,7 +47,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
         /// </summary>
         string m_oldValue = string.Empty;
         string m_newValue = string.Empty;
-        SclNameIdNet m_PropertyNameId = (SclNameIdNet)0;
+        SclNameIdNet m_PropertyNameId = 0;
         /// <summary>
         /// Standard Konstruktor
         /// </summary>
@@ -73,7 +73,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                 return false;
             // The cast to Scl assumes every SclContainer passed in is also an Scl; any other type
             // throws here.
-            m_unchangedItemPath = ((Garlalin.SclNET.Scl)item).IdStructArray;
+            m_unchangedItemPath = item.IdStructArray;
             m_newValue = newValue;
             m_PropertyNameId = NameId;
             base.NameStringId = "Commands.ChangeSclItemProperty";
@@ -179,7 +179,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             if (RaiseEventAllowed) BasicTools.RaiseItemChangedEvent(sclContainer);
 
             // for the case, that the user redo the change, need the potential new created Scl object
-            m_changedItemPath = ((Garlalin.SclNET.Scl)sclContainer).IdStructArray;
+            m_changedItemPath = sclContainer.IdStructArray;
 
             m_IsExecuted = true;
 

@@ -22,7 +22,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
         /// </summary>
         SclIdStructNet[] m_oldReferencePath = null;
         SclIdStructNet[] m_newReferencePath = null;
-        SclNameIdNet m_ReferenceNameId = (SclNameIdNet)0;
+        SclNameIdNet m_ReferenceNameId = 0;
         /// <summary>
         /// Standard Konstruktor
         /// </summary>
@@ -46,8 +46,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             if (item == null || referenceTarget == null)
                 return false;
 
-            this.m_itemPath = ((Garlalin.SclNET.Scl)item).IdStructArray;
-            this.m_newReferencePath = ((Garlalin.SclNET.Scl)referenceTarget).IdStructArray;
+            this.m_itemPath = item.IdStructArray;
+            this.m_newReferencePath = referenceTarget.IdStructArray;
             m_ReferenceNameId = ReferenceNameId;
             base.NameStringId = "Commands.ChangeSclReference";
             return true;
@@ -65,7 +65,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 
             // Only LNode and Terminal elements are handled; any other class falls through, yet the
             // command still reports success and raises the change event.
-            switch (((Garlalin.SclNET.Scl)sclContainer).ClassId)
+            switch (sclContainer.ClassId)
             {
                 case SclClassIdNet.LNode:
                     {
@@ -75,7 +75,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                         {
                             if (lNode.RefLNBase != null)
                             {
-                                m_oldReferencePath = ((Garlalin.SclNET.Scl)lNode.RefLNBase).IdStructArray;
+                                m_oldReferencePath = lNode.RefLNBase.IdStructArray;
                             }
                             lNode.RefLNBase = refLNBase;
                         }
@@ -89,7 +89,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                         {
                             if (terminal.RefConnectivityNode != null)
                             {
-                                m_oldReferencePath = ((Garlalin.SclNET.Scl)terminal.RefConnectivityNode).IdStructArray;
+                                m_oldReferencePath = terminal.RefConnectivityNode.IdStructArray;
                             }
                             terminal.RefConnectivityNode = refConNode;
                         }
@@ -97,7 +97,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                     }
             }
             // an LNode is identified by its reference attributes, so its path changes with the reference
-            m_itemPath = ((Garlalin.SclNET.Scl)sclContainer).IdStructArray;
+            m_itemPath = sclContainer.IdStructArray;
             m_IsExecuted = true;
 
             // Raised after m_IsExecuted is set, so listeners already see the command as executed.
@@ -118,7 +118,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             if (sclContainer == null)
                 return false;
 
-            switch (((Garlalin.SclNET.Scl)sclContainer).ClassId)
+            switch (sclContainer.ClassId)
             {
                 case SclClassIdNet.LNode:
                     {
@@ -160,7 +160,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                         break;
                     }
             }
-            m_itemPath = ((Garlalin.SclNET.Scl)sclContainer).IdStructArray;
+            m_itemPath = sclContainer.IdStructArray;
             m_IsExecuted = false;
 
             BasicTools.RaiseItemChangedEvent(sclContainer);

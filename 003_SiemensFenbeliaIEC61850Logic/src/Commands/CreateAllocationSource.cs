@@ -129,9 +129,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             // name.
             if (application as ReportApplicationBase != null ||
                 createGooseDO)
-                sourceAllocObjectList = AllocTools.FillSourceAllocObjectList((SclLNBase)sourceLN, databaseObject);
+                sourceAllocObjectList = AllocTools.FillSourceAllocObjectList(sourceLN, databaseObject);
             else
-                sourceAllocObjectList = AllocTools.FillSourceAllocObjectList((SclLNBase)sourceLN, databaseObject, DAGroupName);
+                sourceAllocObjectList = AllocTools.FillSourceAllocObjectList(sourceLN, databaseObject, DAGroupName);
 
             m_iedName = IEDTools.GetParentIedName(sourceLN);
 
@@ -222,7 +222,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             {
                 foreach (LConnection conn in alloc.LConnections)
                 {
-                    if (null != conn.Destination && ((Scl)conn.Destination).ClassId == SclClassIdNet.Private)
+                    if (null != conn.Destination && conn.Destination.ClassId == SclClassIdNet.Private)
                         destPrivateList.Add(conn.Destination);
                 }
             }

@@ -268,7 +268,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
         public SclPrivate CreatePrivateGSE(SclLN0 ln0, string applicationName, string CBName)
         {
             // verbundener Accesspoint
-            SclConnectedAP connAP = SclObjectFinder.GetConnectedApForLn(ln0) as SclConnectedAP;
+            SclConnectedAP connAP = SclObjectFinder.GetConnectedApForLn(ln0);
             if (connAP == null)
             {
                 return null;

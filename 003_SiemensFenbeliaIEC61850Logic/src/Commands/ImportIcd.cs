@@ -159,7 +159,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                 return false;
             }
 			CopyLanguageTag(sclRoot, importedIED);
-			((SclContainer)importedIED).Complete();
+			importedIED.Complete();
 			
 			// Packs the shared type pool once the new IED section has been copied and completed.
 			DataTypeImporter.PackTypes();

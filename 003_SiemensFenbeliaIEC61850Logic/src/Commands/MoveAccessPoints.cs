@@ -70,10 +70,10 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                     {
                         // Casting to Scl exposes IdStructArray, the persistent identity used to
                         // find the object again.
-                        m_APIdStructs.Add(((Scl)ap).IdStructArray);
+                        m_APIdStructs.Add(ap.IdStructArray);
                     }
                 }
-                m_TargetSubnet = ((Scl)targetsubnet).IdStructArray;
+                m_TargetSubnet = targetsubnet.IdStructArray;
                 m_Move = true;
                 return true;
             }
@@ -100,10 +100,10 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                     }
                     else
                     {
-                        m_APIdStructs.Add(((Scl)ap).IdStructArray);
+                        m_APIdStructs.Add(ap.IdStructArray);
                     }
                 }
-                m_TargetSubnet = ((Scl)targetsubnet).IdStructArray;
+                m_TargetSubnet = targetsubnet.IdStructArray;
                 m_Move = false;
                 return true;
             }
@@ -156,7 +156,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                     // share that same parent instance.
                     if (sourceSubnet == null)
                     {
-                        sourceSubnet = ((Scl)temp).Parent as SclSubNetwork;
+                        sourceSubnet = temp.Parent as SclSubNetwork;
                         if (sourceSubnet == null)
                         {
                             return false;
@@ -164,7 +164,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                     }
                     else
                     {
-                        SclSubNetwork checkSourceSubnet = ((Scl)temp).Parent as SclSubNetwork;
+                        SclSubNetwork checkSourceSubnet = temp.Parent as SclSubNetwork;
                         if(checkSourceSubnet == null)
                         {
                             return false;
@@ -172,7 +172,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 
                         // Reference comparison on purpose: only the identical subnetwork object
                         // counts as the same source.
-                        if ((object)checkSourceSubnet != (object)sourceSubnet)
+                        if (checkSourceSubnet != sourceSubnet)
                         {
                             return false;
                         }
@@ -180,7 +180,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
 
                     // Recorded so Undo can tell the views which subnetwork got the access points
                     // back.
-                    m_SourceSubnet = ((Scl)sourceSubnet).IdStructArray;
+                    m_SourceSubnet = sourceSubnet.IdStructArray;
 
                     if (!mca.Initialize(temp, targetSubnet))
                     {

@@ -548,7 +548,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                 // Icons updaten
                 SclSubstation substation = SclObjectFinder.GetSubstation();
                 BasicTools.RaiseChildCountChangedEvent(new ChildCountChangedEventArgs(
-                    applicationSource.IsGOOSE ? (SclContainer)subNetworkSource : (SclContainer)substation, applicationSource.AppType, true));
+                    applicationSource.IsGOOSE ? subNetworkSource : substation, applicationSource.AppType, true));
             }
 
             // The refresh runs after the events are switched back on and covers only the names
@@ -597,7 +597,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
             {
                 SclSubstation substation = SclObjectFinder.GetSubstation();
                 BasicTools.RaiseChildCountChangedEvent(new ChildCountChangedEventArgs(
-                    applicationSource.IsGOOSE ? (SclContainer)subNetworkSource : (SclContainer)substation, applicationSource.AppType, true));
+                    applicationSource.IsGOOSE ? subNetworkSource : substation, applicationSource.AppType, true));
             }
 
             // Passing null for both name lists asks for a general refresh, because no list of

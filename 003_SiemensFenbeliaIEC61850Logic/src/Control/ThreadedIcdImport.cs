@@ -52,7 +52,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Control
             }
 
             //messagebox: retry oder ende
-            DialogResult result = (DialogResult)IEC61850Msg.MessageBox.Show(
+            DialogResult result = IEC61850Msg.MessageBox.Show(
                 "ThreadedIcdImport.Failure",
                 MessageBoxButtons.RetryCancel,
                 MessageBoxIcon.Error,

@@ -79,7 +79,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Helpers
 
                 ulCrc = ulCrc >> 26;
 
-                if ((long)(48 - (ulCrc & 0xF0) + (ulCrc & 0x0F)) == p_GroupNr)
+                if (48 - (ulCrc & 0xF0) + (ulCrc & 0x0F) == p_GroupNr)
                     return p_MacAddr;
                 else
                     AddrInc(ref p_MacAddr);

@@ -324,7 +324,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
             string siprtectext = string.Empty;
             if (sl.Count == 1)
             {
-                siprtectext = (string)sl[0];
+                siprtectext = sl[0];
             }
             else
             {
@@ -380,7 +380,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
             string siprtectext = string.Empty;
             if (sl.Count == 1)
             {
-                siprtectext = (string)sl[0];
+                siprtectext = sl[0];
             }
             else
             {

@@ -91,7 +91,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
 				SclInputs virtInputs = FindEquivalentInVirtScd(origExtRef.Parent) as SclInputs;
 				return FindExtRef(virtInputs, origExtRef);
 			}
-			return m_scdScl.Parent.GetChildByIdStructArray(orig.IdStructArray) as SclContainer;
+			return m_scdScl.Parent.GetChildByIdStructArray(orig.IdStructArray);
 		}
 
 		/// <summary>

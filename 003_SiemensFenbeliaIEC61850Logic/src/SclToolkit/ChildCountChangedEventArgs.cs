@@ -49,7 +49,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
         /// </summary>
         private ChildCountChangedEventType m_childType = ChildCountChangedEventType.UnknownAction;
         private SclContainer m_parent = null;
-        private SclClassIdNet m_childClassId = (SclClassIdNet)0;
+        private SclClassIdNet m_childClassId = 0;
         private Scl m_sclChild = null;
         /// <summary>
         /// Defaults to true, so an instance built with a null parent or the empty constructor
@@ -114,7 +114,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 
             // The event type depends on the parent class; for root and subnetwork parents any
             // other child class leaves the type at UnknownAction.
-            switch (((Scl)parent).ClassId)
+            switch (parent.ClassId)
             {
                 case SclClassIdNet.Communication:
                     {

@@ -94,17 +94,17 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 									if (ret && daPath.StartsWith(fcda.doName))
 									{
 										string groupName = SclLinkInfos.GetValue(groupAttrName);
-										lConnectionList.Add(new LConnection(fcda, (SclContainer)null, groupName));
+										lConnectionList.Add(new LConnection(fcda, null, groupName));
 									}
 								}
 							}
 						}
 						else
-							lConnectionList.Add(new LConnection(fcda, (SclContainer)null));
+							lConnectionList.Add(new LConnection(fcda, null));
 					}
 				}
 				else
-					lConnectionList.Add(new LConnection(fcda, (SclContainer)null));
+					lConnectionList.Add(new LConnection(fcda, null));
 			}
 			return lConnectionList;
 		}
@@ -429,7 +429,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
 			foreach (SclValueIdNet groupAttrName in doGroupList)
 			{
 				// Group id 0 is skipped.
-				if ((int)groupAttrName == 0)
+				if (groupAttrName == 0)
 					continue;
 			
 				SclDALinkNet[] daLink = SclLinkInfos.GetDALinks(groupAttrName);

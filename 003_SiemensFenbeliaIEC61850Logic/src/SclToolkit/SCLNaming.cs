@@ -105,7 +105,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                 return false;
             }
 
-            return (IsChildNamePossible (container.Parent as SclContainer, name));
+            return (IsChildNamePossible (container.Parent, name));
         }
 
         /// <summary>

@@ -177,7 +177,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                 {
                 return ScdScl; // Stamm selbst gesucht
                 }
-            return ScdScl.Parent.GetChildByIdStructArray(targetPath) as SclContainer;
+            return ScdScl.Parent.GetChildByIdStructArray(targetPath);
             }
 
         /// <summary>
@@ -1433,7 +1433,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
                 {
                 return allocObj;
                 }
-            SclLNBase lnBase = intAdr.LN == "LLN0" ? (SclLNBase)lDevice.LN0 : lDevice.get_LN(intAdr.LN);
+            SclLNBase lnBase = intAdr.LN == "LLN0" ? lDevice.LN0 : lDevice.get_LN(intAdr.LN);
             if (lnBase == null)
                 {
                 return allocObj;

@@ -539,7 +539,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SclToolkit
             {   // ied name nicht gefunden
                 return ipCmds;
             }
-            IedInfo refIedInfo = (IedInfo)ProjectFileManager.Instance.AllIedInfos[refIed.name];
+            IedInfo refIedInfo = ProjectFileManager.Instance.AllIedInfos[refIed.name];
             if (refIedInfo.IPInfo == null)
             {
                 return ipCmds;

@@ -424,7 +424,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 			// Only the first connection's CDC is checked, because the list is grouped by DO.
 			SclValueIdNet cdcVal = SclObjectFinder.GetCDC(lCon.FCDA);
 			// if not a primitive CDC or by an associated structure managed extref we are ready
-			if ((int)cdcVal != 0 || lCon.DestinationDONameIFAvail != null)
+			if (cdcVal != 0 || lCon.DestinationDONameIFAvail != null)
 			{
 				allocList.Add(new Allocation(lConnList, true));
 				return;
@@ -739,7 +739,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 				myValue = source ? alloc.SourceCdcVal : alloc.DestinationCdcVal;
 				// Zero CDC values and duplicates are skipped, so each CDC appears once, in
 				// first-seen order.
-				if((int)myValue != 0 && !cdcValues.Contains(myValue))
+				if(myValue != 0 && !cdcValues.Contains(myValue))
 				{
 					cdcValues.Add(myValue);
 				}

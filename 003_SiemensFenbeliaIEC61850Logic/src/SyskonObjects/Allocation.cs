@@ -222,7 +222,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 					return true;
 
 				// fcdaWithAccessRights kann nicht gelöscht werden, wenn die Rechte für das Gerät nicht vorliegen
-				SclIED ied = m_LConns[0].FCDA.get_Parent((SclClassIdNet)SclClassIdNet.IED) as SclIED;
+				SclIED ied = m_LConns[0].FCDA.get_Parent(SclClassIdNet.IED) as SclIED;
 				if (ied == null)
 					return false;
 
@@ -270,7 +270,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 				// give null.
 				switch (destObject.ClassId)
 				{
-					case (SclClassIdNet)(SclClassIdNet.DO):
+					case SclClassIdNet.DO:
 
 						theList = new ArrayList();
 
@@ -279,7 +279,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 
 						break;
 
-					case (SclClassIdNet)(SclClassIdNet.LN):
+					case SclClassIdNet.LN:
 
 						theList = new ArrayList();
 
@@ -287,15 +287,15 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 
 						break;
 
-					case (SclClassIdNet)(SclClassIdNet.LN0):
+					case SclClassIdNet.LN0:
 						
 						break;
 					
-					case (SclClassIdNet)(SclClassIdNet.LDevice):
+					case SclClassIdNet.LDevice:
 						
 						break;
 					
-					case (SclClassIdNet)(SclClassIdNet.Server):
+					case SclClassIdNet.Server:
 						
 						break;
 				}
@@ -354,7 +354,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 				// True only for a single connection whose Private destination has an empty second
 				// parsed field.
 				return m_LConns != null && m_LConns.Length == 1 && m_LConns[0].Destination != null &&
-					m_LConns[0].Destination.ClassId == (SclClassIdNet)SclClassIdNet.Private && PrivateTools.Parse( (SclPrivate)m_LConns[0].Destination, 2)[1] == String.Empty;
+					m_LConns[0].Destination.ClassId == SclClassIdNet.Private && PrivateTools.Parse( (SclPrivate)m_LConns[0].Destination, 2)[1] == String.Empty;
 			}
 		}
 
@@ -430,7 +430,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 				if (destCont == null)
 					return false;
 				
-                SclIED ownerIed = destCont.get_Parent((SclClassIdNet)SclClassIdNet.IED) as SclIED;
+                SclIED ownerIed = destCont.get_Parent(SclClassIdNet.IED) as SclIED;
 
                 return IEDTools.IsSiemensDevice(ownerIed);
 			}
@@ -446,12 +446,12 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 				if (!HasSource)
 					return false;
 
-				SclContainer srcCont = m_LConns[0].SourceLNBase as SclContainer;
+				SclContainer srcCont = m_LConns[0].SourceLNBase;
 
 				if (srcCont == null)
 					return false;
 
-				SclIED ownerIed = srcCont.get_Parent( (SclClassIdNet)SclClassIdNet.IED) as SclIED;
+				SclIED ownerIed = srcCont.get_Parent( SclClassIdNet.IED) as SclIED;
 
 				return IEDTools.IsSiemensDevice(ownerIed);
 			}
@@ -614,7 +614,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 
             if (SourceLNBase != null)
             {
-                SclAccessPoint ap = SourceLNBase.get_Parent((SclClassIdNet)SclClassIdNet.AccessPoint) as SclAccessPoint;
+                SclAccessPoint ap = SourceLNBase.get_Parent(SclClassIdNet.AccessPoint) as SclAccessPoint;
 
                 if (ap != null && AccessPointTools.IsSingle(ap))
                     result = TextHelper.RemoveAPFromTextRef( result);
@@ -654,7 +654,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 
             if (DestinationLNBase != null)
             {
-                SclAccessPoint ap = DestinationLNBase.get_Parent((SclClassIdNet)SclClassIdNet.AccessPoint) as SclAccessPoint;
+                SclAccessPoint ap = DestinationLNBase.get_Parent(SclClassIdNet.AccessPoint) as SclAccessPoint;
 
                 if (ap != null && AccessPointTools.IsSingle(ap))
                     result = TextHelper.RemoveAPFromTextRef( result);

@@ -353,7 +353,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 					// become connections; these connections have no FCDA.
 					if (PrivateMatchesApplicationSubnetName(nextPrivate, appName, subnetName))
 					{
-						tmp.Add(new LConnection((SclFCDA) null, nextPrivate));
+						tmp.Add(new LConnection(null, nextPrivate));
 					}
 				}
 			}

@@ -74,7 +74,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 
         public SclContainer Destination
         {
-            get { return (SclContainer)m_Destination; }
+            get { return m_Destination; }
         }
 
         public string SourceIEDName

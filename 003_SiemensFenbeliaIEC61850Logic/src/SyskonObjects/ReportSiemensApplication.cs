@@ -22,7 +22,7 @@ namespace Siemens.Fenbelia.IEC61850Logic.SyskonObjects
 			get
 			{
 				// A deleted private yields an empty name instead of being parsed.
-				if( ((Scl)m_Priv).IsDeleted ) { return string.Empty; }
+				if( m_Priv.IsDeleted ) { return string.Empty; }
 
 				return PrivateTools.Parse( m_Priv, 4 )[0];
 			}

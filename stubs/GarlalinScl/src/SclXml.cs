@@ -174,7 +174,7 @@ namespace Siemens.Garlalin.Scl
 		public static int WriteFile(SclNode file, string path, bool formatted, out string message)
 		{
 			message = null;
-			Encoding enc = file.FileFormat == Utf16 ? (Encoding)new UnicodeEncoding(false, true)
+			Encoding enc = file.FileFormat == Utf16 ? new UnicodeEncoding(false, true)
 				: file.FileFormat == Ansi ? Encoding.GetEncoding(28591) : new UTF8Encoding(false);
 			string encName = file.FileFormat == Utf16 ? "UTF-16" : file.FileFormat == Ansi ? "ISO-8859-1" : "UTF-8";
 			try

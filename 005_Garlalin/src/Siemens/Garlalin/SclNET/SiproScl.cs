@@ -52,7 +52,7 @@ namespace Siemens.Garlalin.SclNET {
         /// fields ambiguous. A null Id adds nothing between its commas.
         /// </summary>
         public override string ToString() {
-            return ((System.Enum)this.ClassId).ToString() + "," + ((System.Enum)this.NameId).ToString() + "," + this.Id + "," + this.Count.ToString();
+            return this.ClassId.ToString() + "," + this.NameId.ToString() + "," + this.Id + "," + this.Count.ToString();
         }
 
         public SclIdStructNet() {

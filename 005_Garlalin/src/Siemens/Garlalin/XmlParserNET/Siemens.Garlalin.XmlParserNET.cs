@@ -13,7 +13,7 @@ namespace Siemens.Garlalin.XmlParserNET {
                     // cda runs before delete so the parser's own teardown happens before its
                     // memory is released.
                     Module.cda(q);
-                    Module.delete((void*)q);
+                    Module.delete(q);
                 }
                 this.m_pXmlParser = null;
                 System.GC.SuppressFinalize(this);
