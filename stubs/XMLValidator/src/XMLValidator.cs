@@ -1,4 +1,4 @@
-// Stand-in for the external program XMLValidator.exe, which SclValidator (003, Helpers) starts to
+// Stand-in for the external program XMLValidator.exe, which SclValidator (Siemens.Fenbelia.IEC61850Logic, Helpers) starts to
 // check an SCL file against a schema before the file is loaded. Command line as SclValidator builds it:
 //   XMLValidator.exe -v=always -n -s -f -x=<schema.xsd> -e="<errors file>" -l=<culture> "<file>"
 // -v, -n, -s and -f (validate always, namespaces, schema, full checking) name what this program always does.
