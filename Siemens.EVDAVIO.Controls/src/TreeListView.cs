@@ -32,7 +32,7 @@ namespace Siemens.EVDAVIO.Controls
 		/// Also shown as the header ImageIndex of the sort column. Compare reads 8 as unreversed,
 		/// and any other value reverses.
 		/// </summary>
-		internal int m_SortDirection = 8;
+		internal int m_SortDirection = TreeNodeState.ArrowAsc;
 		/// <summary>
 		/// Flattened visible rows in display order. Grid row r (1-based, row 0 is the header) maps
 		/// to m_Rows[r-1]. QueryRowCount and QueryCellInfo read this list directly, so it must be
@@ -1448,7 +1448,7 @@ namespace Siemens.EVDAVIO.Controls
 
     /// <summary>
     /// Orders nodes by the text of the sort column (m_ClickedColumn, 1-based, so
-    /// m_Cols[m_ClickedColumn-1]) as given by each node's visualizer. A value of 8 in
+    /// m_Cols[m_ClickedColumn-1]) as given by each node's visualizer. TreeNodeState.ArrowAsc in
     /// m_SortDirection keeps the string order, and any other value reverses it. A null node or null
     /// visualizer compares as equal, so such nodes keep no defined order. Calling this may create
     /// and attach visualizers through GetVisualizer.
@@ -1467,7 +1467,7 @@ namespace Siemens.EVDAVIO.Controls
 			if (ret != 0) 
 			{
 				// Negating only a nonzero result keeps equal items at 0 in both directions.
-				if (m_SortDirection != 8) return 0 - ret;
+				if (m_SortDirection != TreeNodeState.ArrowAsc) return 0 - ret;
 			}
 			return ret;
     }
@@ -1661,15 +1661,15 @@ namespace Siemens.EVDAVIO.Controls
 			{
 				if (value == m_ClickedColumn) 
 				{
-					// Clicking the same header again flips m_SortDirection between 8 and 9.
-					// Clicking another header starts that column at 8, which Compare treats as the
+					// Clicking the same header again flips m_SortDirection between ArrowAsc and ArrowDesc.
+					// Clicking another header starts that column at ArrowAsc, which Compare treats as the
 					// unreversed order.
-					m_SortDirection = m_SortDirection == 8 ? 9 : 8;
+					m_SortDirection = m_SortDirection == TreeNodeState.ArrowAsc ? TreeNodeState.ArrowDesc : TreeNodeState.ArrowAsc;
 				} 
 				else 
 				{
 					m_ClickedColumn = value;
-					m_SortDirection = 8;
+					m_SortDirection = TreeNodeState.ArrowAsc;
 				}
 			}
 		}

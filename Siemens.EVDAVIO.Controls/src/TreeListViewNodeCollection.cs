@@ -426,9 +426,9 @@ namespace Siemens.EVDAVIO.Controls
 				return(0);
 			}
 
-			// The value 8 equals TreeNodeState.ArrowAsc and means ascending. Any other value sorts
+			// TreeNodeState.ArrowAsc means ascending. Any other value sorts
 			// descending by negating the ordinal CompareTo result.
-			if (m_TreeListView.m_SortDirection == 8)
+			if (m_TreeListView.m_SortDirection == TreeNodeState.ArrowAsc)
 			{
 				return(col1.CompareTo(col2));
 			}
