@@ -134,10 +134,8 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
         //     Macht alle bereits ausgeführten Unterkommandos rückgängig und liefert false.
         private bool UndoExecutedSubCommands()
         {
-            m_IsExecuted = true;
             Undo();
             m_IsExecuted = false;
-            m_commandStack.Clear();
             return false;
         }
 
