@@ -303,7 +303,7 @@ namespace IEC61850.Tests.Network
 				Assert.Equal("C2", cmd.ReplacementClockIED);
 			});
 
-			// C3 comes in as secondary; with E2 as a further clock beside C2, one of them takes the role, not both
+			// with C3 and E2 as further clocks beside C2, one of the three takes the role, not all
 			AP("E2").clock = "true";
 			foreach (string ied in new[] { "C3", "E2" })
 			{
@@ -315,7 +315,7 @@ namespace IEC61850.Tests.Network
 			Assert.True(cmd.Initialize(ConnAP("C1"), ChangeClockmaster.ServiceId.Delete));
 			RunAndUndo(cmd, () =>
 			{
-				Assert.Equal(1, new[] { "C2", "E2" }.Count(ied => ClockmasterTools.HasSiemensSNTPPrivate(ConnAP(ied)) == 0));
+				Assert.Equal(1, new[] { "C2", "C3", "E2" }.Count(ied => ClockmasterTools.HasSiemensSNTPPrivate(ConnAP(ied)) == 0));
 				Assert.Equal(0, ClockmasterTools.HasSiemensSNTPPrivate(ConnAP(cmd.ReplacementClockIED)));
 			});
 		}
