@@ -81,10 +81,9 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
 			if(lnBase == null)
 				return;
 
-			// Each Parent cast below tests the same parent object. If the parent is the IED, the
-			// logical device and access point casts yield null and the constructor returns early,
-			// leaving only the IED name set.
-			Siemens.Garlalin.SclNET.SclIED sclIED = lnBase.Parent as Siemens.Garlalin.SclNET.SclIED;
+			// The IED, logical device and access point are looked up among the ancestors of the
+			// logical node; if one is missing the constructor returns early.
+			Siemens.Garlalin.SclNET.SclIED sclIED = lnBase.get_Parent(Siemens.Garlalin.SclNET.SclClassIdNet.IED) as Siemens.Garlalin.SclNET.SclIED;
 			if(sclIED == null)
 				return;
 			
@@ -94,11 +93,11 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
 			if(sclIED.AccessPointCount>1)
 				this.m_singleAp = true;
 
-			Siemens.Garlalin.SclNET.SclLDevice sclLDevice = lnBase.Parent as Siemens.Garlalin.SclNET.SclLDevice;
+			Siemens.Garlalin.SclNET.SclLDevice sclLDevice = lnBase.get_Parent(Siemens.Garlalin.SclNET.SclClassIdNet.LDevice) as Siemens.Garlalin.SclNET.SclLDevice;
 			if(sclLDevice == null)
 				return;
 
-			Siemens.Garlalin.SclNET.SclAccessPoint sclAccessPoint = lnBase.Parent as Siemens.Garlalin.SclNET.SclAccessPoint;
+			Siemens.Garlalin.SclNET.SclAccessPoint sclAccessPoint = lnBase.get_Parent(Siemens.Garlalin.SclNET.SclClassIdNet.AccessPoint) as Siemens.Garlalin.SclNET.SclAccessPoint;
 			if(sclAccessPoint == null)
 				return;
 
