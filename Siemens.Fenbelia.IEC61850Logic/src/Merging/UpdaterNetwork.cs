@@ -181,10 +181,10 @@ namespace Siemens.Fenbelia.IEC61850Logic.Merging
           }
         }
         SclDump.EliminateSclElements(elementsToBeEliminated);
-        
-        // Runs once per subnetwork, after that subnetwork's unresolved ConnectedAPs are removed.
-        RestoreClockmasters();
       }
+
+      // Runs once, after the ConnectedAPs of all subnetworks are restored or removed.
+      RestoreClockmasters();
 
       return true;
     }

@@ -6,6 +6,7 @@ using Siemens.Fenbelia.IEC61850Logic.Commands;
 using Siemens.Fenbelia.IEC61850Logic.ConfPresets;
 using Siemens.Fenbelia.IEC61850Logic.Merging;
 using Siemens.Fenbelia.IEC61850Logic.ProjectFile;
+using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using Siemens.Garlalin.SclNET;
 using Xunit;
 
@@ -48,6 +49,57 @@ namespace IEC61850.Tests.Editing
 			SclGSEControl e1Control = scl.IEDs[0].AccessPoints[0].Server.get_LDevice("CTRL").LN0.GSEControls[0];
 			Assert.Same(e2, (EditingStation.Child(e1Control, SclClassIdNet.IEDName, 0) as SclIEDName).RefIED);
 			Assert.Null(EditingStation.Child(e1Control, SclClassIdNet.IEDName, 1));
+		}
+
+		/// <summary>The same update with E2 a clock master on a second subnetwork: its time server stays.</summary>
+		[Fact]
+		public void UpdatedClockmasterOnASecondSubnetworkStaysClockmaster()
+		{
+			SclSCL scl = EditingStation.Load("true");
+			string icd = Path.Combine(EditingStation.Dir, "E2.icd");
+			File.WriteAllText(icd, File.ReadAllText(icd).Replace("<AccessPoint name=\"S1\">", "<AccessPoint name=\"S1\" clock=\"true\">"));
+			scl.IEDs[1].AccessPoints[0].clock = "true";
+			SclSubNetwork w1 = scl.Communication.SubNetworks[0];
+			Assert.Equal(SclErrorNet.Ok, w1.DeleteChild(w1.ConnectedAPs[1]));
+			AddSubNetwork addSubnet = new AddSubNetwork();
+			Assert.True(addSubnet.Initialize() && CommandManager.Instance.Execute(addSubnet));
+			AddConnectedAP connect = new AddConnectedAP();
+			Assert.True(connect.Initialize(scl.Communication.SubNetworks[1], scl.IEDs[1].AccessPoints[0]) && CommandManager.Instance.Execute(connect));
+			MergeTools.TimeserverRemoved = false;
+
+			IUpdate[] updaters = new IUpdate[] { new UpdaterIEDs(), new UpdaterTopologie(), new UpdaterNetwork() };
+			foreach (IUpdate u in updaters)
+				Assert.True(u.SaveData());
+			RemoveIed remove = new RemoveIed();
+			Assert.True(remove.Initialize(scl.IEDs[1]) && CommandManager.Instance.Execute(remove));
+			ImportIcd import = new ImportIcd();
+			Assert.True(import.Initialize(icd, "E2", false, false, true), import.ErrorMessage);
+			Assert.True(CommandManager.Instance.Execute(import), import.ErrorMessage);
+			Array.Reverse(updaters);
+			foreach (IUpdate u in updaters)
+				Assert.True(u.RestoreData());
+
+			Assert.False(MergeTools.TimeserverRemoved);
+			Assert.Same(scl.IEDs[1].AccessPoints[0], ClockmasterTools.GetPrimaryGARLALINClockmasterConnAP().RefAccessPoint);
+		}
+
+		/// <summary>A DA missing in E1's CSWI1 puts its DO on the merge blacklist; Pos of E2's own CSWI1 is not on it.</summary>
+		[Fact]
+		public void InvalidDaBlacklistsTheDoOfItsOwnLogicalNodeOnly()
+		{
+			SclLDevice ld = EditingStation.Load().IEDs[1].AccessPoints[0].Server.get_LDevice("CTRL");
+			MergeTools.ClearInvalidDoCache();
+			try
+			{
+				SclExtRef extRef = ld.LNs[0].Inputs.ExtRefs[0];
+				extRef.daName = "none";
+				Assert.Equal(MergeTools.ExtRefState.ExtRefInvalidDA, MergeTools.IsExtRefValid(extRef));
+				Assert.Equal(MergeTools.FCDAState.FCDAWithoutDA, MergeTools.IsFCDAValid(ld.LN0.DataSets[0].FCDAs[0]));
+			}
+			finally
+			{
+				MergeTools.ClearInvalidDoCache();
+			}
 		}
 
 		[Fact]
