@@ -500,13 +500,14 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                 allocObjList.Add(sourceObj);
             }
 
+            int position = 0;
             foreach (SclPrivate destinationPrivate in privateList)
             {
                 AllocObject destinationAllocObject = SclObjectFinder.GetDestinationAllocObject(destinationPrivate);
 
                 // Pairs each placeholder with the source object it was matched for, by position in
-                // the two parallel lists.
-                AllocObject tempSourceAllocObj = allocObjList[privateList.IndexOf(destinationPrivate)] as AllocObject;
+                // the two parallel lists; one placeholder may stand there for several links.
+                AllocObject tempSourceAllocObj = allocObjList[position++] as AllocObject;
 
                 // Private values [0] FC; [3] DAGroup Name;
                 string[] privateValues = PrivateTools.Parse(destinationPrivate, 4);
@@ -524,11 +525,12 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
                 commands.Add(createExt);
 
                 // [makro]
-                if (isLnOnlyDest && isLastCall || !isLnOnlyDest)
+                if ((isLnOnlyDest && isLastCall || !isLnOnlyDest) && privates.Contains(destinationPrivate))
                 {
                     // A placeholder is deleted right after its link unless the destination is
                     // LN-only. In that case it stays until the last source object, so every source
-                    // of this command links to the same placeholder before it is removed.
+                    // of this command links to the same placeholder before it is removed. A
+                    // placeholder matched for several links is deleted once.
                     DeleteSpecificPrivateRetarded dspCommand = new DeleteSpecificPrivateRetarded();
                     dspCommand.IsLeaf = true;
                     if (!dspCommand.Initialize(destinationPrivate))
