@@ -170,10 +170,11 @@ namespace Siemens.Fenbelia.IEC61850Logic.Commands
         private ArrayList CreateLConnectionCreationCommands(ListDictionary destObjectDict,
                                                             Allocation sourceAlloc, ApplicationBase application)
         {
-            // An existing source produces ExtRef connections; without one, only private entries
-            // for the application are created; with neither, no subcommands are created.
+            // An existing source produces ExtRef connections, which name the application, so
+            // without an application they fail; without a source, only private entries for the
+            // application are created; with neither, no subcommands are created.
             if ((sourceAlloc != null) && sourceAlloc.HasSource)
-                return CreateSubCommandsWithExistingSource(destObjectDict, sourceAlloc, application);
+                return application != null ? CreateSubCommandsWithExistingSource(destObjectDict, sourceAlloc, application) : null;
             else if (application != null)
                 return CreateSubCommandsDestinationOnly(destObjectDict, application);
             else

@@ -60,6 +60,8 @@ namespace IEC61850.Tests.Allocations
 			Assert.Equal("Siemens-DataSetModified", ds.Privates.Single().type);
 			Assert.Equal(ds, Ln0("E1").GSEControls.Single().RefDataSet);
 
+			// without an application the existing source can't be received
+			Assert.False(new CreateAllocationDestination().Initialize(null, cs.NewAllocation, Ln("E2"), Do("E2", "SPCSO1")));
 			Destination(cs.NewAllocation, "E2");
 			SclInputs inputs = Ln("E2").Inputs;
 			Assert.Equal(new[] { "Ind1.q", "Ind1.stVal", "Ind1.t" }, inputs.ExtRefs.Select(e => e.doName + "." + e.daName).OrderBy(x => x));
@@ -349,6 +351,16 @@ namespace IEC61850.Tests.Allocations
 			Run(cd);
 			Assert.Equal(3, Ln("E2").Inputs.ExtRefs.Length);
 			Assert.Equal("E2/C1/GGIO1", Single(a => a.HasSource).DestinationName);
+			Undo();
+			Assert.Equal(before, Text());
+
+			// the DA group of an ACT onto the placeholder of a whole LN: one ExtRef per DA, the placeholder deleted once
+			Destination(null, "E2", null);
+			before = Text();
+			CreateAllocationSource cs = new CreateAllocationSource();
+			Assert.True(cs.Initialize(App(), Single(a => a.HasDestinationOnly), Ln("E1"), Do("E1", "Op"), "SPC_PhsA", true), cs.ErrorMessage);
+			Run(cs);
+			Assert.Equal(new[] { "phsA", "q", "t" }, Ln("E2").Inputs.ExtRefs.Select(e => e.daName).OrderBy(x => x));
 			Undo();
 			Assert.Equal(before, Text());
 		}
