@@ -14,12 +14,9 @@ namespace IEC61850.Tests.Editing
 {
 	public class MergingTests
 	{
-		/// <summary>Update of IED E2 from a changed ICD as UpdateStartup runs it: SaveData, remove, import, RestoreData.</summary>
-		[Fact]
-		public void UpdatedIedKeepsStationSettings()
+		/// <summary>Update of IED E2 from E2.icd as UpdateStartup runs it: SaveData, remove, import, RestoreData.</summary>
+		static void UpdateE2(SclSCL scl)
 		{
-			SclSCL scl = EditingStation.Load("true");
-			Assert.Equal("E2", ProjectFileManager.Instance.UpdatedIedNames[0]);
 			IUpdate[] updaters = new IUpdate[] { new UpdaterIEDs(), new UpdaterTopologie(), new UpdaterNetwork() };
 			foreach (IUpdate u in updaters)
 				Assert.True(u.SaveData());
@@ -31,6 +28,14 @@ namespace IEC61850.Tests.Editing
 			Array.Reverse(updaters);
 			foreach (IUpdate u in updaters)
 				Assert.True(u.RestoreData());
+		}
+
+		[Fact]
+		public void UpdatedIedKeepsStationSettings()
+		{
+			SclSCL scl = EditingStation.Load("true");
+			Assert.Equal("E2", ProjectFileManager.Instance.UpdatedIedNames[0]);
+			UpdateE2(scl);
 
 			SclIED e2 = scl.IEDs[1];
 			Assert.Equal("changed", e2.desc);
@@ -67,17 +72,7 @@ namespace IEC61850.Tests.Editing
 			Assert.True(connect.Initialize(scl.Communication.SubNetworks[1], scl.IEDs[1].AccessPoints[0]) && CommandManager.Instance.Execute(connect));
 			MergeTools.TimeserverRemoved = false;
 
-			IUpdate[] updaters = new IUpdate[] { new UpdaterIEDs(), new UpdaterTopologie(), new UpdaterNetwork() };
-			foreach (IUpdate u in updaters)
-				Assert.True(u.SaveData());
-			RemoveIed remove = new RemoveIed();
-			Assert.True(remove.Initialize(scl.IEDs[1]) && CommandManager.Instance.Execute(remove));
-			ImportIcd import = new ImportIcd();
-			Assert.True(import.Initialize(icd, "E2", false, false, true), import.ErrorMessage);
-			Assert.True(CommandManager.Instance.Execute(import), import.ErrorMessage);
-			Array.Reverse(updaters);
-			foreach (IUpdate u in updaters)
-				Assert.True(u.RestoreData());
+			UpdateE2(scl);
 
 			Assert.False(MergeTools.TimeserverRemoved);
 			Assert.Same(scl.IEDs[1].AccessPoints[0], ClockmasterTools.GetPrimaryGARLALINClockmasterConnAP().RefAccessPoint);
