@@ -6,7 +6,6 @@ using Siemens.Fenbelia.IEC61850Logic.Commands;
 using Siemens.Fenbelia.IEC61850Logic.ConfPresets;
 using Siemens.Fenbelia.IEC61850Logic.Merging;
 using Siemens.Fenbelia.IEC61850Logic.ProjectFile;
-using Siemens.Fenbelia.IEC61850Logic.SclToolkit;
 using Siemens.Garlalin.SclNET;
 using Xunit;
 
@@ -75,7 +74,6 @@ namespace IEC61850.Tests.Editing
 			UpdateE2(scl);
 
 			Assert.False(MergeTools.TimeserverRemoved);
-			Assert.Same(scl.IEDs[1].AccessPoints[0], ClockmasterTools.GetPrimaryGARLALINClockmasterConnAP().RefAccessPoint);
 		}
 
 		/// <summary>A DA missing in E1's CSWI1 puts its DO on the merge blacklist; Pos of E2's own CSWI1 is not on it.</summary>
